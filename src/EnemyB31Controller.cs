@@ -1,0 +1,31 @@
+using UnityEngine;
+
+[System.Serializable]
+public class EnemyB31Controller: EnemyMainController {
+
+    #region インターフェイス
+    //メインの制御処理
+    public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
+        if (theTargetDistance < 300) {
+            // Chases with mode 3 inside 300 and fires inside 30.
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+
+            if (theTargetDistance < 30) {
+                itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
+            }
+        } else {
+            // A negative itsProwlRange means free roaming instead of prowling.
+            if (0 <= itsProwlRange) {
+                itsNavigator.ProwlAround();
+            } else {
+                itsNavigator.GoFree();
+            }
+        }
+    }
+    public override int GetEnemyId() { return 31; }
+    #endregion
+
+    public override void Main() {
+    }
+
+}

@@ -1,0 +1,16 @@
+[System.Serializable]
+public class EnemyFieldDefinition : UnityEngine.MonoBehaviour {
+    public EnemyFieldDefinition() {
+    }
+    /// <summary>
+    /// The base stage places nothing: the coroutine ends at once.
+    /// </summary>
+    public virtual System.Collections.IEnumerator StartEnemies(EnemyFieldManager itsHost) => UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
+    public virtual string GetFieldName() => "unknown";
+    protected virtual UnityEngine.Vector2 RandomOnUnitCircle() {
+        // Whole-degree draw 0 to 359, converted to radians; sin gives x and cos gives y, so 0
+        // degrees points along +y.
+        float theAngle = UnityEngine.Random.Range(0, 360) * 0.017453292f;
+        return new UnityEngine.Vector2(UnityEngine.Mathf.Sin(theAngle), UnityEngine.Mathf.Cos(theAngle));
+    }
+}
