@@ -1,0 +1,94 @@
+// Stand-in for Unity's engine: the Rect (screen/UV rectangle) and Bounds (axis-aligned box) value types.
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Rect
+	{
+		float m_XMin;
+		float m_YMin;
+		float m_Width;
+		float m_Height;
+
+		public Rect(float left, float top, float width, float height)
+		{
+			m_XMin = left;
+			m_YMin = top;
+			m_Width = width;
+			m_Height = height;
+		}
+
+		public float x { get { return m_XMin; } set { m_XMin = value; } }
+		public float y { get { return m_YMin; } set { m_YMin = value; } }
+		public float width { get { return m_Width; } set { m_Width = value; } }
+		public float height { get { return m_Height; } set { m_Height = value; } }
+
+		// Setting a min edge keeps the opposite edge where it was, as in Unity.
+		public float xMin { get { return m_XMin; } set { float oldMax = xMax; m_XMin = value; m_Width = oldMax - m_XMin; } }
+		public float yMin { get { return m_YMin; } set { float oldMax = yMax; m_YMin = value; m_Height = oldMax - m_YMin; } }
+		public float xMax { get { return m_XMin + m_Width; } set { m_Width = value - m_XMin; } }
+		public float yMax { get { return m_YMin + m_Height; } set { m_Height = value - m_YMin; } }
+
+		// Min edges inside, max edges outside.
+		public bool Contains(Vector2 point)
+		{
+			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+		}
+
+		public override bool Equals(object other)
+		{
+			if (!(other is Rect)) return false;
+			Rect o = (Rect)other;
+			return m_XMin.Equals(o.m_XMin) && m_YMin.Equals(o.m_YMin) && m_Width.Equals(o.m_Width) && m_Height.Equals(o.m_Height);
+		}
+
+		public override int GetHashCode()
+		{
+			return m_XMin.GetHashCode() ^ (m_Width.GetHashCode() << 2) ^ (m_YMin.GetHashCode() >> 2) ^ (m_Height.GetHashCode() >> 1);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+		}
+	}
+
+	public struct Bounds
+	{
+		Vector3 m_Center;
+		Vector3 m_Extents;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			m_Center = center;
+			m_Extents = size * 0.5f;
+		}
+
+		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
+		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
+		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
+		public Vector3 min { get { return m_Center - m_Extents; } }
+		public Vector3 max { get { return m_Center + m_Extents; } }
+
+		// Faces count as inside.
+		public bool Contains(Vector3 point)
+		{
+			Vector3 lo = min, hi = max;
+			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+		}
+
+		public override bool Equals(object other)
+		{
+			if (!(other is Bounds)) return false;
+			Bounds o = (Bounds)other;
+			return m_Center.Equals(o.m_Center) && m_Extents.Equals(o.m_Extents);
+		}
+
+		public override int GetHashCode() { return m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2); }
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
+		}
+	}
+}
