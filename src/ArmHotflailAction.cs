@@ -30,7 +30,7 @@ public class ArmHotflailAction : ArmamentAction
 		isFireActive = false;
 	}
 
-	public override System.Collections.IEnumerator Start()
+	public new System.Collections.IEnumerator Start()
 	{
 		Vector3 theHeadPosition = new Vector3();
 		Collider[] theTargets = null;

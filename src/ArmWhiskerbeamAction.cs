@@ -181,7 +181,7 @@ public class ArmWhiskerbeamAction : ArmamentAction {
 	}
 
 // ArmamentAction
-	protected override void TriggerOn ()
+	public override void TriggerOn ()
 	{
 		// Each press flips firing on or off. A press while firing requests a stop at the loop end.
 		if (isFireActive)
@@ -190,7 +190,7 @@ public class ArmWhiskerbeamAction : ArmamentAction {
 			isFireActive = true;
 	}
 
-	protected override void TriggerOut ()
+	public override void TriggerOut ()
 	{
 		if (isFireActive) isFireActive = false;
 	}
@@ -222,7 +222,7 @@ public class ArmWhiskerbeamAction : ArmamentAction {
 		return new Vector4 (20.0f, 30, 0.0f, -1.0f);
 	}
 
-	protected override int WreckToLevel (int theWreckCount)
+	public override int WreckToLevel (int theWreckCount)
 	{
 		int retLevel = 0;
 		

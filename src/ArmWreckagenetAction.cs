@@ -79,7 +79,7 @@ public class ArmWreckagenetAction : ArmamentAction {
 	}
 
 // ArmamentAction
-	protected override void TriggerOn ()
+	public override void TriggerOn ()
 	{
 		if (isPowerActive)
 		{
@@ -95,7 +95,7 @@ public class ArmWreckagenetAction : ArmamentAction {
 		}
 	}
 
-	protected override void TriggerOut ()
+	public override void TriggerOut ()
 	{
 		if (isPowerActive)
 		{
@@ -132,7 +132,7 @@ public class ArmWreckagenetAction : ArmamentAction {
 		return new Vector4 (itsNetRange, 180.0f, 0.0f, -1.0f);
 	}
 
-	protected override int WreckToLevel (int theWreckCount)
+	public override int WreckToLevel (int theWreckCount)
 	{
 		int retLevel = 0;
 		

@@ -54,6 +54,14 @@ public class ArmamentAction : MonoBehaviour {
 		TriggerOut ();
 	}
 
+	public virtual void Awake () {}
+	public virtual void Start () {}
+	public virtual void Update () {}
+	public virtual void FixedUpdate () {}
+	public virtual void SetLuckLevel (int theLevel) {}
+	public virtual void ImpactOccurred () {}
+	public virtual void Main () {}
+
 	public bool SetTrigger (bool theValue) {
 		// ended armaments no respond
 		if (itsEndingStatus == false) {
@@ -72,15 +80,15 @@ public class ArmamentAction : MonoBehaviour {
 		return GetStatus ();
 	}
 
-	protected virtual void TriggerOn ()
+	public virtual void TriggerOn ()
 	{
 	}
 
-	protected virtual void TriggerOff ()
+	public virtual void TriggerOff ()
 	{
 	}
 
-	protected virtual void TriggerOut ()
+	public virtual void TriggerOut ()
 	{
 	}
 
@@ -225,12 +233,12 @@ public class ArmamentAction : MonoBehaviour {
 		return "04A" + GetArmamentId().ToString ("D2");
 	}
 
-	protected virtual int WreckToLevel (int theWreckCount)
+	public virtual int WreckToLevel (int theWreckCount)
 	{
 		return 0;
 	}
 
-	protected virtual int GetDefaultLevel ()
+	public virtual int GetDefaultLevel ()
 	{
 		return 0;
 	}

@@ -144,7 +144,7 @@ public class BillboardCharacterMotor : MonoBehaviour
 		}
 	}
 
-	protected virtual void PostUpdate(bool theMoving){}
+	public virtual void PostUpdate(bool theMoving){}
 
 	public virtual void SetDirection(int theDirection){
 		itsFaceDirection = (int)Mathf.Repeat(theDirection, 4);
@@ -192,12 +192,12 @@ public class BillboardCharacterMotor : MonoBehaviour
 		itsTransform.position	= itsCurrentPosition;
 	}
 
-	protected virtual void Setup(){}
+	public virtual void Setup(){}
 	/// <summary>
 	/// Returns a direction from 0 to 3, or a negative value for no input.
 	/// </summary>
-	protected virtual int MoveTest(){
+	public virtual int MoveTest(){
 		return -1;
 	}
-	protected virtual void EncounterNpc(FieldCollisionAction theTarget){}
+	public virtual void EncounterNpc(FieldCollisionAction theTarget){}
 }

@@ -210,7 +210,7 @@ public class DialogDormitoryGirl : DialogManager {
 		return 7;
 	}
 
-	public override void CountEncounter() {
+	public virtual void CountEncounter() {
 		itsEncounterCount++;
 		// Friendliness changes by 3 minus the encounter count: +2, +1, 0, then -1, -2 and so on,
 		// so repeated encounters cost friendliness.

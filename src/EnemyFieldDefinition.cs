@@ -7,6 +7,7 @@ public class EnemyFieldDefinition : UnityEngine.MonoBehaviour {
     /// </summary>
     public virtual System.Collections.IEnumerator StartEnemies(EnemyFieldManager itsHost) => UnityScript.Lang.UnityRuntimeServices.EmptyEnumerator;
     public virtual string GetFieldName() => "unknown";
+    public virtual void Main() {}
     protected virtual UnityEngine.Vector2 RandomOnUnitCircle() {
         // Whole-degree draw 0 to 359, converted to radians; sin gives x and cos gives y, so 0
         // degrees points along +y.

@@ -69,7 +69,7 @@ public class EnemyM19aController : EnemyMainController {
    /// Losing any child while still docked destroys the carrier; the flag stops this from running
    /// again.
    /// </summary>
-   public override void  ChildLost (){
+   public virtual void  ChildLost (){
       if( ! isChildLost )
       {
          isChildLost = true;

@@ -56,7 +56,7 @@ public class EnemyM19bController : EnemyMainController {
    /// <summary>
    /// Only a child that dies while still docked tells the parent; the parent then destroys itself.
    /// </summary>
-   public override void  LifeGone (){
+   public virtual void  LifeGone (){
       Transform parentTransform = null;
       if( itsDockPhase == 0 )
       {

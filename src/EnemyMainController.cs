@@ -154,6 +154,11 @@ public class EnemyMainController : MonoBehaviour
 		Debug.Break ();
 	}
 
+	public virtual void LifeCritical () {}
+	public virtual void DockingAction (bool theStatus) {}
+	public virtual void ImpactOccurred () {}
+	public virtual void Main () {}
+
 	public virtual int GetEnemyId ()
 	{
 		return 0;

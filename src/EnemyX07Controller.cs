@@ -62,7 +62,7 @@ public class EnemyX07Controller : EnemyMainController
 	/// Forces phase 3 with NORMAL mode and whatever time limit is stored, so the next frame past it
 	/// decides between reapproach and idle.
 	/// </summary>
-	public virtual void LifeCritical ()
+	public override void LifeCritical ()
 	{
 		itsAttackMode = EnemyNavigatorMode.NORMAL;
 		itsAttackPhase = 3;

@@ -16,7 +16,7 @@ public class EnemyX38bController : EnemyMainController
 	/// <summary>
 	/// Losing the dock (false) ends this enemy through its LifeManager; regaining it does nothing.
 	/// </summary>
-	public virtual void DockingAction (bool theStatus)
+	public override void DockingAction (bool theStatus)
 	{
 		if (!theStatus)
 			((LifeManager)GetComponent (typeof(LifeManager))).ForceEnding ();

@@ -25,7 +25,7 @@ public class EnemyX48Controller : EnemyMainController
 			itsNavigator.GoFree ();
 	}
 
-	public virtual void LifeCritical ()
+	public override void LifeCritical ()
 	{
 		itsAttackMode = EnemyNavigatorMode.ESCAPE;
 	}

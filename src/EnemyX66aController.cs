@@ -139,7 +139,7 @@ public class EnemyX66aController : EnemyMainController
 	/// Shuts down guns, withdraws minions, waits 2 seconds, shows the effect attached for 1 second,
 	/// then detaches it so it outlives the destroyed body.
 	/// </summary>
-	public override  System.Collections.IEnumerator GoawaySequence (){
+	public virtual  System.Collections.IEnumerator GoawaySequence (){
         GameObject aEffectInstance;
 		aEffectInstance = null;
 		// Set first so MainControll and ImpactOccurred stop acting and do not start a second

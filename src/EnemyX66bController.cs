@@ -88,7 +88,7 @@ public class EnemyX66bController : EnemyMainController
 	/// <summary>
 	/// Enabling starts tracking; disabling sends the turret back to rest first.
 	/// </summary>
-	public override  void SetActive (bool theValue){
+	public virtual  void SetActive (bool theValue){
 		if (theValue)
 		{
 			this.itsGunPhase = 1;

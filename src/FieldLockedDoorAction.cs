@@ -3,6 +3,15 @@ using UnityEngine;
 [System.Serializable]
 public class FieldLockedDoorAction : MonoBehaviour
 {
+	/// <summary>
+	/// The values RefDoorStatus reports for a closed and an open door.
+	/// </summary>
+	public static class eStatus
+	{
+		public const int Close = 1;
+		public const int Open = 2;
+	}
+
 	private AudioSource itsAudio;
 	private Renderer itsRendererX;
 	private Renderer itsRendererR;

@@ -3,6 +3,15 @@ using UnityEngine;
 [System.Serializable]
 public class NpcCharacterMotor : BillboardCharacterMotor
 {
+	/// <summary>
+	/// Facing directions, numbered as BillboardCharacterMotor's move table: 0 forward, 3 left.
+	/// </summary>
+	public static class Direction
+	{
+		public const int Up = 0;
+		public const int Left = 3;
+	}
+
 	private Vector3[] itsMoveRequestTable;
 	private int itsMoveRequestLength;
 	private int itsMoveRequestIndex;
@@ -67,7 +76,7 @@ public class NpcCharacterMotor : BillboardCharacterMotor
 		return theMove;
 	}
 	
-	public override void SetMoveRequest(Vector2[] theTable, bool theMode)
+	public virtual void SetMoveRequest(Vector2[] theTable, bool theMode)
 	{
 		int i;
 		int theBasementX;
@@ -104,6 +113,6 @@ public class NpcCharacterMotor : BillboardCharacterMotor
 		}
 	}
 	
-	public override bool GetMoveBusy() { return (0 <= itsMoveRequestIndex); }
-	public override void ResetDirection() { SetDirection(itsInitialDirection); }
+	public virtual bool GetMoveBusy() { return (0 <= itsMoveRequestIndex); }
+	public virtual void ResetDirection() { SetDirection(itsInitialDirection); }
 }

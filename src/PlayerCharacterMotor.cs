@@ -49,7 +49,7 @@ public class PlayerCharacterMotor : BillboardCharacterMotor
 		return theMove;
 	}
 	
-	public override void SetMoves(float theMoveX, float theMoveZ)
+	public virtual void SetMoves(float theMoveX, float theMoveZ)
 	{
 		// Only pure cardinal input counts; diagonals give -1 so the character never moves
 		// diagonally.

@@ -29,7 +29,11 @@ namespace UnityEngine
 		public int samples { get { return Mathf.RoundToInt(length * Frequency); } }
 	}
 
-	public class Mesh : Object { }
+	public class Mesh : Object
+	{
+		public Vector2[] uv = new Vector2[0];
+		internal Mesh Copy() { return new Mesh { name = name, uv = (Vector2[])uv.Clone() }; }
+	}
 
 	public class Material : Object
 	{

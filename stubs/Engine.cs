@@ -177,6 +177,8 @@ namespace UnityEngine
 		internal static void AwakeComponent(Component theComponent)
 		{
 			var aBehaviour = theComponent as MonoBehaviour;
+			var anAudio = theComponent as AudioSource;
+			if (!isBuilding && anAudio != null && anAudio.playOnAwake && anAudio.gameObject.IsInScene && anAudio.gameObject.activeInHierarchy) anAudio.Play();
 			if (isBuilding || aBehaviour == null || aBehaviour.isAwoken) return;
 			if (!aBehaviour.gameObject.IsInScene || !aBehaviour.gameObject.activeInHierarchy) return;
 			aBehaviour.isAwoken = true;

@@ -84,10 +84,14 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
+		/// <summary>The first component whose type, or a base type, has that name.</summary>
 		public Component GetComponent(string theTypeName)
 		{
-			foreach (Component aComponent in itsComponents)
-				if (aComponent.GetType().Name == theTypeName && !aComponent.isDestroyed) return aComponent;
+			foreach (Component aComponent in itsComponents) {
+				if (aComponent.isDestroyed) continue;
+				for (Type aType = aComponent.GetType(); aType != null; aType = aType.BaseType)
+					if (aType.Name == theTypeName) return aComponent;
+			}
 			return null;
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine: the legacy particle system. An emitter spawns particles (by its emit flag
 // or by Emit), each flies with its velocity for its energy; with a WorldParticleCollider beside it, a
-// particle that meets a collider in its layer mask sends OnParticleCollision to the emitter's scripts
+// particle that meets a collider in its layer mask (and in a layer the layer matrix lets collide) sends OnParticleCollision to the emitter's scripts
 // (with the object hit) and to the object hit (with the emitter), then bounces or dies. Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -88,7 +88,7 @@ namespace UnityEngine
 				Vector3 aFrom = useWorldSpace ? p.position : transform.TransformPoint(p.position);
 				p.position += p.velocity * theStep;
 				Vector3 aTo = useWorldSpace ? p.position : transform.TransformPoint(p.position);
-				if (aTargets != null && p.energy > 0 && Hit(aFrom, aTo, aTargets, out Collider aHit, out Vector3 aNormal)) {
+				if (aTargets != null && p.energy > 0 && Hit(aFrom, aTo, gameObject.layer, aTargets, out Collider aHit, out Vector3 aNormal)) {
 					Engine.Deliver(gameObject, "OnParticleCollision", aHit.gameObject);
 					Engine.Deliver(aHit.gameObject, "OnParticleCollision", gameObject);
 					p.energy -= aCollider.collisionEnergyLoss;
@@ -100,7 +100,7 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Hit(Vector3 theFrom, Vector3 theTo, List<Collider> theTargets, out Collider theHit, out Vector3 theNormal)
+		static bool Hit(Vector3 theFrom, Vector3 theTo, int theLayer, List<Collider> theTargets, out Collider theHit, out Vector3 theNormal)
 		{
 			theHit = null;
 			theNormal = Vector3.zero;
@@ -108,6 +108,7 @@ namespace UnityEngine
 			float aLength = aPath.magnitude, aBest = float.MaxValue;
 			foreach (Collider aCollider in theTargets) {
 				if (aCollider.isDestroyed || !aCollider.enabled) continue;
+				if (Physics.GetIgnoreLayerCollision(theLayer, aCollider.gameObject.layer)) continue;
 				if (aLength > 1e-6f && aCollider.Intersect(theFrom, aPath / aLength, 0, out float aDistance, out Vector3 aNormal) && aDistance <= aLength && aDistance < aBest) {
 					aBest = aDistance; theHit = aCollider; theNormal = aNormal;
 				} else if (theHit == null && aCollider.Contains(theTo, 0)) {

@@ -337,6 +337,16 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~4;
 		static readonly HashSet<long> itsIgnored = new HashSet<long>();
+		static readonly int[] itsLayerMatrix = new int[32];
+
+		/// <summary>The project's layer collision matrix: layers that never collide, nor do their particles.</summary>
+		public static void IgnoreLayerCollision(int theLayer1, int theLayer2) { IgnoreLayerCollision(theLayer1, theLayer2, true); }
+		public static void IgnoreLayerCollision(int theLayer1, int theLayer2, bool isIgnored)
+		{
+			if (isIgnored) { itsLayerMatrix[theLayer1] |= 1 << theLayer2; itsLayerMatrix[theLayer2] |= 1 << theLayer1; }
+			else { itsLayerMatrix[theLayer1] &= ~(1 << theLayer2); itsLayerMatrix[theLayer2] &= ~(1 << theLayer1); }
+		}
+		public static bool GetIgnoreLayerCollision(int theLayer1, int theLayer2) { return (itsLayerMatrix[theLayer1] & (1 << theLayer2)) != 0; }
 		static HashSet<long> itsTouching = new HashSet<long>();
 
 		static long PairKey(Collider a, Collider b)
@@ -439,7 +449,7 @@ namespace UnityEngine
 					if (!isMovingA && !isMovingB) continue;
 					if (aBodyA == aBodyB || a.isDestroyed || b.isDestroyed) continue;
 					long aKey = PairKey(a, b);
-					if (itsIgnored.Contains(aKey)) continue;
+					if (itsIgnored.Contains(aKey) || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
 					Vector3 aPointOnB = b.ClosestPoint(a.transform.position, 0);
 					if (!a.Contains(aPointOnB, 1e-3f)) continue;
 					aTouching.Add(aKey);

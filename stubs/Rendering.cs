@@ -47,8 +47,14 @@ namespace UnityEngine
 
 	public sealed class MeshFilter : Component
 	{
-		public Mesh mesh;
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+		public Mesh sharedMesh;
+		[System.NonSerialized] Mesh itsMesh;
+
+		/// <summary>Like Unity, the first read makes the filter its own copy of the shared mesh.</summary>
+		public Mesh mesh {
+			get { if (itsMesh == null) itsMesh = sharedMesh != null ? sharedMesh.Copy() : new Mesh(); return itsMesh; }
+			set { itsMesh = value; }
+		}
 	}
 
 	public sealed class Light : Behaviour

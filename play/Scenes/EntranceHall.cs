@@ -41,12 +41,6 @@ namespace Play
 			aHall.itsByePicture = Art.Picture("Bye", 200, 100);
 		}
 
-		static void HomeBase()
-		{
-			Camera();
-			Fader();
-		}
-
 		static void BattleField()
 		{
 			Camera();

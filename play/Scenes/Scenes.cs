@@ -6,8 +6,16 @@ namespace Play
 {
 	public static partial class Scenes
 	{
+		/// <summary>Layers: the player and its weapons, its shield, the enemies, their shields, obstacles.</summary>
+		internal const int PlayerLayer = 11, PlayerShieldLayer = 12, EnemyLayer = 13, EnemyShieldLayer = 14, ObstacleLayer = 15;
+
 		public static void Register()
 		{
+			// The project's layer matrix: a side's weapons pass through its own ships and shields.
+			Physics.IgnoreLayerCollision(PlayerLayer, PlayerLayer);
+			Physics.IgnoreLayerCollision(PlayerLayer, PlayerShieldLayer);
+			Physics.IgnoreLayerCollision(EnemyLayer, EnemyLayer);
+			Physics.IgnoreLayerCollision(EnemyLayer, EnemyShieldLayer);
 			Engine.RegisterScene("EntranceHall", EntranceHall);
 			Engine.RegisterScene("HomeBase", HomeBase);
 			Engine.RegisterScene("BattleField", BattleField);
@@ -20,6 +28,34 @@ namespace Play
 			if (theParent != null) anObject.transform.parent = theParent.transform;
 			anObject.transform.localPosition = thePosition;
 			return anObject;
+		}
+
+		/// <summary>A prefab part, placed under theParent.</summary>
+		internal static GameObject Part(string theName, GameObject theParent, Vector3 thePosition = default(Vector3))
+		{
+			return Thing(theName, thePosition, theParent);
+		}
+
+		/// <summary>A child with a legacy particle emitter; a colliding one reports the colliders its particles meet.</summary>
+		internal static ParticleEmitter Emitter(GameObject theParent, string theName, float theEnergy = 1, bool isColliding = false, bool isWorldSpace = true)
+		{
+			GameObject anEmitter = Thing(theName, Vector3.zero, theParent);
+			ParticleEmitter aParticles = anEmitter.AddComponent<ParticleEmitter>();
+			aParticles.minEnergy = aParticles.maxEnergy = theEnergy;
+			aParticles.useWorldSpace = isWorldSpace;
+			if (isColliding) anEmitter.AddComponent<WorldParticleCollider>();
+			return aParticles;
+		}
+
+		/// <summary>An effect prefab (explosion, impact, portal): it sounds once and removes itself.</summary>
+		internal static GameObject Effect(string theName)
+		{
+			GameObject anEffect = Engine.Prefab(theName);
+			AudioSource anAudio = anEffect.AddComponent<AudioSource>();
+			anAudio.clip = Art.Clip(theName);
+			anAudio.playOnAwake = true;
+			anEffect.AddComponent<EffectCleaner>();
+			return anEffect;
 		}
 
 		/// <summary>The camera with the listener, and the date every scene keeps.</summary>
