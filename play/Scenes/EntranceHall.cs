@@ -40,11 +40,5 @@ namespace Play
 			aHall.itsEditFieldPicture = Art.Picture("EditField", 500, 30);
 			aHall.itsByePicture = Art.Picture("Bye", 200, 100);
 		}
-
-		static void BattleField()
-		{
-			Camera();
-			Fader();
-		}
 	}
 }
