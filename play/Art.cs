@@ -18,6 +18,12 @@ namespace Play
 
 		public static GUIStyle Style(string theName) { return new GUIStyle(theName); }
 
+		/// <summary>The text file, or null when there is none: a table slot with no data.</summary>
+		public static TextAsset TextOrNull(string theFile)
+		{
+			return File.Exists(Path.Combine(AppContext.BaseDirectory, "Assets", theFile)) ? Text(theFile) : null;
+		}
+
 		public static TextAsset Text(string theFile)
 		{
 			return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", theFile))) { name = Path.GetFileNameWithoutExtension(theFile) };

@@ -80,9 +80,17 @@ namespace UnityEngine
 		public static void DrawTexture(Rect thePosition, Texture theImage) { Record("Texture", thePosition, null, null, theImage); }
 
 		public static bool Button(Rect thePosition, string theText) { return Button(thePosition, theText, (GUIStyle)null); }
-		public static bool Button(Rect thePosition, string theText, GUIStyle theStyle) { return Pressed(Record("Button", thePosition, theText, null, null)); }
+		public static bool Button(Rect thePosition, string theText, GUIStyle theStyle) { return Pressed(Record("Button", thePosition, Caption(theText, null, theStyle), null, null)); }
 		public static bool Button(Rect thePosition, Texture theImage, GUIStyle theStyle) { return Pressed(Record("Button", thePosition, theImage ? theImage.name : "", null, theImage)); }
-		public static bool Button(Rect thePosition, GUIContent theContent, GUIStyle theStyle) { return Pressed(Record("Button", thePosition, theContent.text, theContent.tooltip, theContent.image)); }
+		public static bool Button(Rect thePosition, GUIContent theContent, GUIStyle theStyle) { return Pressed(Record("Button", thePosition, Caption(theContent.text, theContent.tooltip, theStyle), theContent.tooltip, theContent.image)); }
+
+		/// <summary>What a button shows: its text, else its tooltip, else its style's picture (the style's name).</summary>
+		static string Caption(string theText, string theTooltip, GUIStyle theStyle)
+		{
+			if (!string.IsNullOrEmpty(theText)) return theText;
+			if (!string.IsNullOrEmpty(theTooltip)) return theTooltip;
+			return theStyle != null ? theStyle.name : "";
+		}
 
 		public static string TextField(Rect thePosition, string theText, int theMaxLength, GUIStyle theStyle)
 		{

@@ -49,7 +49,11 @@ namespace Play
 			A26ChamberController aChamberController = aChamber.AddComponent<A26ChamberController>();
 			aChamberController.itsTarget = aPlayer;
 			aChamberController.itsLimitLine = 1.5f;
-			Thing("ChamberWall", Vector3.zero, aChamber).AddComponent<MeshRenderer>();
+			foreach (float aSide in new[] { -2f, 2f }) {
+				GameObject aWall = Thing("ChamberWall", new Vector3(aSide, 0, 0), aChamber);
+				Wall(aWall, new Vector3(1, 2, 5));
+				aWall.AddComponent<MeshRenderer>();
+			}
 			Thing("ChamberLight", Vector3.up * 3, aChamber).AddComponent<Light>();
 
 			People(aConsole, aPlayer, aPromptPlane);
@@ -74,6 +78,59 @@ namespace Play
 			aSortie.itsFields = EnemyFields(aConsole);
 			aSortie.itsAreaStyle = Art.Style("Area");
 			aConsole.AddComponent<ConsoleHelpOverlay>().itsHelpPicture = Art.Picture("ConsoleHelp", 800, 600);
+			aConsole.AddComponent<LuckyShrine>();
+			aConsole.AddComponent<SubWindowController>();
+			GameObject aStore = ArmamentStore();
+
+			MailManager aMail = aConsole.AddComponent<MailManager>();
+			for (int i = 0; i < aMail.itsMailTexts.Length; i++) aMail.itsMailTexts[i] = Art.TextOrNull("Mail/" + i + ".txt");
+			aMail.itsMailStart = 10;
+			aMail.itsMailStyle = Art.Style("Mail");
+			aMail.itsPageStyle = Art.Style("Page");
+			aMail.itsPageButtonStyle = Art.Style("PageButton");
+			Texture2D[] aPages = { Art.Picture("top"), Art.Picture("-10"), Art.Picture("-1"), Art.Picture("+1"), Art.Picture("+10"), Art.Picture("last"), Art.Picture("blank") };
+			aMail.itsTopButtonPicture = aPages[0];
+			aMail.itsPrevjButtonPicture = aPages[1];
+			aMail.itsPrevButtonPicture = aPages[2];
+			aMail.itsNextButtonPicture = aPages[3];
+			aMail.itsNextjButtonPicture = aPages[4];
+			aMail.itsLastButtonPicture = aPages[5];
+			aMail.itsBlankButtonPicture = aPages[6];
+
+			EnemyCatalogueManager aCatalogue = aConsole.AddComponent<EnemyCatalogueManager>();
+			aCatalogue.itsArmamentStore = aStore;
+			for (int i = 0; i < aCatalogue.itsCatalogueTexts.Length; i++) aCatalogue.itsCatalogueTexts[i] = Art.TextOrNull("Catalogue/" + i + ".txt");
+			aCatalogue.itsCatalogueStyle = Art.Style("Catalogue");
+			aCatalogue.itsPageStyle = aMail.itsPageStyle;
+			aCatalogue.itsPageButtonStyle = aMail.itsPageButtonStyle;
+			aCatalogue.itsTopButtonPicture = aPages[0];
+			aCatalogue.itsPrevjButtonPicture = aPages[1];
+			aCatalogue.itsPrevButtonPicture = aPages[2];
+			aCatalogue.itsNextButtonPicture = aPages[3];
+			aCatalogue.itsNextjButtonPicture = aPages[4];
+			aCatalogue.itsLastButtonPicture = aPages[5];
+			aCatalogue.itsBlankButtonPicture = aPages[6];
+
+			ArmamentLab aLab = aConsole.AddComponent<ArmamentLab>();
+			aLab.itsArmamentStore = aStore;
+			GameObject aDummy = Engine.Prefab("DummyModel");
+			aDummy.AddComponent<MeshRenderer>();
+			aDummy.AddComponent<DummyModelController>();
+			aLab.itsDummyModel = aDummy;
+			aLab.itsLabStyle = Art.Style("Lab");
+			aLab.itsButtonStyle = Art.Style("LabButton");
+			aLab.itsPageStyle = aMail.itsPageStyle;
+			aLab.itsPageButtonStyle = aMail.itsPageButtonStyle;
+			aLab.itsPrevButtonPicture = aPages[2];
+			aLab.itsNextButtonPicture = aPages[3];
+			aLab.itsBlankButtonPicture = aPages[6];
+
+			aConsole.AddComponent<WeaklingHelper>();
+			CommendationDisplay aBadge = aConsole.AddComponent<CommendationDisplay>();
+			aBadge.itsCriterionL = 20;
+			aBadge.itsCriterionW = 100;
+			aBadge.itsDisplayPicture = Art.Picture("Badge", 100, 68);
+			aBadge.itsTextStyle = Art.Style("Badge");
 			return aConsole;
 		}
 
@@ -128,8 +185,30 @@ namespace Play
 
 		static void People(GameObject theConsole, GameObject thePlayer, GameObject thePromptPlane)
 		{
-			Npc<DialogHangarOperator>("Operator", new Vector3(1, 0, -2), 0, thePromptPlane);
-			Npc<DialogWarehouseMan>("WarehouseMan", new Vector3(-5, 0, 0), 1, thePromptPlane);
+			DialogHangarTerminal aTerminal = Npc<DialogHangarTerminal>("Terminal", new Vector3(-3, 0, -2), 0, thePromptPlane);
+			aTerminal.gameObject.AddComponent<AudioSource>().clip = Art.Clip("Terminal");
+			aTerminal.itsSubWindowController = theConsole.GetComponent<SubWindowController>();
+			aTerminal.itsMailManager = theConsole.GetComponent<MailManager>();
+			aTerminal.itsArmamentLab = theConsole.GetComponent<ArmamentLab>();
+			aTerminal.itsEnemyCatalogue = theConsole.GetComponent<EnemyCatalogueManager>();
+			aTerminal.itsTextStyle = Art.Style("Terminal");
+			aTerminal.itsDialogButtonStyle = Art.Style("TerminalButton");
+			aTerminal.itsCloseButtonStyle = Art.Style("close");
+			aTerminal.itsBlackPicture = Art.Picture("Black", 500, 370);
+			aTerminal.itsTerminalPicture = Art.Picture("Terminal", 500, 370);
+
+			DialogHangarMedium aMedium = Npc<DialogHangarMedium>("Medium", new Vector3(-1, 0, -2), 0, thePromptPlane);
+			aMedium.gameObject.AddComponent<PlayerSettingManager>();
+			aMedium.itsSortieManager = theConsole.GetComponent<SortieManager>();
+			aMedium.itsPlayerController = thePlayer.GetComponent<GamePlayerController1>();
+
+			Npc<DialogHangarOperator>("Operator", new Vector3(1, 0, -2), 0, thePromptPlane).itsArmamentLab = theConsole.GetComponent<ArmamentLab>();
+
+			DialogHelperDaemon aDaemon = Npc<DialogHelperDaemon>("HelperDaemon", new Vector3(3, Hidden, -2), 0, thePromptPlane);
+			aDaemon.itsWeaklingHelper = theConsole.GetComponent<WeaklingHelper>();
+			aDaemon.itsDaemonEffect = Effect("DaemonEffect");
+
+			Npc<DialogWarehouseMan>("WarehouseMan", new Vector3(-5, 0, 0), 0, thePromptPlane);
 			Npc<DialogEntranceClerk>("EntranceClerk", new Vector3(5, 0, 0), 3, thePromptPlane).itsWordData = Art.Text("Words/Clerk.txt");
 			Npc<DialogDeadend>("DeadEnd", new Vector3(0, 0, -5), 0, thePromptPlane, false);
 
@@ -140,6 +219,12 @@ namespace Play
 			aKnowledge.itsKnowledgeBaseB = Enumerable.Range(1, 2).Select(i => Art.Text("Knowledge/B0" + i + ".txt")).ToArray();
 			aKnowledge.itsKnowledgeBoundB = 2;
 			anElder.gameObject.AddComponent<NpcDormitoryElderAction>().itsTarget = thePlayer;
+
+			DialogDormitoryGirl aGirl = Npc<DialogDormitoryGirl>("Girl", new Vector3(35, Hidden, -25), 0, thePromptPlane);
+			aGirl.itsLuckyShrine = theConsole.GetComponent<LuckyShrine>();
+			aGirl.itsWordData = Art.Text("Words/Girl.txt");
+			aGirl.gameObject.AddComponent<MiniGameManager>();
+			aGirl.gameObject.AddComponent<NpcDormitoryGirlAction>().itsTarget = thePlayer;
 		}
 
 		static void Fixtures(GameObject theConsole, GameObject thePlayer)
@@ -162,6 +247,15 @@ namespace Play
 			GameObject aPlacard = Thing("Placard", new Vector3(2, 0, 0));
 			aPlacard.AddComponent<AudioSource>();
 			aPlacard.AddComponent<FieldPlacardAction>().itsPlacardPicture = Art.Picture("Placard", 256, 128);
+
+			GameObject aShrine = Thing("HallShrine", new Vector3(-8, 0, -6));
+			aShrine.AddComponent<AudioSource>().clip = Art.Clip("Shrine");
+			HallShrineController aShrineController = aShrine.AddComponent<HallShrineController>();
+			aShrineController.itsTarget = thePlayer;
+			aShrineController.itsObject5 = Thing("Object5", Vector3.up, aShrine);
+			aShrineController.itsObject5.AddComponent<MeshRenderer>();
+			aShrineController.itsObject5.AddComponent<Object5Motor>().itsTurnSpeed = 30;
+			aShrineController.itsLuckyShrine = theConsole.GetComponent<LuckyShrine>();
 
 			GameObject aLight = Thing("WarehouseLight", new Vector3(-6, 3, 0));
 			aLight.AddComponent<Light>();
