@@ -51,12 +51,19 @@ namespace Play
 			return !Engine.HasQuit;
 		}
 
+		/// <summary>Runs frames; what the old scene last drew is printed before the next scene's line.</summary>
 		void Frames(int theCount)
 		{
 			for (int i = 0; i < theCount && !Engine.HasQuit; i++) {
 				Engine.Frame();
+				if (Engine.SceneLoadCount != itsLoadCount) ReportText();
 				ReportLoad();
 			}
+			ReportText();
+		}
+
+		void ReportText()
+		{
 			string aText = GUI.Text();
 			if (aText != itsLastText) {
 				itsOut.Write(aText);

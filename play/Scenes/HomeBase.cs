@@ -264,9 +264,9 @@ namespace Play
 			GameObject aMap = Thing("Map", Vector3.zero);
 			GameObject aChunk = Engine.Prefab("MapChunk");
 			aChunk.AddComponent<FieldCellCleaner>();
-			Thing("Cell", new Vector3(8, 0, 2), aChunk).AddComponent<MeshRenderer>();
-			Thing("UnusedCell", new Vector3(8, 0, 3), aChunk).AddComponent<MeshRenderer>().enabled = false;
-			FieldMapLoader aLoader = Thing("MapLoader", new Vector3(8, 0, 0), aMap).AddComponent<FieldMapLoader>();
+			Thing("Cell", new Vector3(0, 0, -6), aChunk).AddComponent<MeshRenderer>();
+			Thing("UnusedCell", new Vector3(0, 0, -7), aChunk).AddComponent<MeshRenderer>().enabled = false;
+			FieldMapLoader aLoader = Thing("MapLoader", new Vector3(0, 0, -3), aMap).AddComponent<FieldMapLoader>();
 			aLoader.itsMap = aChunk;
 			aLoader.itsTarget = thePlayer;
 		}

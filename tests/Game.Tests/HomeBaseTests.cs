@@ -5,7 +5,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class HomeBaseTests : GameTest
+	/// <summary>Opens the home base and walks the player about on the grid.</summary>
+	public abstract class HomeBaseTest : GameTest
 	{
 		/// <summary>Starts the home base and waits until the player may move.</summary>
 		protected void Open()
@@ -34,7 +35,10 @@ namespace Game.Tests
 			string anAxis = theDirection % 2 == 0 ? "Thrust" : "Turn";
 			Run("axis " + anAxis + " " + (theDirection < 2 ? "1" : "-1"), "wait 0.6", "axis " + anAxis + " 0");
 		}
+	}
 
+	public class HomeBaseTests : HomeBaseTest
+	{
 		[Fact]
 		public void TheFirstPressTurnsAndTheNextStepsOneCellUntilAWallAndDoorsOpenNearby()
 		{
@@ -87,6 +91,9 @@ namespace Game.Tests
 			Bump(2);
 			Run("wait 1");
 			Assert.Contains("通路は基地の外部に続いていますが、", Screen);
+			Transform aChunk = GameObject.Find("Map/MapChunk(Clone)").transform;
+			Assert.NotNull(aChunk.Find("Cell"));
+			Assert.Null(aChunk.Find("UnusedCell"));
 		}
 
 		[Fact]
