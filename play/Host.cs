@@ -30,7 +30,7 @@ namespace Play
 			if (aWords.Length == 0) return !Engine.HasQuit;
 			string anArgument = aWords.Length > 1 ? aWords[1] : "";
 			switch (aWords[0]) {
-			case "press": Input.Press(anArgument); Frames(1); break;
+			case "press": Input.Press(anArgument); Frames(2); break;
 			case "hold": Input.Hold(anArgument); Frames(1); break;
 			case "release": Input.Release(anArgument); Frames(1); break;
 			case "axis":

@@ -53,6 +53,8 @@ namespace UnityEngine
 			finally { isBuilding = false; }
 			LoadedScene = theName;
 			SceneLoadCount++;
+			foreach (GameObject anObject in itsObjects)
+				foreach (Component aComponent in anObject.Components) Deserialized(aComponent);
 			foreach (GameObject anObject in SceneObjects())
 				if (anObject.transform.parent == null) AwakeTree(anObject);
 		}
@@ -62,6 +64,7 @@ namespace UnityEngine
 			foreach (GameObject anObject in new List<GameObject>(itsObjects))
 				if (anObject.IsInScene && anObject.transform.parent == null) DestroyTree(anObject);
 			itsObjects.Clear();
+			Changed();
 			itsBehaviours.Clear();
 			itsCoroutines.Clear();
 			itsDestroys.Clear();
@@ -122,14 +125,23 @@ namespace UnityEngine
 			itsPendingScene = theName;
 		}
 
-		internal static void Register(GameObject theObject) { itsObjects.Add(theObject); }
+		internal static void Register(GameObject theObject) { itsObjects.Add(theObject); Changed(); }
 
+		static List<GameObject> itsSceneObjects;
+		static int itsVersion, itsSceneVersion = -1;
+
+		/// <summary>Counts changes to what the scene holds (objects, components, parents, activity).</summary>
+		internal static int Version { get { return itsVersion; } }
+		internal static void Changed() { itsVersion++; }
+
+		/// <summary>The objects in the scene (not prefabs, not destroyed), active or not. Do not change the list.</summary>
 		internal static List<GameObject> SceneObjects()
 		{
-			var aList = new List<GameObject>();
-			foreach (GameObject anObject in itsObjects)
-				if (anObject.IsInScene) aList.Add(anObject);
-			return aList;
+			if (itsSceneVersion != itsVersion) {
+				itsSceneObjects = itsObjects.FindAll(o => o.IsInScene);
+				itsSceneVersion = itsVersion;
+			}
+			return itsSceneObjects;
 		}
 
 		static List<MonoBehaviour> Running()
@@ -185,6 +197,20 @@ namespace UnityEngine
 			itsBehaviours.Add(aBehaviour);
 			MethodInfo aMethod = Method(aBehaviour.GetType(), "Awake", 0);
 			if (aMethod != null) Invoke(aBehaviour, aMethod, null);
+		}
+
+		/// <summary>A script that comes from a scene or a prefab has been through Unity's serializer, which
+		/// leaves no serialized array or string null: they are empty.</summary>
+		internal static void Deserialized(Component theComponent)
+		{
+			for (Type aType = theComponent.GetType(); aType != null && aType.Assembly != typeof(Engine).Assembly; aType = aType.BaseType) {
+				foreach (FieldInfo aField in aType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (!aField.IsPublic && aField.GetCustomAttribute<SerializeField>() == null) continue;
+					if ((aField.Attributes & FieldAttributes.NotSerialized) != 0 || aField.GetValue(theComponent) != null) continue;
+					if (aField.FieldType.IsArray) aField.SetValue(theComponent, Array.CreateInstance(aField.FieldType.GetElementType(), 0));
+					else if (aField.FieldType == typeof(string)) aField.SetValue(theComponent, "");
+				}
+			}
 		}
 
 		/// <summary>Calls the named method on every behaviour of the object, as SendMessage does; an
@@ -328,6 +354,7 @@ namespace UnityEngine
 			theObject.isDestroyed = true;
 			theObject.transform.SetParentLocal(null);
 			itsObjects.Remove(theObject);
+			Changed();
 		}
 
 		static void DestroyComponent(Component theComponent)
@@ -342,6 +369,7 @@ namespace UnityEngine
 			}
 			theComponent.isDestroyed = true;
 			if (!(theComponent is Transform)) theComponent.gameObject.Detach(theComponent);
+			Changed();
 		}
 	}
 }

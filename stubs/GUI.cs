@@ -28,6 +28,7 @@ namespace UnityEngine
 		public string text;
 		public string tooltip;
 		public Texture texture;
+		public GUIStyle style;
 		public int depth;
 		internal int order;
 	}
@@ -75,12 +76,12 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect thePosition, string theText) { Record("Label", thePosition, theText, null, null); }
-		public static void Label(Rect thePosition, string theText, GUIStyle theStyle) { Record("Label", thePosition, theText, null, null); }
+		public static void Label(Rect thePosition, string theText, GUIStyle theStyle) { Record("Label", thePosition, theText, null, null).style = theStyle; }
 		public static void Label(Rect thePosition, Texture theImage) { Record("Texture", thePosition, null, null, theImage); }
 		public static void DrawTexture(Rect thePosition, Texture theImage) { Record("Texture", thePosition, null, null, theImage); }
 
 		public static bool Button(Rect thePosition, string theText) { return Button(thePosition, theText, (GUIStyle)null); }
-		public static bool Button(Rect thePosition, string theText, GUIStyle theStyle) { return Pressed(Record("Button", thePosition, Caption(theText, null, theStyle), null, null)); }
+		public static bool Button(Rect thePosition, string theText, GUIStyle theStyle) { return Pressed(Styled(Record("Button", thePosition, Caption(theText, null, theStyle), null, null), theStyle)); }
 		public static bool Button(Rect thePosition, Texture theImage, GUIStyle theStyle) { return Pressed(Record("Button", thePosition, theImage ? theImage.name : "", null, theImage)); }
 		public static bool Button(Rect thePosition, GUIContent theContent, GUIStyle theStyle) { return Pressed(Record("Button", thePosition, Caption(theContent.text, theContent.tooltip, theStyle), theContent.tooltip, theContent.image)); }
 
@@ -112,6 +113,8 @@ namespace UnityEngine
 		}
 
 		public static void EndGroup() { if (itsGroups.Count > 0) itsGroups.Pop(); }
+
+		static GUIRecord Styled(GUIRecord theRecord, GUIStyle theStyle) { theRecord.style = theStyle; return theRecord; }
 
 		static GUIRecord Record(string theKind, Rect thePosition, string theText, string theTooltip, Texture theTexture)
 		{

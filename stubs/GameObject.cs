@@ -52,6 +52,7 @@ namespace UnityEngine
 			theComponent.gameObject = this;
 			itsComponents.Add(theComponent);
 			if (theComponent is Transform) transform = (Transform)theComponent;
+			Engine.Changed();
 		}
 
 		internal void Detach(Component theComponent) { itsComponents.Remove(theComponent); }
@@ -62,6 +63,7 @@ namespace UnityEngine
 		{
 			if (isActive == theValue) return;
 			isActive = theValue;
+			Engine.Changed();
 			if (theValue) Engine.AwakeTree(this);
 		}
 

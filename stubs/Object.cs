@@ -72,8 +72,10 @@ namespace UnityEngine
 			aCopy.transform.position = thePosition;
 			aCopy.transform.rotation = theRotation;
 			foreach (var aPair in aMap) {
-				if (aPair.Key is Component && !(aPair.Key is Transform))
+				if (aPair.Key is Component && !(aPair.Key is Transform)) {
 					CopyFields(aPair.Key, aPair.Value, aMap);
+					Engine.Deserialized((Component)aPair.Value);
+				}
 			}
 			Engine.AwakeTree(aCopy);
 			return aMap[theOriginal];

@@ -31,8 +31,11 @@ namespace UnityEngine
 		public Vector3 rndVelocity;
 		public float emitterVelocityScale;
 		public bool useWorldSpace = true;
+		/// <summary>Spawns a whole emission at once, each time the last particles are gone, while emit is on.</summary>
+		public bool oneShot;
 		[NonSerialized] readonly List<Particle> itsParticles = new List<Particle>();
 		[NonSerialized] float itsEmitDebt;
+		[NonSerialized] bool isEmitted;
 
 		public int particleCount { get { return itsParticles.Count; } }
 		public Particle[] particles { get { return itsParticles.ToArray(); } }
@@ -54,6 +57,7 @@ namespace UnityEngine
 
 		public void Emit(Vector3 thePosition, Vector3 theVelocity, float theSize, float theEnergy, Color theColor)
 		{
+			isEmitted = true;
 			itsParticles.Add(new Particle { position = thePosition, velocity = theVelocity, size = theSize, energy = theEnergy, color = theColor });
 		}
 
@@ -74,11 +78,14 @@ namespace UnityEngine
 		/// <summary>Advances the particles by the given time, as a frame of the player loop does.</summary>
 		public void Simulate(float theStep)
 		{
-			if (emit && enabled) {
+			if (emit && enabled && oneShot) {
+				if (itsParticles.Count == 0) { Emit(); isEmitted = true; }
+			} else if (emit && enabled) {
 				itsEmitDebt += Random.Range(minEmission, maxEmission) * theStep;
 				int aCount = Mathf.FloorToInt(itsEmitDebt);
 				itsEmitDebt -= aCount;
 				Emit(aCount);
+				if (aCount > 0) isEmitted = true;
 			}
 			var aCollider = GetComponent<WorldParticleCollider>();
 			List<Collider> aTargets = aCollider && aCollider.sendCollisionMessage && itsParticles.Count > 0 ? Physics.Colliders(aCollider.collidesWith) : null;
@@ -98,6 +105,8 @@ namespace UnityEngine
 				if (p.energy <= 0 || isDestroyed) itsParticles.RemoveAt(Math.Min(i, itsParticles.Count - 1));
 				else itsParticles[i] = p;
 			}
+			var anAnimator = GetComponent<ParticleAnimator>();
+			if (anAnimator && anAnimator.autodestruct && isEmitted && itsParticles.Count == 0) Object.Destroy(gameObject);
 		}
 
 		static bool Hit(Vector3 theFrom, Vector3 theTo, int theLayer, List<Collider> theTargets, out Collider theHit, out Vector3 theNormal)
@@ -126,6 +135,12 @@ namespace UnityEngine
 					if (aComponent is ParticleEmitter && !aComponent.isDestroyed) ((ParticleEmitter)aComponent).Simulate(theStep);
 			}
 		}
+	}
+
+	/// <summary>The legacy particle animator: with autodestruct, the object goes once its particles, having been emitted, are all gone.</summary>
+	public sealed class ParticleAnimator : Component
+	{
+		public bool autodestruct;
 	}
 
 	/// <summary>The legacy particle collider: which layers the emitter's particles meet, and what a meeting does.</summary>

@@ -256,7 +256,7 @@ namespace UnityEngine
 	/// <summary>Holds this object's body at its place relative to the connected body (or to the world).</summary>
 	public class Joint : Component
 	{
-		[NonSerialized] Rigidbody itsConnectedBody;
+		[SerializeField] Rigidbody itsConnectedBody;
 		public Vector3 axis = new Vector3(1, 0, 0);
 		public float breakForce = Mathf.Infinity;
 		public float breakTorque = Mathf.Infinity;
@@ -365,14 +365,18 @@ namespace UnityEngine
 		/// <summary>Every enabled collider of an active object in the scene whose layer is in the mask.</summary>
 		internal static List<Collider> Colliders(int theLayerMask)
 		{
-			var aList = new List<Collider>();
-			foreach (GameObject anObject in Engine.SceneObjects()) {
-				if (((1 << anObject.layer) & theLayerMask) == 0 || !anObject.activeInHierarchy) continue;
-				foreach (Component aComponent in anObject.Components)
-					if (aComponent is Collider && ((Collider)aComponent).enabled && !aComponent.isDestroyed) aList.Add((Collider)aComponent);
+			if (itsCacheVersion != Engine.Version) {
+				itsColliders = new List<Collider>();
+				foreach (GameObject anObject in Engine.SceneObjects())
+					foreach (Component aComponent in anObject.Components)
+						if (aComponent is Collider) itsColliders.Add((Collider)aComponent);
+				itsCacheVersion = Engine.Version;
 			}
-			return aList;
+			return itsColliders.FindAll(c => c.enabled && !c.isDestroyed && ((1 << c.gameObject.layer) & theLayerMask) != 0 && c.gameObject.activeInHierarchy);
 		}
+
+		static List<Collider> itsColliders;
+		static int itsCacheVersion = -1;
 
 		static List<RaycastHit> Cast(Vector3 theOrigin, float theRadius, Vector3 theDirection, float theDistance, int theLayerMask)
 		{

@@ -33,6 +33,7 @@ namespace UnityEngine
 			if (itsParent != null) itsParent.itsChildren.Remove(this);
 			itsParent = theParent;
 			if (theParent != null) theParent.itsChildren.Add(this);
+			Engine.Changed();
 		}
 
 		public Transform root { get { Transform t = this; while (t.itsParent != null) t = t.itsParent; return t; } }

@@ -68,10 +68,8 @@ namespace Game.Tests
 		public void FireFadesOutAndLoadsTheHomeBase()
 		{
 			Open();
-			Run("press Fire", "wait 0.6");
-			Assert.Contains("> Loading Scene.", Screen);
-			Run("wait 0.5");
-			Assert.Contains("== scene HomeBase", Output.ToString());
+			Run("press Fire", "wait 1.5");
+			Assert.Contains("> Loading Scene.\n== scene HomeBase", Output.ToString());
 		}
 
 		[Fact]

@@ -128,7 +128,9 @@ namespace Game.Tests
 		public void ComingHomeIsCountedOnceAndTheOperatorsChoiceReportsIt()
 		{
 			Start("EntranceHall");
+			UserPrefsManager.SetIntTable("00A00", new[] { 20, 0 });
 			UserPrefsManager.SetIntTable("00A01", new[] { 3, 2, 5 });
+			UserPrefsManager.SetIntTable("04A26", new[] { 1, 7, 1 });
 			UserPrefsManager.SetStringEntry("00C00", "4");
 			UserPrefsManager.SaveEntries();
 			Open();
@@ -149,7 +151,9 @@ namespace Game.Tests
 			Bump(2);
 			Run("wait 3", "press Select1", "wait 3");
 			Assert.Contains("現在までの出撃回数は 3 回。", Screen);
+			Assert.Contains("壊滅したコロニーは 2 箇所。", Screen);
 			Assert.Contains("前回の出撃は失敗ね。", Screen);
+			Assert.Contains("回収した残骸は合計 7 個。", Screen);
 		}
 
 		[Fact]
