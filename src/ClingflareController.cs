@@ -102,7 +102,7 @@ public class ClingflareController : MonoBehaviour
                 {
                     // The inherited velocity fades with time: after 0.2 s it is divided by 2,
                     // after 1 s by 6.
-                    itsTransform.Translate((itsTransform.up * itsSpeed + (Vector3)itsInitialVelocity / (1 + (Time.time - itsStartTime) * 5)) * Time.deltaTime);
+                    itsTransform.Translate((itsTransform.up * itsSpeed + (Vector3)itsInitialVelocity / (1 + (Time.time - itsStartTime) * 5)) * Time.deltaTime, Space.World);
                     if (Time.time - itsStartTime > 1.02f)
                         itsFirePhase = 8;
                 }

@@ -60,6 +60,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void MeddlerModeSavedOffIsLoadedAndTheBattleFieldThenShowsNoHelpLines()
+		{
+			Start("EntranceHall");
+			UserPrefsManager.SetIntEntry("MeddlerMode", 0);
+			UserPrefsManager.SaveEntries();
+			Open();
+			Run("press Fire", "wait 8");
+			Assert.Contains("0 : Powerbeam_1", Screen);
+			Assert.DoesNotContain("左右の矢印キーで旋回します。", Screen);
+		}
+
+		[Fact]
 		public void AClearedGameCanBeResetFromTheMediumWhoSendsThePlayerBack()
 		{
 			Start("EntranceHall");
@@ -90,6 +102,10 @@ namespace Game.Tests
 			Run("click close", "click equipments", "click slot 1", "click Firepellet");
 			Assert.Contains("Firepellet_1", Screen);
 			Assert.Equal(1, UserPrefsManager.GetIntTable("01B00")[0]);
+			Run("click slot 2", "click Firepellet");
+			Assert.Equal(new[] { 0, 1, 0 }, UserPrefsManager.GetIntTable("01B00")[0..3]);
+			Run("click empty", "click slot 1", "click Firepellet");
+			Assert.Equal(new[] { 1, 0, 0 }, UserPrefsManager.GetIntTable("01B00")[0..3]);
 			Run("click close", "click mails");
 			Assert.Contains("新しい装備「Firepellet」", Screen);
 			Run("click close", "click close", "wait 1", "press Fire", "wait 8");
