@@ -13,9 +13,7 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 
-		public GameObject(string theName) : this(theName, true) { }
-
-		internal GameObject(string theName, bool isMadeByCaller)
+		public GameObject(string theName)
 		{
 			name = theName;
 			Attach(new Transform());

@@ -89,7 +89,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject theSource, Transform theParent, Dictionary<Object, Object> theMap)
 		{
-			var aCopy = new GameObject(theSource.name, false);
+			var aCopy = new GameObject(theSource.name);
 			theMap[theSource] = aCopy;
 			theMap[theSource.transform] = aCopy.transform;
 			aCopy.tag = theSource.tag;

@@ -15,6 +15,15 @@ namespace Game.Tests
 		protected readonly StringWriter Output = new StringWriter();
 		protected readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 
+		/// <summary>Every test runs on an ordinary day at 10:10 (the calendar's debug date), so no feast, lucky
+		/// day or small-hours bonus changes its enemies or luck.</summary>
+		static GameTest()
+		{
+			CalenderManager aCalendar = new GameObject("Calendar").AddComponent<CalenderManager>();
+			aCalendar.itsDebugDate = 610;
+			aCalendar.ApplyDebugDate();
+		}
+
 		protected GameTest()
 		{
 			Environment.SetEnvironmentVariable("PLAYERPREFS", PrefsFile);
