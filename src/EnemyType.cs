@@ -1,5 +1,5 @@
 // Enemy ids under the names EnemyField1, EnemyField2 and EnemyField8 use (the other fields pass the
-// ids as numbers). The two name sets come from different hands, so some ids have two names. Each id
+// ids as numbers); some ids have two names. Each id
 // is an Enemy*Controller's GetEnemyId, chosen by matching the placement with the numeric fields.
 public static class EnemyType {
 	// EnemyField1 and EnemyField2

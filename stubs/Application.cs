@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public static bool isEditor { get { return false; } }
 		public static bool isWebPlayer { get { return false; } }
-		public static string loadedLevelName { get { return Engine.LoadedScene; } }
 
 		/// <summary>Loads the level at the end of this frame, through the builder the host registered.</summary>
 		public static void LoadLevel(string theName) { Engine.RequestScene(theName); }
@@ -15,7 +14,6 @@ namespace UnityEngine
 	public sealed class Debug
 	{
 		public static void Log(object theMessage) { System.Console.Error.WriteLine(theMessage); }
-		public static void LogWarning(object theMessage) { System.Console.Error.WriteLine(theMessage); }
 
 		public static void LogError(object theMessage)
 		{

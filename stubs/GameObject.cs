@@ -180,8 +180,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindGameObjectWithTag(string theTag) { return FindWithTag(theTag); }
-
 		public static GameObject[] FindGameObjectsWithTag(string theTag)
 		{
 			var aList = new List<GameObject>();

@@ -52,25 +52,6 @@ namespace UnityEngine
 				m20 * p.x + m21 * p.y + m22 * p.z + m23);
 		}
 
-		// A point, divided by w as Unity does for projections.
-		public Vector3 MultiplyPoint(Vector3 p)
-		{
-			Vector3 r = MultiplyPoint3x4(p);
-			float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-			if (w == 0f || w == 1f) return r;
-			w = 1f / w;
-			return new Vector3(r.x * w, r.y * w, r.z * w);
-		}
-
-		// A direction: rotation and scale only.
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
-		}
-
 		// Translation, then rotation, then scale as one matrix: p' = pos + q * (scale * p).
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
@@ -98,54 +79,6 @@ namespace UnityEngine
 			m.m23 = pos.z;
 			m.m33 = 1f;
 			return m;
-		}
-
-		// The general inverse by cofactors; a singular matrix gives the zero matrix, as in Unity.
-		public Matrix4x4 inverse
-		{
-			get
-			{
-				double a00 = m00, a01 = m01, a02 = m02, a03 = m03;
-				double a10 = m10, a11 = m11, a12 = m12, a13 = m13;
-				double a20 = m20, a21 = m21, a22 = m22, a23 = m23;
-				double a30 = m30, a31 = m31, a32 = m32, a33 = m33;
-
-				double b00 = a00 * a11 - a01 * a10;
-				double b01 = a00 * a12 - a02 * a10;
-				double b02 = a00 * a13 - a03 * a10;
-				double b03 = a01 * a12 - a02 * a11;
-				double b04 = a01 * a13 - a03 * a11;
-				double b05 = a02 * a13 - a03 * a12;
-				double b06 = a20 * a31 - a21 * a30;
-				double b07 = a20 * a32 - a22 * a30;
-				double b08 = a20 * a33 - a23 * a30;
-				double b09 = a21 * a32 - a22 * a31;
-				double b10 = a21 * a33 - a23 * a31;
-				double b11 = a22 * a33 - a23 * a32;
-
-				double det = b00 * b11 - b01 * b10 + b02 * b09 + b03 * b08 - b04 * b07 + b05 * b06;
-				if (det == 0.0 || double.IsNaN(det)) return new Matrix4x4();
-				double inv = 1.0 / det;
-
-				Matrix4x4 r;
-				r.m00 = (float)((a11 * b11 - a12 * b10 + a13 * b09) * inv);
-				r.m01 = (float)((a02 * b10 - a01 * b11 - a03 * b09) * inv);
-				r.m02 = (float)((a31 * b05 - a32 * b04 + a33 * b03) * inv);
-				r.m03 = (float)((a22 * b04 - a21 * b05 - a23 * b03) * inv);
-				r.m10 = (float)((a12 * b08 - a10 * b11 - a13 * b07) * inv);
-				r.m11 = (float)((a00 * b11 - a02 * b08 + a03 * b07) * inv);
-				r.m12 = (float)((a32 * b02 - a30 * b05 - a33 * b01) * inv);
-				r.m13 = (float)((a20 * b05 - a22 * b02 + a23 * b01) * inv);
-				r.m20 = (float)((a10 * b10 - a11 * b08 + a13 * b06) * inv);
-				r.m21 = (float)((a01 * b08 - a00 * b10 - a03 * b06) * inv);
-				r.m22 = (float)((a30 * b04 - a31 * b02 + a33 * b00) * inv);
-				r.m23 = (float)((a21 * b02 - a20 * b04 - a23 * b00) * inv);
-				r.m30 = (float)((a11 * b07 - a10 * b09 - a12 * b06) * inv);
-				r.m31 = (float)((a00 * b09 - a01 * b07 + a02 * b06) * inv);
-				r.m32 = (float)((a31 * b01 - a30 * b03 - a32 * b00) * inv);
-				r.m33 = (float)((a20 * b03 - a21 * b01 + a22 * b00) * inv);
-				return r;
-			}
 		}
 
 		public override string ToString()

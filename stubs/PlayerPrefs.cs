@@ -58,20 +58,6 @@ namespace UnityEngine
 		public static string GetString(string theKey, string theDefault) { return Entries.TryGetValue(theKey, out string aValue) ? aValue : theDefault; }
 		public static void SetString(string theKey, string theValue) { Entries[theKey] = theValue ?? ""; }
 
-		public static int GetInt(string theKey) { return GetInt(theKey, 0); }
-		public static int GetInt(string theKey, int theDefault)
-		{
-			return Entries.TryGetValue(theKey, out string aValue) && int.TryParse(aValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out int aResult) ? aResult : theDefault;
-		}
-		public static void SetInt(string theKey, int theValue) { Entries[theKey] = theValue.ToString(CultureInfo.InvariantCulture); }
-
-		public static float GetFloat(string theKey) { return GetFloat(theKey, 0); }
-		public static float GetFloat(string theKey, float theDefault)
-		{
-			return Entries.TryGetValue(theKey, out string aValue) && float.TryParse(aValue, NumberStyles.Float, CultureInfo.InvariantCulture, out float aResult) ? aResult : theDefault;
-		}
-		public static void SetFloat(string theKey, float theValue) { Entries[theKey] = theValue.ToString("R", CultureInfo.InvariantCulture); }
-
 		public static void Save()
 		{
 			var aLines = new List<string>();

@@ -29,12 +29,6 @@ namespace UnityEngine
 		public float xMax { get { return m_XMin + m_Width; } set { m_Width = value - m_XMin; } }
 		public float yMax { get { return m_YMin + m_Height; } set { m_Height = value - m_YMin; } }
 
-		// Min edges inside, max edges outside.
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
 		public override bool Equals(object other)
 		{
 			if (!(other is Rect)) return false;
@@ -69,13 +63,6 @@ namespace UnityEngine
 		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
-
-		// Faces count as inside.
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min, hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
 
 		public override bool Equals(object other)
 		{

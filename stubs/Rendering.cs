@@ -42,7 +42,6 @@ namespace UnityEngine
 
 		public void SetPosition(int theIndex, Vector3 thePosition) { if (theIndex >= 0 && theIndex < itsPositions.Count) itsPositions[theIndex] = thePosition; }
 		public void SetColors(Color theStart, Color theEnd) { itsStartColor = theStart; itsEndColor = theEnd; }
-		public void SetWidth(float theStart, float theEnd) { }
 	}
 
 	public sealed class MeshFilter : Component

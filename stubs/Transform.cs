@@ -38,7 +38,6 @@ namespace UnityEngine
 
 		public Transform root { get { Transform t = this; while (t.itsParent != null) t = t.itsParent; return t; } }
 		public int childCount { get { return itsChildren.Count; } }
-		public Transform GetChild(int theIndex) { return itsChildren[theIndex]; }
 		public IEnumerator GetEnumerator() { return Children.GetEnumerator(); }
 
 		public Transform Find(string thePath)

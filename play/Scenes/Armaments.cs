@@ -438,17 +438,8 @@ namespace Play
 		static T Mine<T>(string theName, float theSize, float theDrag) where T : MonoBehaviour
 		{
 			GameObject aShell = Engine.Prefab(theName);
-			Rigidbody aBody = aShell.AddComponent<Rigidbody>();
-			aBody.mass = 0.2f;
-			aBody.drag = theDrag;
-			aBody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
 			aShell.AddComponent<EnemyNavigator>();
-			ThrustMotor aMotor = aShell.AddComponent<ThrustMotor>();
-			aMotor.itsBody = Part("Body", aShell);
-			aMotor.itsBody.AddComponent<Rigidbody>().isKinematic = true;
-			aMotor.itsBody.AddComponent<MeshRenderer>();
-			aMotor.itsJets = new GameObject[0];
-			aMotor.itsExternalForceRate = 1;
+			Motor(aShell, 0.2f, theDrag);
 			LifeManager aLife = aShell.AddComponent<LifeManager>();
 			aLife.itsMaxLife = 5;
 			aLife.itsCriticalRate = 0.99f;

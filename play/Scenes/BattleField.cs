@@ -183,16 +183,7 @@ namespace Play
 			GameObject aWreck = Engine.Prefab("EnemyWreck");
 			aWreck.tag = "WreckBody";
 			aWreck.layer = ObstacleLayer;
-			Rigidbody aBody = aWreck.AddComponent<Rigidbody>();
-			aBody.drag = 2;
-			aBody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
-			ThrustMotor aMotor = aWreck.AddComponent<ThrustMotor>();
-			aMotor.itsBody = Part("Body", aWreck);
-			aMotor.itsBody.AddComponent<Rigidbody>().isKinematic = true;
-			aMotor.itsBody.AddComponent<MeshRenderer>();
-			aMotor.itsJets = new GameObject[0];
-			aMotor.itsMaxRotate = 1;
-			aMotor.itsExternalForceRate = 1;
+			Motor(aWreck, 1, 2).itsMaxRotate = 1;
 			LifeManager aLife = aWreck.AddComponent<LifeManager>();
 			aLife.itsMaxLife = 20;
 			aLife.itsCriticalRate = 0.3f;

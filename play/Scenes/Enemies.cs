@@ -109,17 +109,8 @@ namespace Play
 			GameObject aCraft = Engine.Prefab(theName);
 			aCraft.tag = theTag;
 			aCraft.layer = theLayer;
-			Rigidbody aBody = aCraft.AddComponent<Rigidbody>();
-			aBody.mass = theSize;
-			aBody.drag = 0.5f;
-			aBody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
-			ThrustMotor aMotor = aCraft.AddComponent<ThrustMotor>();
-			aMotor.itsBody = Part("Body", aCraft);
-			aMotor.itsBody.layer = theLayer;
-			aMotor.itsBody.AddComponent<Rigidbody>().isKinematic = true;
+			ThrustMotor aMotor = Motor(aCraft, theSize, 0.5f);
 			aMotor.itsBody.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = theName };
-			aMotor.itsBody.AddComponent<MeshRenderer>();
-			aMotor.itsJets = new GameObject[0];
 			aMotor.itsMaxSpeed = theSpeed;
 			aMotor.itsMaxThrust = theSpeed * 2;
 			aMotor.itsMaxRotate = theTurn;

@@ -36,6 +36,23 @@ namespace Play
 			return Thing(theName, thePosition, theParent);
 		}
 
+		/// <summary>A craft's physics: a rigidbody kept on the plane, moved by a ThrustMotor whose body is the
+		/// kinematic "Body" child that shows the hull.</summary>
+		internal static ThrustMotor Motor(GameObject theCraft, float theMass, float theDrag)
+		{
+			Rigidbody aBody = theCraft.AddComponent<Rigidbody>();
+			aBody.mass = theMass;
+			aBody.drag = theDrag;
+			aBody.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
+			ThrustMotor aMotor = theCraft.AddComponent<ThrustMotor>();
+			aMotor.itsBody = Part("Body", theCraft);
+			aMotor.itsBody.layer = theCraft.layer;
+			aMotor.itsBody.AddComponent<Rigidbody>().isKinematic = true;
+			aMotor.itsBody.AddComponent<MeshRenderer>();
+			aMotor.itsExternalForceRate = 1;
+			return aMotor;
+		}
+
 		/// <summary>A child with a legacy particle emitter; a colliding one reports the colliders its particles meet.</summary>
 		internal static ParticleEmitter Emitter(GameObject theParent, string theName, float theEnergy = 1, bool isColliding = false, bool isWorldSpace = true)
 		{

@@ -53,7 +53,6 @@ namespace Game.Tests
 			aPrefab.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
 			ThrustMotor aMotor = aPrefab.AddComponent<ThrustMotor>();
 			aMotor.itsBody = aPrefab;
-			aMotor.itsJets = new GameObject[0];
 			aMotor.itsExternalForceRate = 1;
 			LifeManager aLife = aPrefab.AddComponent<LifeManager>();
 			aLife.itsMaxLife = theLife;
