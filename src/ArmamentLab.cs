@@ -250,8 +250,4 @@ public class ArmamentLab : MonoBehaviour {
 	public virtual ArmamentStoreManager RefArmamentStoreManager() {
 		return itsArmamentStoreManager;
 	}
-
-	public virtual void ChangeGuiMatrix(Matrix4x4 theGuiMatrix) {
-		itsGuiMatrix = theGuiMatrix;
-	}
 }

@@ -63,8 +63,4 @@ public class PlayerSettingManager : MonoBehaviour {
 		UserPrefsManager.SetIntEntry("MeddlerMode", isMeddlerMode ? 1 : 0);
 		UserPrefsManager.SaveEntries();
 	}
-
-	public virtual void ChangeGuiMatrix(Matrix4x4 theGuiMatrix) {
-		itsGuiMatrix = theGuiMatrix;
-	}
 }

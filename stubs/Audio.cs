@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public float pitch = 1;
 		public bool loop;
 		public bool playOnAwake;
 		public float panLevel = 1;
@@ -34,13 +33,11 @@ namespace UnityEngine
 		public void Play() { itsStartTime = Time.time; }
 		public void Stop() { itsStartTime = -1; }
 
-		public void PlayOneShot(AudioClip theClip) { PlayOneShot(theClip, 1); }
 		public void PlayOneShot(AudioClip theClip, float theVolumeScale)
 		{
 			if (theClip != null) itsOneShotEnd = Mathf.Max(itsOneShotEnd, Time.time + theClip.length);
 		}
 
-		public static void PlayClipAtPoint(AudioClip theClip, Vector3 thePosition) { }
 		public static void PlayClipAtPoint(AudioClip theClip, Vector3 thePosition, float theVolume) { }
 	}
 }

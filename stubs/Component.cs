@@ -32,7 +32,6 @@ namespace UnityEngine
 
 		public void SendMessage(string theMethodName) { itsGameObject.SendMessage(theMethodName); }
 		public void SendMessage(string theMethodName, SendMessageOptions theOptions) { itsGameObject.SendMessage(theMethodName, theOptions); }
-		public void SendMessage(string theMethodName, object theValue) { itsGameObject.SendMessage(theMethodName, theValue); }
 		public void SendMessage(string theMethodName, object theValue, SendMessageOptions theOptions) { itsGameObject.SendMessage(theMethodName, theValue, theOptions); }
 		public void BroadcastMessage(string theMethodName, SendMessageOptions theOptions) { itsGameObject.BroadcastMessage(theMethodName, theOptions); }
 		public void BroadcastMessage(string theMethodName, object theValue, SendMessageOptions theOptions) { itsGameObject.BroadcastMessage(theMethodName, theValue, theOptions); }
@@ -52,7 +51,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator theRoutine) { return Engine.StartCoroutine(this, theRoutine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator theRoutine) { return Engine.StartCoroutine(this, theRoutine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		public static void print(object theMessage) { Debug.Log(theMessage); }
 	}

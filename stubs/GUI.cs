@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class GUIStyle
 	{
 		public string name = "";
-		public GUIStyle() { }
 		public GUIStyle(string theName) { name = theName; }
 	}
 
@@ -77,7 +76,6 @@ namespace UnityEngine
 
 		public static void Label(Rect thePosition, string theText) { Record("Label", thePosition, theText, null, null); }
 		public static void Label(Rect thePosition, string theText, GUIStyle theStyle) { Record("Label", thePosition, theText, null, null).style = theStyle; }
-		public static void Label(Rect thePosition, Texture theImage) { Record("Texture", thePosition, null, null, theImage); }
 		public static void DrawTexture(Rect thePosition, Texture theImage) { Record("Texture", thePosition, null, null, theImage); }
 
 		public static bool Button(Rect thePosition, string theText) { return Button(thePosition, theText, (GUIStyle)null); }
@@ -102,8 +100,6 @@ namespace UnityEngine
 			Record("TextField", thePosition, theText, null, null);
 			return theText;
 		}
-
-		public static void BeginGroup(Rect thePosition) { BeginGroup(thePosition, ""); }
 
 		public static void BeginGroup(Rect thePosition, string theText)
 		{

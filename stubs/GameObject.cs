@@ -11,8 +11,6 @@ namespace UnityEngine
 		string itsTag = "Untagged";
 		internal bool isPrefab;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string theName)
 		{
 			name = theName;
@@ -31,7 +29,6 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		internal IList<Component> Components { get { return itsComponents; } }
 		internal bool IsInScene { get { return !isDestroyed && !transform.root.gameObject.isPrefab; } }
 
@@ -43,7 +40,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public HingeJoint hingeJoint { get { return GetComponent<HingeJoint>(); } }
-		public GameObject gameObject { get { return this; } }
 
 		internal void Attach(Component theComponent)
 		{
@@ -56,14 +52,6 @@ namespace UnityEngine
 		internal void Detach(Component theComponent) { itsComponents.Remove(theComponent); }
 
 		internal void SetActiveQuietly(bool theValue) { isActive = theValue; }
-
-		public void SetActive(bool theValue)
-		{
-			if (isActive == theValue) return;
-			isActive = theValue;
-			Engine.Changed();
-			if (theValue) Engine.AwakeTree(this);
-		}
 
 		public Component AddComponent(Type theType)
 		{
@@ -128,8 +116,6 @@ namespace UnityEngine
 		public void SendMessage(string theMethodName) { SendMessage(theMethodName, null, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string theMethodName, SendMessageOptions theOptions) { SendMessage(theMethodName, null, theOptions); }
-
-		public void SendMessage(string theMethodName, object theValue) { SendMessage(theMethodName, theValue, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string theMethodName, object theValue, SendMessageOptions theOptions)
 		{

@@ -36,16 +36,6 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-		public override bool Equals(object theOther)
-		{
-			if (theOther == null) return IsNull(this);
-			return ReferenceEquals(this, theOther);
-		}
-
-		public override int GetHashCode() { return itsId; }
-
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
 		public static void Destroy(Object theObject) { Destroy(theObject, 0); }
 
 		public static void Destroy(Object theObject, float theDelay)

@@ -38,7 +38,6 @@ namespace UnityEngine
 		[NonSerialized] bool isEmitted;
 
 		public int particleCount { get { return itsParticles.Count; } }
-		public Particle[] particles { get { return itsParticles.ToArray(); } }
 
 		public void ClearParticles() { itsParticles.Clear(); }
 

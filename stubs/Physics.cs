@@ -12,9 +12,9 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezePositionX = 2, FreezePositionZ = 8,
+		FreezeRotationX = 16, FreezeRotationY = 32,
+		FreezeRotation = 112
 	}
 
 	public struct ContactPoint
@@ -189,8 +189,6 @@ namespace UnityEngine
 		[NonSerialized] internal Vector3 itsForce;
 		[NonSerialized] internal Vector3 itsTorque;
 
-		public void AddForce(Vector3 theForce) { AddForce(theForce, ForceMode.Force); }
-
 		public void AddForce(Vector3 theForce, ForceMode theMode)
 		{
 			switch (theMode) {
@@ -200,8 +198,6 @@ namespace UnityEngine
 			case ForceMode.VelocityChange: velocity += theForce; break;
 			}
 		}
-
-		public void AddTorque(Vector3 theTorque) { AddTorque(theTorque, ForceMode.Force); }
 
 		public void AddTorque(Vector3 theTorque, ForceMode theMode)
 		{
@@ -249,8 +245,6 @@ namespace UnityEngine
 	{
 		public float min;
 		public float max;
-		public float minBounce;
-		public float maxBounce;
 	}
 
 	/// <summary>Holds this object's body at its place relative to the connected body (or to the world).</summary>
@@ -391,9 +385,7 @@ namespace UnityEngine
 			return aHits;
 		}
 
-		public static bool Raycast(Vector3 theOrigin, Vector3 theDirection) { return Raycast(theOrigin, theDirection, Mathf.Infinity); }
 		public static bool Raycast(Vector3 theOrigin, Vector3 theDirection, float theDistance) { return Raycast(theOrigin, theDirection, out RaycastHit aHit, theDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 theOrigin, Vector3 theDirection, float theDistance, int theLayerMask) { return Raycast(theOrigin, theDirection, out RaycastHit aHit, theDistance, theLayerMask); }
 		public static bool Raycast(Vector3 theOrigin, Vector3 theDirection, out RaycastHit theHit, float theDistance) { return Raycast(theOrigin, theDirection, out theHit, theDistance, DefaultRaycastLayers); }
 
 		public static bool Raycast(Vector3 theOrigin, Vector3 theDirection, out RaycastHit theHit, float theDistance, int theLayerMask)

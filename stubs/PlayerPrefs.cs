@@ -52,7 +52,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string theKey) { return Entries.ContainsKey(theKey); }
 		public static void DeleteKey(string theKey) { Entries.Remove(theKey); }
-		public static void DeleteAll() { Entries.Clear(); }
 
 		public static string GetString(string theKey) { return GetString(theKey, ""); }
 		public static string GetString(string theKey, string theDefault) { return Entries.TryGetValue(theKey, out string aValue) ? aValue : theDefault; }

@@ -8,16 +8,10 @@ namespace UnityEngine
 		static System.Random generator = new System.Random(0);
 		static int currentSeed = 0;
 
-		public static void InitState(int seed)
-		{
-			currentSeed = seed;
-			generator = new System.Random(seed);
-		}
-
 		public static int seed
 		{
 			get { return currentSeed; }
-			set { InitState(value); }
+			set { currentSeed = value; generator = new System.Random(value); }
 		}
 
 		// From 0 to 1, both ends included.

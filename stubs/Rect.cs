@@ -28,23 +28,6 @@ namespace UnityEngine
 		public float yMin { get { return m_YMin; } set { float oldMax = yMax; m_YMin = value; m_Height = oldMax - m_YMin; } }
 		public float xMax { get { return m_XMin + m_Width; } set { m_Width = value - m_XMin; } }
 		public float yMax { get { return m_YMin + m_Height; } set { m_Height = value - m_YMin; } }
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Rect)) return false;
-			Rect o = (Rect)other;
-			return m_XMin.Equals(o.m_XMin) && m_YMin.Equals(o.m_YMin) && m_Width.Equals(o.m_Width) && m_Height.Equals(o.m_Height);
-		}
-
-		public override int GetHashCode()
-		{
-			return m_XMin.GetHashCode() ^ (m_Width.GetHashCode() << 2) ^ (m_YMin.GetHashCode() >> 2) ^ (m_Height.GetHashCode() >> 1);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-		}
 	}
 
 	public struct Bounds
@@ -59,23 +42,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Bounds)) return false;
-			Bounds o = (Bounds)other;
-			return m_Center.Equals(o.m_Center) && m_Extents.Equals(o.m_Extents);
-		}
-
-		public override int GetHashCode() { return m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
-		}
 	}
 }

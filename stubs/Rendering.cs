@@ -58,9 +58,6 @@ namespace UnityEngine
 
 	public sealed class Light : Behaviour
 	{
-		public Color color = Color.white;
-		public float intensity = 1;
-		public float range = 10;
 	}
 
 	public sealed class Animation : Behaviour

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[System.NonSerialized] Transform itsParent;
 		[System.NonSerialized] readonly List<Transform> itsChildren = new List<Transform>();
@@ -38,7 +38,6 @@ namespace UnityEngine
 
 		public Transform root { get { Transform t = this; while (t.itsParent != null) t = t.itsParent; return t; } }
 		public int childCount { get { return itsChildren.Count; } }
-		public IEnumerator GetEnumerator() { return Children.GetEnumerator(); }
 
 		public Transform Find(string thePath)
 		{
@@ -77,7 +76,6 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = FromTo(Vector3.forward, value) ; } }
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = FromTo(Vector3.up, value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = FromTo(Vector3.right, value); } }
 
 		static Quaternion FromTo(Vector3 theFrom, Vector3 theTo)
 		{
@@ -135,8 +133,6 @@ namespace UnityEngine
 			position = thePoint + aTurn * (position - thePoint);
 			rotation = aTurn * rotation;
 		}
-
-		public void LookAt(Transform theTarget) { LookAt(theTarget, Vector3.up); }
 
 		public void LookAt(Transform theTarget, Vector3 theWorldUp)
 		{

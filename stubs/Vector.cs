@@ -44,7 +44,6 @@ namespace UnityEngine
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
 		// Unity compares vectors approximately: the difference must be shorter than 1e-5.
@@ -53,20 +52,6 @@ namespace UnityEngine
 
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Vector2)) return false;
-			Vector2 v = (Vector2)other;
-			return x.Equals(v.x) && y.Equals(v.y);
-		}
-
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -101,10 +86,6 @@ namespace UnityEngine
 		}
 
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-
-		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
 		public static float Angle(Vector3 from, Vector3 to)
 		{
@@ -180,20 +161,6 @@ namespace UnityEngine
 		// Unity compares vectors approximately: the difference must be shorter than 1e-5.
 		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Vector3)) return false;
-			Vector3 v = (Vector3)other;
-			return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z);
-		}
-
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
 	}
 
 	public struct Vector4
@@ -212,22 +179,5 @@ namespace UnityEngine
 		}
 
 		public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Vector4)) return false;
-			Vector4 v = (Vector4)other;
-			return x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z) && w.Equals(v.w);
-		}
-
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-		}
 	}
 }

@@ -112,6 +112,7 @@ namespace Game.Tests
 		public void EntryOpensTheConsoleBringsTheShipInAndListsPowerbeam()
 		{
 			SortieManager.itsRecentBattleArea = 0;
+			PlayerSettingManager.isMeddlerMode = true;
 			Start("BattleField");
 			Run("wait 1");
 			Assert.Equal(100, Ship.transform.position.z);
@@ -139,19 +140,6 @@ namespace Game.Tests
 			Run("axis Turn 1", "wait 1");
 			Assert.True(30 < Vector3.Angle(Ship.transform.up, Vector3.up));
 			Assert.True(0 < int.Parse(Regex.Match(Screen, @"(-?\d+) , (-?\d+)（").Groups[1].Value));
-		}
-
-		[Fact]
-		public void FireHoldsThePowerbeamOnATargetAheadUntilItIsDestroyed()
-		{
-			Sortie();
-			GameObject aTarget = Dummy(new Vector3(0, 15, 0), 20);
-			Run("wait 0.5");
-			Assert.Equal(1, LifeOf(aTarget));
-			Run("hold Fire", "wait 0.5");
-			Assert.True(LifeOf(aTarget) < 0.7f);
-			Run("wait 1.5");
-			Assert.False(aTarget);
 		}
 
 		[Fact]

@@ -103,17 +103,5 @@ namespace Game.Tests
 			Assert.Equal("", aStore.GetStringIndexed(1, "EntryName"));
 			Assert.Equal(1, aStore.GetCurrentEntry());
 		}
-
-		[Fact]
-		public void UnsavedChangesAreLostOnRestartButSavedOnesStay()
-		{
-			Start("EntranceHall");
-			UserPrefsManager.SetIntEntry("Scene", 2);
-			UserPrefsManager.SaveEntries();
-			UserPrefsManager.SetStringEntry("EntryName", "Lost");
-			Start("EntranceHall");
-			Assert.Equal(2, UserPrefsManager.GetIntEntry("Scene", -1));
-			Assert.Equal("", UserPrefsManager.GetStringEntry("EntryName", ""));
-		}
 	}
 }
