@@ -54,24 +54,28 @@ namespace UnityEngine
 		public static void Type(string theText) { itsTyped = theText; }
 
 		/// <summary>The text the last frame drew, a line a row: labels as they are, buttons in brackets,
-		/// text fields in braces; elements drawn one after another on the same row share a line.</summary>
+		/// text fields in braces; elements on the same row share its line, left to right, whenever drawn.</summary>
 		public static string Text()
 		{
-			var aBuilder = new StringBuilder();
-			float aRow = float.NaN;
+			var aRows = new List<List<GUIRecord>>();
 			foreach (GUIRecord aRecord in Records) {
-				string aText = aRecord.text;
-				if (aRecord.kind == "Button") aText = string.IsNullOrEmpty(aText) ? null : "[" + aText + "]";
-				else if (aRecord.kind == "TextField") aText = "{" + aText + "}";
-				else if (aRecord.kind != "Label" || string.IsNullOrEmpty(aText)) aText = null;
-				if (aText == null) continue;
-				if (Mathf.Abs(aRecord.rect.y - aRow) < 0.5f) aBuilder.Append(" ");
-				else if (aBuilder.Length > 0) aBuilder.Append("\n");
-				aBuilder.Append(aText);
-				aRow = aRecord.rect.y;
+				if (Shown(aRecord) == null) continue;
+				List<GUIRecord> aRow = aRows.Find(r => Mathf.Abs(aRecord.rect.y - r[0].rect.y) < 0.5f);
+				if (aRow == null) aRows.Add(aRow = new List<GUIRecord>());
+				int anAfter = aRow.FindIndex(r => aRecord.rect.x < r.rect.x);
+				aRow.Insert(anAfter < 0 ? aRow.Count : anAfter, aRecord);
 			}
-			if (aBuilder.Length > 0) aBuilder.Append("\n");
+			var aBuilder = new StringBuilder();
+			foreach (List<GUIRecord> aRow in aRows) aBuilder.Append(string.Join(" ", aRow.ConvertAll(Shown))).Append("\n");
 			return aBuilder.ToString();
+		}
+
+		static string Shown(GUIRecord theRecord)
+		{
+			string aText = theRecord.text;
+			if (theRecord.kind == "Button") return string.IsNullOrEmpty(aText) ? null : "[" + aText + "]";
+			if (theRecord.kind == "TextField") return "{" + aText + "}";
+			return theRecord.kind != "Label" || string.IsNullOrEmpty(aText) ? null : aText;
 		}
 
 		public static void Label(Rect thePosition, string theText) { Record("Label", thePosition, theText, null, null); }

@@ -99,7 +99,15 @@ namespace Play
 
 			EnemyCatalogueManager aCatalogue = aConsole.AddComponent<EnemyCatalogueManager>();
 			aCatalogue.itsArmamentStore = aStore;
-			for (int i = 0; i < aCatalogue.itsCatalogueTexts.Length; i++) aCatalogue.itsCatalogueTexts[i] = Art.TextOrNull("Catalogue/" + i + ".txt");
+			for (int i = 0; i < aCatalogue.itsCatalogueTexts.Length; i++) {
+				aCatalogue.itsCatalogueTexts[i] = Art.TextOrNull("Catalogue/" + i + ".txt");
+				// The enemy's model shown beside its page: a blank placeholder.
+				if (aCatalogue.itsCatalogueTexts[i]) {
+					aCatalogue.itsCatalogueModels[i] = Engine.Prefab("CatalogueModel" + i);
+					aCatalogue.itsCatalogueModels[i].AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "Enemy" + i };
+					aCatalogue.itsCatalogueModels[i].AddComponent<MeshRenderer>();
+				}
+			}
 			aCatalogue.itsCatalogueStyle = Art.Style("Catalogue");
 			aCatalogue.itsPageStyle = aMail.itsPageStyle;
 			aCatalogue.itsPageButtonStyle = aMail.itsPageButtonStyle;
@@ -114,6 +122,7 @@ namespace Play
 			ArmamentLab aLab = aConsole.AddComponent<ArmamentLab>();
 			aLab.itsArmamentStore = aStore;
 			GameObject aDummy = Engine.Prefab("DummyModel");
+			aDummy.AddComponent<MeshFilter>();
 			aDummy.AddComponent<MeshRenderer>();
 			aDummy.AddComponent<DummyModelController>();
 			aLab.itsDummyModel = aDummy;

@@ -26,7 +26,7 @@ namespace Game.Tests
 			Assert.Contains("2 : Firepellet_2", Screen);
 			Assert.Contains("9 : Deflector", Screen);
 			Run("press Select2");
-			Assert.Equal("2 : Firepellet_2", Selected);
+			Assert.Contains("> 2 : Firepellet_2", Screen);
 		}
 
 		[Fact]

@@ -94,14 +94,6 @@ namespace Game.Tests
 
 		protected static float LifeOf(GameObject theCraft) { return theCraft ? theCraft.GetComponent<LifeManager>().GetLifeRate() : 0; }
 
-		/// <summary>The armament list's row at the cursor.</summary>
-		protected static string Selected {
-			get {
-				GUIRecord aCursor = GUI.Records.Last(r => r.text == ">");
-				return GUI.Records.First(r => r.text != ">" && 600 < r.rect.x && Mathf.Abs(r.rect.y - aCursor.rect.y) < 0.5f).text;
-			}
-		}
-
 		/// <summary>The life rate the monitor shows.</summary>
 		protected static float MonitorLife { get { return float.Parse(Regex.Match(Screen, @"^(\d\.\d\d)$", RegexOptions.Multiline).Value); } }
 	}
@@ -121,7 +113,7 @@ namespace Game.Tests
 			Assert.Equal(0, Ship.transform.position.z);
 			Assert.Contains("Exercise Field", Screen);
 			Assert.Contains("Ready", Screen);
-			Assert.Equal("0 : Powerbeam_1", Selected);
+			Assert.Contains("> 0 : Powerbeam_1", Screen);
 			Assert.Contains("左右の矢印キーで旋回します。", Screen);
 			Run("wait 10");
 			Assert.DoesNotContain("左右の矢印キーで旋回します。", Screen);
@@ -278,9 +270,9 @@ namespace Game.Tests
 			Assert.DoesNotContain("2 :", Screen);
 			Assert.DoesNotContain("3 :", Screen);
 			Run("press Select3");
-			Assert.Equal("0 : Powerbeam_1", Selected);
+			Assert.Contains("> 0 : Powerbeam_1", Screen);
 			Run("press Select4");
-			Assert.Equal("4 : Shieldorb_0", Selected);
+			Assert.Contains("> 4 : Shieldorb_0", Screen);
 		}
 	}
 }

@@ -91,7 +91,8 @@ namespace Game.Tests
 		public void WrecksBroughtHomeRaiseLevelsUnlockArmamentsAndFillTheCatalogue()
 		{
 			Start("EntranceHall");
-			UserPrefsManager.SetIntTable("01C00", new[] { 30, 30, 30, 30, 30, 12, 0, 0, 0, 0 });
+			UserPrefsManager.SetIntTable("01C00", new[] { 30, 30, 30, 30, 30, 12, 89, 0, 0, 0 });
+			UserPrefsManager.SetIntTable("04A89", new[] { 0, 4, 0 });
 			UserPrefsManager.SaveEntries();
 			OpenTerminal();
 			Assert.Null(UserPrefsManager.GetIntTable("01C00"));
@@ -99,14 +100,21 @@ namespace Game.Tests
 			Assert.Equal(new[] { 1, 5, 1 }, UserPrefsManager.GetIntTable("04A30"));
 			Run("click enemies", "click +1");
 			Assert.Contains("残骸回収：5", Screen);
+			Assert.True(GameObject.Find("CatalogueModel30(Clone)"));
 			Run("click close", "click equipments", "click slot 1", "click Firepellet");
+			Assert.False(GameObject.Find("CatalogueModel30(Clone)"));
 			Assert.Contains("Firepellet_1", Screen);
 			Assert.Equal(1, UserPrefsManager.GetIntTable("01B00")[0]);
 			Run("click slot 2", "click Firepellet");
 			Assert.Equal(new[] { 0, 1, 0 }, UserPrefsManager.GetIntTable("01B00")[0..3]);
 			Run("click empty", "click slot 1", "click Firepellet");
 			Assert.Equal(new[] { 1, 0, 0 }, UserPrefsManager.GetIntTable("01B00")[0..3]);
+			// Balsamshot sprays from the meshes of what it sits on, here the lab's dummy.
+			Run("click slot 2", "click Balsamshot", "wait 1.5");
+			Assert.Contains("Balsamshot_1", Screen);
 			Run("click close", "click mails");
+			Assert.Contains("新しい装備「Balsamshot」", Screen);
+			Run("click -1");
 			Assert.Contains("新しい装備「Firepellet」", Screen);
 			Run("click close", "click close", "wait 1", "press Fire", "wait 8");
 			Assert.Contains("1 : Firepellet_1", Screen);
@@ -122,10 +130,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheElderTellsOneTipATalkThenGoesToBedThroughTheLockedDoor()
+		public void TheElderTellsOneTipATalkUntilTheSessionsTipsRunOutThenGoesToBedThroughTheLockedDoor()
 		{
 			Start("EntranceHall");
 			UserPrefsManager.SetIntTable("05A06", new[] { 2, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+			UserPrefsManager.SetIntTable("05A99", new[] { 1, 1 });
 			UserPrefsManager.SaveEntries();
 			Open();
 			WalkTo(2, 0, -1);
@@ -136,12 +145,17 @@ namespace Game.Tests
 			Assert.Contains("まだ作業には出られておらぬのですな。", Screen);
 			Bump(2);
 			Run("wait 2.5");
-			Assert.Contains("零番の演習場は、腕慣らしの場所ですな。", Screen);
-			Assert.Equal(new[] { 1, 1 }, UserPrefsManager.GetIntTable("05A99"));
+			Assert.Contains("装備は情報端末で付け替えられますぞ。", Screen);
 			Bump(2);
-			Run("wait 12");
-			Assert.Contains("今日はもう休むとします。", Output.ToString());
-			Assert.Contains("おやすみ。", Output.ToString());
+			Run("wait 2.5");
+			Assert.Contains("広間の祠の周りを何度も回ると、運が良くなると聞きますな。", Screen);
+			Assert.DoesNotContain("今日はもう休むとします。", Output.ToString());
+			Assert.Equal(new[] { 2, 5 }, UserPrefsManager.GetIntTable("05A99"));
+			Bump(2);
+			Run("wait 3");
+			Assert.Contains("今日はもう休むとします。", Screen);
+			Assert.Contains("おやすみ。", Screen);
+			Run("wait 9");
 			Assert.Equal(-100, GameObject.Find("Elder").transform.position.y);
 		}
 
