@@ -253,6 +253,11 @@ namespace Play
 			Sprite(Thing("FieldDoorR", Vector3.zero, aSlidingDoor));
 			Sprite(Thing("FieldDoorL", Vector3.zero, aSlidingDoor));
 
+			GameObject aSideDoor = Thing("SideDoor", new Vector3(20, 0, -8));
+			aSideDoor.AddComponent<AudioSource>();
+			aSideDoor.AddComponent<FieldSideDoorAction>();
+			foreach (string aPanel in new[] { "FieldDoorR1", "FieldDoorR2", "FieldDoorL1", "FieldDoorL2" }) Sprite(Thing(aPanel, Vector3.zero, aSideDoor));
+
 			GameObject aPlacard = Thing("Placard", new Vector3(2, 0, 0));
 			aPlacard.AddComponent<AudioSource>();
 			aPlacard.AddComponent<FieldPlacardAction>().itsPlacardPicture = Art.Picture("Placard", 256, 128);
@@ -287,13 +292,18 @@ namespace Play
 			theWall.AddComponent<FieldCollisionAction>().itsType = theType;
 		}
 
-		/// <summary>The hall's four walls: x from -10 to 66, z from -32 to 7.</summary>
+		/// <summary>The hall's four walls (x from -10 to 66, z from -32 to 7) and a pillar.</summary>
 		static void Walls()
 		{
 			Wall(Thing("WallNorth", new Vector3(28, 0, 8)), new Vector3(79, 2, 1));
 			Wall(Thing("WallSouth", new Vector3(28, 0, -33)), new Vector3(79, 2, 1));
 			Wall(Thing("WallWest", new Vector3(-11, 0, -12.5f)), new Vector3(1, 2, 42));
 			Wall(Thing("WallEast", new Vector3(67, 0, -12.5f)), new Vector3(1, 2, 42));
+			// A pillar of four cells whose corners are cut: walking into one slides round it.
+			Wall(Thing("PillarNE", new Vector3(21, 0, -11)), Vector3.one, 2);
+			Wall(Thing("PillarSE", new Vector3(21, 0, -12)), Vector3.one, 3);
+			Wall(Thing("PillarSW", new Vector3(20, 0, -12)), Vector3.one, 4);
+			Wall(Thing("PillarNW", new Vector3(20, 0, -11)), Vector3.one, 5);
 		}
 	}
 }

@@ -57,6 +57,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheSideDoorOpensAsThePlayerPassesAndThePillarsCutCornersSlideHimRound()
+		{
+			Open();
+			WalkTo(2, 0, -1);
+			WalkTo(1, 20, -1);
+			Vector2 aClosed = GameObject.Find("SideDoor/FieldDoorR1").GetComponent<MeshFilter>().mesh.uv[0];
+			WalkTo(2, 20, -8);
+			Assert.NotEqual(aClosed, GameObject.Find("SideDoor/FieldDoorR1").GetComponent<MeshFilter>().mesh.uv[0]);
+			WalkTo(2, 19, -11);
+			WalkTo(2, 19, -12);
+			WalkTo(1, 20, -13);
+		}
+
+		[Fact]
 		public void WalkingIntoAPersonOpensTheLogUntilTheTalkEndsAndSavesItThenWalkingAwayTurnsThemBack()
 		{
 			Open();
