@@ -452,7 +452,7 @@ namespace UnityEngine
 					Vector3 aNormal = (a.transform.position - b.transform.position).normalized;
 					if (aNormal == Vector3.zero) aNormal = Vector3.up;
 					if (!itsTouching.Contains(aKey)) Report(a, b, aBodyA, aBodyB, aPointOnB, aNormal);
-					Part(aBodyA, aBodyB, isMovingA, isMovingB, aNormal);
+					Part(Held(aBodyA), Held(aBodyB), isMovingA, isMovingB, aNormal);
 				}
 			}
 			itsTouching = aTouching;
@@ -471,6 +471,13 @@ namespace UnityEngine
 		{
 			Engine.Deliver(theCollider.gameObject, "OnCollisionEnter", theCollision);
 			if (theBody && theBody.gameObject != theCollider.gameObject) Engine.Deliver(theBody.gameObject, "OnCollisionEnter", theCollision);
+		}
+
+		/// <summary>The body a push on theBody moves: the one a joint holds it to, else itself.</summary>
+		static Rigidbody Held(Rigidbody theBody)
+		{
+			Joint aJoint = theBody ? theBody.GetComponent<Joint>() : null;
+			return aJoint && aJoint.connectedBody ? aJoint.connectedBody : theBody;
 		}
 
 		/// <summary>Stops the bodies closing in on each other along the contact normal.</summary>

@@ -445,9 +445,7 @@ namespace Play
 			aLife.itsCriticalRate = 0.99f;
 			aLife.itsExplosion = Effect(theName + "Explosion");
 			aLife.isImpactMessage = true;
-			GameObject aHull = Part("Hull", aShell);
-			aHull.AddComponent<SphereCollider>().radius = theSize;
-			Armour(aHull.AddComponent<DamageDetector>(), 1, 0, 0).isMainBody = true;
+			Armour(Hull(aShell, theSize).AddComponent<DamageDetector>(), 1, 0, 0).isMainBody = true;
 			return aShell.AddComponent<T>();
 		}
 

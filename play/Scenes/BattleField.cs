@@ -47,8 +47,8 @@ namespace Play
 		/// that leans on a spring hinge, two jets, life 100 that repairs 1 a second from a store of 50 and turns
 		/// critical below 30, the controls, the armaments of its slots, the wreck catcher, its luck, the hum
 		/// it makes on the field (BuzzSoundController: within 59 of the monitor), the portals, and a hull of
-		/// radius 1 with wings, both round the centre so the wreck drop's ray down is clear; each hit loses
-		/// 0.2 (a bump 5) and counts whole.</summary>
+		/// radius 1 with wings under it, both round the centre so the wreck drop's ray down is clear; each hit
+		/// loses 0.2 (a bump 5) and counts whole.</summary>
 		static GameObject PlayerShip(GameObject theConsole, GameObject theStore, GameObject theWreck)
 		{
 			GameObject aShip = Thing("Player", new Vector3(0, 0, 100));
@@ -110,9 +110,8 @@ namespace Play
 			Thing("EntryPortal", Vector3.zero, aShip).AddComponent<EntryPortalController>().itsEffect = Effect("EntryPortalEffect");
 			Thing("ReturnPortal", Vector3.zero, aShip).AddComponent<ReturnPortalController>().itsEffect = Effect("ReturnPortalEffect");
 			GameObject anImpact = Effect("HullImpact");
-			GameObject aHull = Thing("Hull", Vector3.zero, aShip);
-			aHull.AddComponent<SphereCollider>().radius = 1;
-			GameObject aWings = Thing("Wings", Vector3.zero, aShip);
+			GameObject aHull = Hull(aShip, 1);
+			GameObject aWings = Thing("Wings", Vector3.zero, aHull);
 			aWings.AddComponent<BoxCollider>().size = new Vector3(2.6f, 0.8f, 1);
 			foreach (GameObject aPart in new[] { aHull, aWings }) {
 				aPart.layer = PlayerLayer;
@@ -191,10 +190,7 @@ namespace Play
 			EnemyWreckController aController = aWreck.AddComponent<EnemyWreckController>();
 			aController.itsPickupEffect = Effect("WreckPickup");
 			aController.itsRetrieverEffect = Effect("WreckRetrieve");
-			GameObject aHull = Part("Hull", aWreck);
-			aHull.layer = ObstacleLayer;
-			aHull.AddComponent<SphereCollider>().radius = 0.8f;
-			Armour(aHull.AddComponent<DamageDetector>(), 1, 0.5f).isMainBody = true;
+			Armour(Hull(aWreck, 0.8f).AddComponent<DamageDetector>(), 1, 0.5f).isMainBody = true;
 			return aWreck;
 		}
 	}

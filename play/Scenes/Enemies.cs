@@ -122,10 +122,7 @@ namespace Play
 				aLife.itsCriticalRate = 0.3f;
 				aLife.itsExplosion = Echoed(Effect(theSize < 2 ? "ExplosionS" : "ExplosionL"));
 			}
-			GameObject aHull = Part("Hull", aCraft);
-			aHull.layer = theLayer;
-			aHull.AddComponent<SphereCollider>().radius = theSize;
-			DamageDetector aDetector = aHull.AddComponent<DamageDetector>();
+			DamageDetector aDetector = Hull(aCraft, theSize).AddComponent<DamageDetector>();
 			aDetector.isMainBody = true;
 			aDetector.itsImpactDefenceA = aDetector.itsBlastDefenceA = aDetector.itsRadiusDefenceA = theArmour;
 			aDetector.itsImpactDefenceB = 1;
@@ -217,10 +214,12 @@ namespace Play
 			return theCraft;
 		}
 
-		/// <summary>The wreck collector: WreckCatcherE beside its hull.</summary>
+		/// <summary>The wreck collector: WreckCatcherE beside its hull, and the catcher a wreck hands itself to
+		/// within 1.5 of its centre: a trigger at the front of the hull (which keeps a wreck 2.3 off its own).</summary>
 		static T Collector<T>(T theEnemy) where T : EnemyMainController
 		{
 			theEnemy.gameObject.AddComponent<WreckCatcherE>();
+			Part("WreckCatcher", theEnemy.gameObject, new Vector3(0, 1, 0)).AddComponent<SphereCollider>().isTrigger = true;
 			return theEnemy;
 		}
 

@@ -53,6 +53,18 @@ namespace Play
 			return aMotor;
 		}
 
+		/// <summary>A craft's hull: a ball of theRadius on a rigidbody of its own held to the craft's, as a collision
+		/// names the rigidbody's object and the game looks for the hull's DamageDetector there (ArmourorbDamage).</summary>
+		internal static GameObject Hull(GameObject theCraft, float theRadius)
+		{
+			GameObject aHull = Part("Hull", theCraft);
+			aHull.layer = theCraft.layer;
+			aHull.AddComponent<SphereCollider>().radius = theRadius;
+			aHull.AddComponent<Rigidbody>().mass = theCraft.rigidbody.mass;
+			aHull.AddComponent<FixedJoint>().connectedBody = theCraft.rigidbody;
+			return aHull;
+		}
+
 		/// <summary>A child with a legacy particle emitter; a colliding one reports the colliders its particles meet.</summary>
 		internal static ParticleEmitter Emitter(GameObject theParent, string theName, float theEnergy = 1, bool isColliding = false, bool isWorldSpace = true)
 		{

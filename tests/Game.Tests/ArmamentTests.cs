@@ -57,7 +57,7 @@ namespace Game.Tests
 		public void ShieldOrbsTakeTheHitsMeantForTheShipAndTheDeflectorPushesAside()
 		{
 			Level(63, 1);
-			Level(21, 1);
+			Level(21, 5);
 			Sortie(0, 63, 21, 9);
 			Run("press Select1", "press Fire");
 			Assert.True(Fitted("Shieldorb").GetStatus());
@@ -68,13 +68,16 @@ namespace Game.Tests
 			Object.Destroy(aGunner);
 			Run("press Fire", "press Select2", "press Fire");
 			Assert.Equal("ArmourorbBody(Clone)", Orbs(Ship).Single().name);
-			Dummy(new Vector3(0, 12, 0), 1000, 180, 26);
+			GameObject aRammed = Dummy(new Vector3(0, 12, 0), 1000, 180, 26);
 			Run("wait 1");
 			Assert.Equal(1, Life.GetLifeRate());
-			Assert.True(LifeOf(Orbs(Ship).Single()) < 0.9f);
+			Assert.True(LifeOf(Orbs(Ship).Single()) < 0.95f);
 			GameObject aPushed = Dummy(new Vector3(0, -4, 0));
 			Run("press Select3", "press Fire", "wait 0.5");
 			Assert.True(0.5f < Mathf.Abs(aPushed.transform.position.x));
+			// Rammed, it takes the Armourorb's thorn (5 x level 5) on top of the bump.
+			Run("axis Thrust 1", "wait 1");
+			Assert.True(LifeOf(aRammed) < 0.975f);
 		}
 
 		[Fact]

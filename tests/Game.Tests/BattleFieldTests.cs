@@ -43,8 +43,9 @@ namespace Game.Tests
 			get { return Ship.GetComponent<ArmamentManager>().itsArmamentStore.GetComponent<ArmamentStoreManager>().itsArmaments; }
 		}
 
-		/// <summary>An enemy-side craft at thePosition facing theAngle degrees (0 is +y): radius 1, no armour,
-		/// theLife, a blip; it watches the ship, and fires armament theArmamentId of the store when given one.</summary>
+		/// <summary>An enemy-side craft at thePosition facing theAngle degrees (0 is +y): radius 1 (a hull on a
+		/// rigidbody held to the craft, as the scenes' hulls), no armour, theLife, a blip; it watches the ship,
+		/// and fires armament theArmamentId of the store when given one.</summary>
 		protected static GameObject Dummy(Vector3 thePosition, float theLife = 1000, float theAngle = 0, int theArmamentId = 0)
 		{
 			GameObject aPrefab = Engine.Prefab("Dummy");
@@ -62,6 +63,8 @@ namespace Game.Tests
 			aHull.transform.parent = aPrefab.transform;
 			aHull.layer = 13;
 			aHull.AddComponent<SphereCollider>().radius = 1;
+			aHull.AddComponent<Rigidbody>();
+			aHull.AddComponent<FixedJoint>().connectedBody = aPrefab.rigidbody;
 			DamageDetector aDetector = aHull.AddComponent<DamageDetector>();
 			aDetector.isMainBody = true;
 			aDetector.itsImpactDefenceA = aDetector.itsBlastDefenceA = aDetector.itsRadiusDefenceA = 1;
