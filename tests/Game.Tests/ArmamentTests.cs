@@ -68,16 +68,19 @@ namespace Game.Tests
 			Object.Destroy(aGunner);
 			Run("press Fire", "press Select2", "press Fire");
 			Assert.Equal("ArmourorbBody(Clone)", Orbs(Ship).Single().name);
-			GameObject aRammed = Dummy(new Vector3(0, 12, 0), 1000, 180, 26);
+			aGunner = Dummy(new Vector3(0, 12, 0), 1000, 180, 26);
 			Run("wait 1");
 			Assert.Equal(1, Life.GetLifeRate());
 			Assert.True(LifeOf(Orbs(Ship).Single()) < 0.95f);
 			GameObject aPushed = Dummy(new Vector3(0, -4, 0));
 			Run("press Select3", "press Fire", "wait 0.5");
 			Assert.True(0.5f < Mathf.Abs(aPushed.transform.position.x));
-			// Rammed, it takes the Armourorb's thorn (5 x level 5) on top of the bump.
-			Run("axis Thrust 1", "wait 1");
-			Assert.True(LifeOf(aRammed) < 0.975f);
+			Object.Destroy(aGunner);
+			// A monument of the field (life 500, armour 2) rammed takes the thorn (5 x level 5, halved) on top of the bump.
+			EnemyFieldManager aField = GameObject.Find("EnemyFieldManager").GetComponent<EnemyFieldManager>();
+			GameObject aRammed = (GameObject)Object.Instantiate(aField.itsObstacles[4], new Vector3(0, 14, 0), Quaternion.identity);
+			Run("wait 0.5", "axis Thrust 1", "wait 1.5");
+			Assert.True(LifeOf(aRammed) < 0.97f);
 		}
 
 		[Fact]
