@@ -54,7 +54,7 @@ namespace UnityEngine
 		public static void Type(string theText) { itsTyped = theText; }
 
 		/// <summary>The text the last frame drew, a line a row: labels as they are, buttons in brackets,
-		/// text fields in braces; elements on the same row share its line, left to right, whenever drawn.</summary>
+		/// text fields in braces; rows top to bottom, and elements on the same row share its line, left to right.</summary>
 		public static string Text()
 		{
 			var aRows = new List<List<GUIRecord>>();
@@ -65,6 +65,7 @@ namespace UnityEngine
 				int anAfter = aRow.FindIndex(r => aRecord.rect.x < r.rect.x);
 				aRow.Insert(anAfter < 0 ? aRow.Count : anAfter, aRecord);
 			}
+			aRows.Sort((a, b) => a[0].rect.y.CompareTo(b[0].rect.y));
 			var aBuilder = new StringBuilder();
 			foreach (List<GUIRecord> aRow in aRows) aBuilder.Append(string.Join(" ", aRow.ConvertAll(Shown))).Append("\n");
 			return aBuilder.ToString();
