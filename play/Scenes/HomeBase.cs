@@ -102,11 +102,10 @@ namespace Play
 			for (int i = 0; i < aCatalogue.itsCatalogueTexts.Length; i++) {
 				aCatalogue.itsCatalogueTexts[i] = Art.TextOrNull("Catalogue/" + i + ".txt");
 				// The enemy's model shown beside its page: a blank placeholder.
-				if (aCatalogue.itsCatalogueTexts[i]) {
-					aCatalogue.itsCatalogueModels[i] = Engine.Prefab("CatalogueModel" + i);
-					aCatalogue.itsCatalogueModels[i].AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "Enemy" + i };
-					aCatalogue.itsCatalogueModels[i].AddComponent<MeshRenderer>();
-				}
+				if (!aCatalogue.itsCatalogueTexts[i]) continue;
+				GameObject aModel = aCatalogue.itsCatalogueModels[i] = Engine.Prefab("CatalogueModel" + i);
+				aModel.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "Enemy" + i };
+				aModel.AddComponent<MeshRenderer>();
 			}
 			aCatalogue.itsCatalogueStyle = Art.Style("Catalogue");
 			aCatalogue.itsPageStyle = aMail.itsPageStyle;

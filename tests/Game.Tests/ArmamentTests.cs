@@ -77,8 +77,7 @@ namespace Game.Tests
 			Assert.True(0.5f < Mathf.Abs(aPushed.transform.position.x));
 			Object.Destroy(aGunner);
 			// A monument of the field (life 500, armour 2) rammed takes the thorn (5 x level 5, halved) on top of the bump.
-			EnemyFieldManager aField = GameObject.Find("EnemyFieldManager").GetComponent<EnemyFieldManager>();
-			GameObject aRammed = (GameObject)Object.Instantiate(aField.itsObstacles[4], new Vector3(0, 14, 0), Quaternion.identity);
+			GameObject aRammed = (GameObject)Object.Instantiate(Field.itsObstacles[4], new Vector3(0, 14, 0), Quaternion.identity);
 			Run("wait 0.5", "axis Thrust 1", "wait 1.5");
 			Assert.True(LifeOf(aRammed) < 0.97f);
 		}

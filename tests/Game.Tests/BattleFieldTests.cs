@@ -37,6 +37,7 @@ namespace Game.Tests
 		}
 
 		protected static GameObject Ship { get { return GameObject.Find("Player"); } }
+		protected static EnemyFieldManager Field { get { return GameObject.Find("EnemyFieldManager").GetComponent<EnemyFieldManager>(); } }
 		protected static LifeManager Life { get { return Ship.GetComponent<LifeManager>(); } }
 		protected static DamageDetector Hull { get { return Ship.transform.Find("Hull").GetComponent<DamageDetector>(); } }
 		protected static GameObject[] Store {

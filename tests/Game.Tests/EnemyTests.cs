@@ -7,20 +7,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class EnemyTests : GameTest
+	public class EnemyTests : BattleTest
 	{
-		/// <summary>Sorties into theArea as the home base leaves the save, and waits until the ship is in the
-		/// field at the centre, facing +y.</summary>
-		void Sortie(int theArea)
-		{
-			SortieManager.itsRecentBattleArea = theArea;
-			UserPrefsManager.SetIntTable("00A01", new[] { 0, 0, theArea });
-			UserPrefsManager.SetStringEntry("00C00", "2");
-			UserPrefsManager.SaveEntries();
-			Start("BattleField");
-			Run("wait 4");
-		}
-
 		/// <summary>From the home base: walks into the A26 chamber, chooses the area by its key and sorties.</summary>
 		void SortieFromHome(int theArea)
 		{
@@ -29,9 +17,6 @@ namespace Game.Tests
 			Run("axis Thrust 0", "wait 0.6", "press Select" + theArea, "press Fire", "wait 5", "wait 4");
 		}
 
-		static GameObject Ship { get { return GameObject.Find("Player"); } }
-		static EnemyFieldManager Field { get { return GameObject.Find("EnemyFieldManager").GetComponent<EnemyFieldManager>(); } }
-		static float Life(GameObject theCraft) { return theCraft.GetComponent<LifeManager>().GetLifeRate(); }
 
 		/// <summary>How many enemies, obstacles and wrecks of that name are on the field.</summary>
 		static int Count(string theName)
@@ -84,7 +69,7 @@ namespace Game.Tests
 			Run("wait 3");
 			Assert.InRange(aSentry.GetDistance(), 10, 14);
 			Assert.True(anEnemy.GetComponentsInChildren<ArmamentAction>()[0].GetStatus());
-			Assert.True(Life(Ship) < 0.8f);
+			Assert.True(LifeOf(Ship) < 0.8f);
 		}
 
 		[Fact]
@@ -94,7 +79,7 @@ namespace Game.Tests
 			Field.itsEnemies[1].GetComponent<EnemyMainController>().itsWreckReleaseRate = 1;
 			GameObject anEnemy = Deploy(1, 0, 20);
 			Run("hold Fire", "wait 1");
-			Assert.True(Life(anEnemy) < 0.8f);
+			Assert.True(LifeOf(anEnemy) < 0.8f);
 			Run("wait 2");
 			Assert.False(anEnemy);
 			Assert.True(GameObject.Find("ExplosionS(Clone)"));
@@ -120,7 +105,7 @@ namespace Game.Tests
 			Run("wait 1");
 			GameObject[] aGuns = GameObject.FindGameObjectsWithTag("EnemyBody").Where(o => o.name == "EnemyX74bPrefab(Clone)").ToArray();
 			Assert.Equal(2, aGuns.Length);
-			Assert.All(aGuns, g => Assert.True(!g.transform.parent && Life(g) < 0.3f));
+			Assert.All(aGuns, g => Assert.True(!g.transform.parent && LifeOf(g) < 0.3f));
 			GameObject aCarrier = Deploy(19, 0, 40);
 			GameObject[] aBombers = GameObject.FindGameObjectsWithTag("EnemyBody").Where(o => o.name == "EnemyM19bPrefab(Clone)").ToArray();
 			Assert.Equal(6, aBombers.Count(b => b.transform.parent == aCarrier.transform));
@@ -128,7 +113,7 @@ namespace Game.Tests
 			Assert.All(aBombers, b => Assert.Null(b.transform.parent));
 			Run("wait 2.5");
 			Assert.True(aBombers.Count(b => b) < 6);
-			Assert.True(Life(Ship) < 0.9f);
+			Assert.True(LifeOf(Ship) < 0.9f);
 
 			Sortie(0);
 			GameObject aBomb = Deploy(99, 0, 20);
