@@ -14,9 +14,6 @@ public class EnemyNavigator : MonoBehaviour {
 	// Wandering holds a random turn until itsWanderTime.
 	private float itsWanderRotate;
 	private float itsWanderTime;
-	// A flyby goes straight on from the close pass until the target is left behind.
-	private bool isPassing;
-	private int itsFlybyFrame;
 
 	public virtual void Awake() {
 		itsTransform = transform;
@@ -26,8 +23,6 @@ public class EnemyNavigator : MonoBehaviour {
 		itsProwlRange = -1;
 		itsWanderRotate = 0;
 		itsWanderTime = 0;
-		isPassing = false;
-		itsFlybyFrame = -1;
 	}
 
 	public virtual void SetupComponents(ThrustMotor theThrustMotor, EnemyGunner theGunner) {
@@ -44,6 +39,8 @@ public class EnemyNavigator : MonoBehaviour {
 		float myDistance;
 		float myError;
 		float myBearing;
+		Vector2 myDirection;
+		Vector2 myVelocity;
 
 		switch(theMode) {
 		case (int)EnemyNavigatorMode.SHOOTING1:
@@ -64,13 +61,14 @@ public class EnemyNavigator : MonoBehaviour {
 			GoFree();
 			break;
 		case (int)EnemyNavigatorMode.FLYBY:
-			// A run not continued from the last frame starts by aiming again.
-			if(itsFlybyFrame < Time.frameCount - 1) isPassing = false;
-			itsFlybyFrame = Time.frameCount;
-			if(theTargetDistance < 10) isPassing = true;
-			else if(40 < theTargetDistance || 60 > Mathf.Abs(theTargetAngle)) isPassing = false;
-			if(isPassing) Steer(0, 1);
-			else Steer(theTargetAngle, Mathf.Clamp01(Mathf.Cos(theTargetAngle * Mathf.Deg2Rad)));
+			if(!itsThrustMotor) break;
+			// Runs at the target once facing it, aimed off against two seconds of its own drift across
+			// the line to the target, so that a craft sliding sideways does not circle it.
+			myDirection = new Vector2(Mathf.Sin(theTargetAngle * Mathf.Deg2Rad), Mathf.Cos(theTargetAngle * Mathf.Deg2Rad));
+			myVelocity = itsTransform.InverseTransformDirection(itsThrustMotor.rigidbody.velocity);
+			myDirection = myDirection * theTargetDistance - (myVelocity - myDirection * Vector2.Dot(myVelocity, myDirection)) * 2;
+			myBearing = Vector2.Angle(myDirection, Vector2.up) * Mathf.Sign(myDirection.x);
+			Steer(myBearing, Mathf.Clamp01(Mathf.Cos(myBearing * Mathf.Deg2Rad)));
 			break;
 		case (int)EnemyNavigatorMode.DISTANCE:
 			// The gun's range, or 25 for armament carriers (inside the 30 of Darkfield and the like).

@@ -7,6 +7,6 @@ public enum EnemyNavigatorMode {
 	SHOOTING3 = 3,	// the same at 0.55 of the range
 	ESCAPE = 5,		// run away from the target
 	FREE = 7,		// ignore the target and fly on
-	FLYBY = 8,		// make passes at the target
+	FLYBY = 8,		// run at the target once facing it; the callers' ESCAPE and FREE legs make the passes
 	DISTANCE = 12	// hold a distance, circling the target
 }

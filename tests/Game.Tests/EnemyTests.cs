@@ -87,11 +87,12 @@ namespace Game.Tests
 			Run("release Fire", "axis Thrust 1", "wait 2");
 			Assert.Equal(0, Count("EnemyWreck(Clone)"));
 			Assert.Equal(1, Ship.GetComponent<WreckCatcherP>().GetWreckId(0));
-			// A wreck collector, running from the ship, nets a wreck ahead of it into the catcher at its nose.
+			// The ship stops short; a wreck collector turns onto a wreck beside it and takes it into the catcher at its nose.
+			Run("axis Thrust 0");
 			Deploy(94, 0, 100);
-			GameObject aWreck = (GameObject)Object.Instantiate(Ship.GetComponent<WreckCatcherP>().itsWreck, new Vector3(0, 110, 0), Quaternion.identity);
+			GameObject aWreck = (GameObject)Object.Instantiate(Ship.GetComponent<WreckCatcherP>().itsWreck, new Vector3(3, 100, 0), Quaternion.identity);
 			aWreck.GetComponent<EnemyWreckController>().SetWreckId(94);
-			Run("wait 1.5");
+			for (int i = 0; i < 80 && aWreck; i++) Run("wait 0.1");
 			Assert.True(GameObject.Find("WreckRetrieve(Clone)"));
 		}
 
