@@ -64,10 +64,9 @@ public class EnemyNavigator : MonoBehaviour {
 			if(!itsThrustMotor) break;
 			// Runs at the target once facing it, aimed off against two seconds of its own drift across
 			// the line to the target, so that a craft sliding sideways does not circle it.
-			myDirection = new Vector2(Mathf.Sin(theTargetAngle * Mathf.Deg2Rad), Mathf.Cos(theTargetAngle * Mathf.Deg2Rad));
-			myVelocity = itsTransform.InverseTransformDirection(itsThrustMotor.rigidbody.velocity);
-			myDirection = myDirection * theTargetDistance - (myVelocity - myDirection * Vector2.Dot(myVelocity, myDirection)) * 2;
-			myBearing = Vector2.Angle(myDirection, Vector2.up) * Mathf.Sign(myDirection.x);
+			myDirection = itsTransform.TransformDirection(new Vector2(Mathf.Sin(theTargetAngle * Mathf.Deg2Rad), Mathf.Cos(theTargetAngle * Mathf.Deg2Rad)));
+			myVelocity = itsThrustMotor.rigidbody.velocity;
+			myBearing = RefAngle(myDirection * theTargetDistance - (myVelocity - myDirection * Vector2.Dot(myVelocity, myDirection)) * 2);
 			Steer(myBearing, Mathf.Clamp01(Mathf.Cos(myBearing * Mathf.Deg2Rad)));
 			break;
 		case (int)EnemyNavigatorMode.DISTANCE:
