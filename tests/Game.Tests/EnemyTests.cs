@@ -89,11 +89,15 @@ namespace Game.Tests
 			Assert.Equal(1, Ship.GetComponent<WreckCatcherP>().GetWreckId(0));
 			// The ship stops short; a wreck collector turns onto a wreck beside it and takes it into the catcher at its nose.
 			Run("axis Thrust 0");
-			Deploy(94, 0, 100);
+			GameObject aCollector = Deploy(94, 0, 100);
 			GameObject aWreck = (GameObject)Object.Instantiate(Ship.GetComponent<WreckCatcherP>().itsWreck, new Vector3(3, 100, 0), Quaternion.identity);
 			aWreck.GetComponent<EnemyWreckController>().SetWreckId(94);
 			for (int i = 0; i < 80 && aWreck; i++) Run("wait 0.1");
 			Assert.True(GameObject.Find("WreckRetrieve(Clone)"));
+			// With no wreck left it chases the ship, which has stopped.
+			float aDistance = Vector2.Distance(aCollector.transform.position, Ship.transform.position);
+			Run("wait 3");
+			Assert.True(Vector2.Distance(aCollector.transform.position, Ship.transform.position) < aDistance - 10);
 		}
 
 		[Fact]
