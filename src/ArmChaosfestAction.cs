@@ -50,7 +50,7 @@ public class ArmChaosfestAction : ArmamentAction
         this.itsEmitter2Component = this.itsEmitter2.particleEmitter;
         num = this.GetRuntimeLevel();
         this.itsEmitter1.GetComponent<RadiusDamage>().SetPowerRate((float) num);
-        this.itsEmitter2.GetComponent<BlastDamage>().SetPowerRate((float) num);
+        this.itsEmitter2.GetComponent<RadiusDamage>().SetPowerRate((float) num);
         // The player's own weapon sound is set to 2D so it does not pan as the camera turns.
         if (this.itsTransform.root.tag == "Player")
         {
@@ -76,8 +76,8 @@ public class ArmChaosfestAction : ArmamentAction
         vector4 = default(Vector3);
         vector5 = default(Vector3);
         // Velocity is the average of this frame's displacement speed and last frame's, which
-        // smooths jitter; the first frame uses zero from Awake.
-        vector = ((this.itsTransform.position - this.itsLastPosition) / Time.deltaTime + this.itsLastSpeed) * 0.5f;
+        // smooths jitter; the first frame uses zero from Awake, and a paused frame keeps last frame's.
+        vector = (0 < Time.deltaTime) ? ((this.itsTransform.position - this.itsLastPosition) / Time.deltaTime + this.itsLastSpeed) * 0.5f : this.itsLastSpeed;
         if (this.isFireActive)
         {
             num = Time.time;
@@ -94,7 +94,7 @@ public class ArmChaosfestAction : ArmamentAction
                 worldPoint = this.itsTurret.position - vector * 0.018f;
                 // Particles emitted earlier in the catch-up are placed further out, as if they had
                 // already travelled outward for the time they are late.
-                vector3 = vector2 * ((float) this.itsOffset - 1f + (num - this.itsParticleTime) * 33f * Time.deltaTime);
+                vector3 = vector2 * ((float) this.itsOffset - 1f + (num - this.itsParticleTime) * 33f);
                 vector4 = worldPoint + vector3;
                 vector5 = vector * 0.5f + vector2 * 33f;
                 this.itsEmitter1Component.Emit(vector4, vector5, 1.5f, UnityEngine.Random.Range(1f, 3f), Color.white, (float) 0, (float) UnityEngine.Random.Range(-10, 10));

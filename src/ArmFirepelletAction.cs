@@ -87,7 +87,7 @@ public class ArmFirepelletAction : ArmamentAction  {
 		Vector3	theVelocity;
 
 		// Compute current speed
-		theSpeed	= ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5f;
+		theSpeed	= (0 < Time.deltaTime) ? ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5f : itsLastSpeed;
 
 		// If we should emit particle
 		if (isFireActive)

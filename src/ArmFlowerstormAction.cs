@@ -33,9 +33,9 @@ public class ArmFlowerstormAction : ArmamentAction {
 		Vector3 theEmitPosition;
 		Vector3 theEmitVelocity;
 
-		// Averages this frame's measured velocity with last frame's to smooth jitter; a zero
-		// deltaTime would divide by zero.
-		theFromPosition = ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5F;
+		// Averages this frame's measured velocity with last frame's to smooth jitter; a paused
+		// frame (zero deltaTime) keeps last frame's.
+		theFromPosition = (0 < Time.deltaTime) ? ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5F : itsLastSpeed;
 		if (isFireActive) {
 			theCurrentTime = Time.time;
 			// Catches up at one particle per 0.04 s, so a 0.1 s frame emits two or three petals;

@@ -137,6 +137,7 @@ public class ArmHotflailAction : ArmamentAction
 									}
 									isExploded = true;
 									itsFirePhase = 5;
+									break;
 								}
 							}
 						}

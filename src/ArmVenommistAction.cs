@@ -25,9 +25,9 @@ public class ArmVenommistAction : ArmamentAction
 
 	public override void Update() {
 		float theTime;
-		// Speed is averaged with the previous frame to smooth jitter; a zero deltaTime would
-		// divide by zero.
-		Vector3 theSpeed = ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5f;
+		// Speed is averaged with the previous frame to smooth jitter; a paused frame (zero
+		// deltaTime) keeps the previous frame's.
+		Vector3 theSpeed = (0 < Time.deltaTime) ? ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5f : itsLastSpeed;
 		if (isFireActive)
 		{
 			theTime = Time.time;

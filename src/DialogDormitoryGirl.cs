@@ -46,9 +46,9 @@ public class DialogDormitoryGirl : DialogManager {
 	}
 	
 	private void SetupSpeechTable() {
-		// Split() with no arguments splits on any whitespace, so each word or line of the asset
-		// becomes one speech entry.
-		itsSpeechTable = itsWordData.text.Split();
+		// Splits on any whitespace and drops the empty pieces (a trailing newline, CRLF), so each
+		// word or line of the asset becomes one speech entry.
+		itsSpeechTable = itsWordData.text.Split((char[])null, System.StringSplitOptions.RemoveEmptyEntries);
 		itsSpeechSize = itsSpeechTable.Length;
 		if (Application.isEditor) print("Word_7 Size=" + itsSpeechSize.ToString());
 	}

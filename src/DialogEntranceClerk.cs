@@ -22,7 +22,7 @@ public class DialogEntranceClerk : DialogManager {
 	}
 	
 	private void SetupSpeechTable() {
-		itsSpeechTable = itsWordData.text.Split();
+		itsSpeechTable = itsWordData.text.Split((char[])null, System.StringSplitOptions.RemoveEmptyEntries);
 		itsSpeechSize = itsSpeechTable.Length;
 		if (Application.isEditor) print("Word_8 Size=" + itsSpeechSize.ToString());
 	}

@@ -76,7 +76,7 @@ public class DummyModelController : MonoBehaviour {
 		ClearArmament();
 
 		if (theArmament) {
-			if (((ArmamentAction)theArmament.GetComponent("ArmamentAction")).GetOffsetMode()){
+			if (theArmament.GetComponent("ArmamentAction") && ((ArmamentAction)theArmament.GetComponent("ArmamentAction")).GetOffsetMode()){
 				// Weapons in offset mode are raised 1.69392 above the dummy's position taken in
 				// Awake, not its current position.
 				a = (GameObject)GameObject.Instantiate(theArmament, itsTransformPosition + Vector3.up*1.69392f, Quaternion.identity);

@@ -60,6 +60,7 @@ public class EnemyB77Controller : EnemyMainController {
                 break;
             case 3:
                 if (itsPhaseLimit < Time.time) {
+                    itsArmSwitcher.SwitchArmament(false);
                     itsAttackMode = EnemyNavigatorMode.FLYBY;
                     itsAttackPhase = 0;
                     // Reseeds the distance so the next pursuit compares against the current value.
@@ -79,6 +80,7 @@ public class EnemyB77Controller : EnemyMainController {
         } else { 
             // Leaving the 300 range resets everything to the flyby state.
             if (itsAttackPhase > 0) {
+                itsArmSwitcher.SwitchArmament(false);
                 itsAttackMode = EnemyNavigatorMode.FLYBY;
                 itsAttackPhase = 0;
                 itsDistance = 300;

@@ -31,7 +31,7 @@ public class EnemyField0 : EnemyFieldDefinition {
 				yield return new WaitForSeconds(1);
 				myObstacles = GameObject.FindGameObjectsWithTag("ObstacleBody");
 			}
-			if(myObstacles != null) {
+			if(myObstacles != null && 0 < myObstacles.Length) {
 				Destroy(myObstacles[0]);
 			}
 			var myPlayerTransform = GameObject.FindWithTag("Player").transform;

@@ -109,7 +109,8 @@ public class EnemyX66aController : EnemyMainController
 			}
 			else if (this.itsMinionFlag)
 			{
-				StartCoroutine_Auto(GoawaySequence());
+				// A gun lost in this slot may have started the sequence already this frame.
+				if (!this.itsGoawayFlag) StartCoroutine_Auto(GoawaySequence());
 			}
 			else
 			{

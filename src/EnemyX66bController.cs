@@ -53,26 +53,26 @@ public class EnemyX66bController : EnemyMainController
 					}
 					else
 					{
-						aFloat4 = Mathf.Repeat(-aFloat2 + 360, 360) - 180;
+						aFloat4 = Mathf.Repeat(-aFloat2 + 540, 360) - 180;
 						this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aFloat4 * -2, -180, 180) * Time.deltaTime);
 					}
 				}
 				else
 				{
-					aFloat4 = Mathf.Repeat(-aFloat2 + 360, 360) - 180;
+					aFloat4 = Mathf.Repeat(-aFloat2 + 540, 360) - 180;
 					this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aFloat4 * -2, -180, 180) * Time.deltaTime);
 				}
 			}
 			else
 			{
-				aFloat4 = Mathf.Repeat(-aFloat2 + 360, 360) - 180;
+				aFloat4 = Mathf.Repeat(-aFloat2 + 540, 360) - 180;
 				this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aFloat4 * -2, -180, 180) * Time.deltaTime);
 			}
 		}
 		else
 		{
 			aFloat2 = Mathf.Repeat(-this.itsTransform.localEulerAngles.z - this.itsAngleMed + 900, 360) - 180;
-			aFloat4 = Mathf.Repeat(-aFloat2 + 360, 360) - 180;
+			aFloat4 = Mathf.Repeat(-aFloat2 + 540, 360) - 180;
 			// Returns toward rest until within 1 degree, then parks in phase 0.
 			if (!(1 >= Mathf.Abs(aFloat4)))
 			{

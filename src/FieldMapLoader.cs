@@ -44,7 +44,7 @@ public class FieldMapLoader : MonoBehaviour
 		theLastPhase = 0;
 		// Waits for a frame in which the shared phase did not rise, so loading holds while others
 		// keep raising it.
-		while (theLastPhase <= itsPhase)
+		while (theLastPhase < itsPhase)
 		{
 			theLastPhase = itsPhase;
 			yield return null;

@@ -176,6 +176,8 @@ public class KnowledgeBaseManager : MonoBehaviour {
 				}
 
 			} else theStart = (itsKnowledgeCurrent + Random.Range(2, 5)) % itsKnowledgeBound;
+			// A used slot moves on to the next one, as the steps below do.
+			if (theFlag[theStart]) theStart = (theStart + 1) % itsKnowledgeBound;
 
 			itsSessionTable[0] = theStart;
 			theFlag[theStart] = true;

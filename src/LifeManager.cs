@@ -53,7 +53,7 @@ public class LifeManager : MonoBehaviour {
 					// 0.02 taken from the store.
 					myRepairPower = Mathf.Min(myDeltaTime + itsExternalRepair, itsMaxLife - itsLife);
 					itsLife += myRepairPower;
-					itsRepair -= myRepairPower * (myDeltaTime / (myDeltaTime + itsExternalRepair));
+					if(0 < myRepairPower) itsRepair -= myRepairPower * (myDeltaTime / (myDeltaTime + itsExternalRepair));
 				}
 			}
 			break;

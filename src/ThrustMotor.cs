@@ -6,7 +6,7 @@ public class ThrustMotor : MonoBehaviour {
 	public GameObject itsBody; //バランスボールなどの本体指定用
 	public GameObject[] itsJets; //ジェット部分のゲームオブジェクト。子パーティクルを持たせると探して処理する。
 	/// <summary>
-	/// Speed limiting and forward thrust are both applied only when this is above zero.
+	/// Speed limiting is applied only when this is above zero; 0 leaves the speed unlimited.
 	/// </summary>
 	public float itsMaxSpeed; //0で速度リミットなし
 	public float itsMaxThrust;
@@ -124,8 +124,8 @@ public class ThrustMotor : MonoBehaviour {
 		} else {
 			if(!isThrustDown) {
 				//自前移動制御
-				//最高速度が設定されているなら
-				if(0 < itsMaxSpeed && 0.001f < Mathf.Abs(itsThrust)) {
+				// Thrust slows toward the max speed only when one is set.
+				if(0.001f < Mathf.Abs(itsThrust)) {
 					//機体の上方向への速度
 					myForwardSpeed = itsTransform.InverseTransformDirection(itsRigidbody.velocity).y;
 					//推進方向で前後で挙動を変える
@@ -134,7 +134,7 @@ public class ThrustMotor : MonoBehaviour {
 						if(0 < myForwardSpeed) {
 							// Thrust drops with the square of speed over the limit; at half of max
 							// speed it keeps 75%, and at max speed or more it is 0.
-							myThrustDecrement = 1 - Mathf.Clamp01(Mathf.Pow(myForwardSpeed / itsMaxSpeed, 2));
+							myThrustDecrement = (0 < itsMaxSpeed) ? 1 - Mathf.Clamp01(Mathf.Pow(myForwardSpeed / itsMaxSpeed, 2)) : 1;
 						//move down
 						} else {
 							myThrustDecrement = 1;
@@ -145,7 +145,7 @@ public class ThrustMotor : MonoBehaviour {
 							myThrustDecrement = 1;
 						//move down
 						} else {
-							myThrustDecrement = 1 - Mathf.Clamp01(Mathf.Pow(myForwardSpeed / itsMaxSpeed, 2));
+							myThrustDecrement = (0 < itsMaxSpeed) ? 1 - Mathf.Clamp01(Mathf.Pow(myForwardSpeed / itsMaxSpeed, 2)) : 1;
 						}
 					}
 					totalForce += (Vector2)(itsTransform.up * (itsThrust * myThrustDecrement * itsShieldBoost));
@@ -299,7 +299,7 @@ public class ThrustMotor : MonoBehaviour {
 	//-------LifeManagerからメッセージ受領
 	
 	public virtual void LifeEnding() {
-		Vector2 myTorque;
+		Vector3 myTorque;
 		
 		isThrustDown = true;
 		itsRigidbody.constraints = RigidbodyConstraints.FreezePositionZ;	//Z位置固定

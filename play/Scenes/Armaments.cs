@@ -267,8 +267,7 @@ namespace Play
 
 			ArmChaosfestAction aChaosfest = Armament<ArmChaosfestAction>("Chaosfest");
 			GameObject aChaos = Part("Turret", aChaosfest.gameObject);
-			Radius(Shot<RadiusDamage>(aChaos, "FireEmitter1", 2), 1);
-			Shot<BlastDamage>(aChaos, "FireEmitter2", 2).itsPower = 1;
+			foreach (string aName in new[] { "FireEmitter1", "FireEmitter2" }) Radius(Shot<RadiusDamage>(aChaos, aName, 2), 1);
 
 			ArmHeatcannonAction aHeatcannon = Armament<ArmHeatcannonAction>("Heatcannon");
 			HeatcannonDamage aHeat = Shot<HeatcannonDamage>(aHeatcannon.gameObject, "FireEmitterA", 1.125f, false, true);

@@ -92,7 +92,7 @@ namespace Play
 			theManager.itsObstacles[0] = Obstacle<ObstacleTargetController>(30, 1, 2, 0.5f).gameObject;
 			ObstacleRockController aRock = Obstacle<ObstacleRockController>(60, 2, 3, 0.3f);
 			aRock.itsStartWait = 0.5f;
-			GameObject aStone = Craft("StonePrefab", "ObstacleBody", ObstacleLayer, 10, 1, 0.8f, 0, 0);
+			GameObject aStone = Craft("StonePrefab", "ObstacleBody", ObstacleLayer, 10, 1, 0.5f, 0, 0);
 			aRock.GetComponent<LifeManager>().itsExplosion.AddComponent<RockExplosionAction>().itsStone = aStone;
 			theManager.itsObstacles[1] = aRock.gameObject;
 			theManager.itsObstacles[3] = Obstacle<ObstacleSpectreController>(0, 1, 2.5f, 0.3f).gameObject;

@@ -133,6 +133,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheHotflailsHeadBurstsOnceWhenItMeetsTwoCraftAtOnce()
+		{
+			Level(10, 1);
+			Sortie(0, 10);
+			Dummy(new Vector3(4, 2, 0));
+			Dummy(new Vector3(-4, 2, 0));
+			Run("press Select1", "press Fire", "wait 0.2");
+			Assert.Equal(40, Fitted("Hotflail").transform.Find("Pivot/Turret/ExpEmitter").particleEmitter.particleCount);
+		}
+
+		[Fact]
 		public void EveryArmamentStartsFiresStopsAndClosesOnEitherSide()
 		{
 			Level(21, 1);

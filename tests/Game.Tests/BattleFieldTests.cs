@@ -136,6 +136,12 @@ namespace Game.Tests
 			Run("axis Turn 1", "wait 1");
 			Assert.True(30 < Vector3.Angle(Ship.transform.up, Vector3.up));
 			Assert.True(0 < int.Parse(Regex.Match(Screen, @"(-?\d+) , (-?\d+)（").Groups[1].Value));
+			// A motor with no max speed set has no speed limit, and its thrust still moves the craft.
+			ThrustMotor aMotor = Dummy(new Vector3(-50, 0, 0)).GetComponent<ThrustMotor>();
+			aMotor.itsMaxThrust = 10;
+			aMotor.SetThrust(1);
+			Run("wait 1");
+			Assert.True(2 < aMotor.transform.position.y);
 		}
 
 		[Fact]

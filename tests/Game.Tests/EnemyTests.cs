@@ -131,6 +131,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TurretsRestFacingOutAndAnArmamentSwitchedOnForARangedPhaseGoesOffWhenTheShipIsLost()
+		{
+			Sortie(0);
+			GameObject aRing = Deploy(66, 0, 250);
+			Run("wait 3");
+			Assert.All(aRing.GetComponentsInChildren<EnemyX66bController>(), g => Assert.True(Vector2.Angle(g.transform.up, g.transform.position - aRing.transform.position) < 5));
+
+			Sortie(0, 15);
+			ArmamentAction aVortex = Deploy(77, 0, 15).GetComponentsInChildren<ArmamentAction>()[0];
+			for (int i = 0; i < 300 && !aVortex.GetStatus(); i++) Run("wait 0.02");
+			Assert.True(aVortex.GetStatus());
+			// The ship goes stealthy, so it is out of range; the vortex launched is busy for 10 s and no other follows.
+			Run("press Select1", "press Fire", "wait 11");
+			bool isBusy = aVortex.GetStatus();
+			Run("press Fire");
+			Assert.False(isBusy);
+		}
+
+		[Fact]
 		public void EveryEnemyAndObstacleDeploysRunsAndDies()
 		{
 			Sortie(0);
