@@ -76,7 +76,8 @@ public class ArmChaosfestAction : ArmamentAction
         vector4 = default(Vector3);
         vector5 = default(Vector3);
         // Velocity is the average of this frame's displacement speed and last frame's, which
-        // smooths jitter; the first frame uses zero from Awake, and a paused frame keeps last frame's.
+        // smooths jitter; the first frame uses zero from Awake, and a paused frame keeps last
+        // frame's.
         vector = (0 < Time.deltaTime) ? ((this.itsTransform.position - this.itsLastPosition) / Time.deltaTime + this.itsLastSpeed) * 0.5f : this.itsLastSpeed;
         if (this.isFireActive)
         {

@@ -28,7 +28,8 @@ public class PlayerFollowerMotor : MonoBehaviour
 	{
 		itsTransform.position = Vector3.Lerp(itsTransform.position, itsTargetTransform.position, Mathf.Clamp01(itsFollowRate * Time.deltaTime));
 		// The clock runs 0 to 1 once a step and is exactly 0 on the one frame where steps begin and
-		// end; sprites change row at half steps, and map loaders wait for a frame where the count does not rise.
+		// end; sprites change row at half steps, and map loaders wait for a frame where the count
+		// does not rise.
 		itsStepClock += Time.deltaTime / itsStepTime;
 		if (1 <= itsStepClock) itsStepClock = 0;
 		BillboardCharacterMotor.itsMovePhase = itsStepClock;
