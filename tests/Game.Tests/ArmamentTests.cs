@@ -1,4 +1,4 @@
-// The armaments' jobs: fitted in slots as the lab fits them, selected with the number keys and fired with
+// The armaments: fitted in slots as the lab fits them, selected with the number keys and fired with
 // Fire on a sortie; the start items, the levels, and every one of the 58 on both sides.
 using System.Collections.Generic;
 using System.Linq;

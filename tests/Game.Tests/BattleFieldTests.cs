@@ -1,4 +1,4 @@
-// The battle field's jobs, driven as the start drives them (a sortie from the home base, then the keys),
+// The battle field, driven as the start drives it (a sortie from the home base, then the keys),
 // and the rules they rest on: damage and defence, life phases, wreck slots, the store and the slot table.
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// The enemies' and obstacles' jobs on the battle field, driven as the start drives them (a sortie from the
+// The enemies and obstacles on the battle field, driven as the start drives them (a sortie from the
 // home base, the keys), and the rules they rest on: the sentry's bearings, the navigator's modes, the
 // gunner's range and the wreck release.
 using System.Linq;

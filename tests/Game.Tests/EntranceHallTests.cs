@@ -1,4 +1,4 @@
-// The entrance hall's jobs, driven as the start drives them, and the save store's rules.
+// The entrance hall, driven as the start drives it, and the save store's rules.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The home base's jobs: walking, talking, choosing an area, the sortie, the exit and coming home,
+// The home base: walking, talking, choosing an area, the sortie, the exit and coming home,
 // driven as the start drives them, and the rules of the sortie figures and the talk log.
 using UnityEngine;
 using Xunit;
