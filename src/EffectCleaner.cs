@@ -8,8 +8,8 @@ public class EffectCleaner : MonoBehaviour {
 	/// gone.
 	/// </summary>
 	public virtual IEnumerator Start() {
-		Transform theTransform = null;
-		AudioSource theAudioSource = null;
+		Transform theTransform;
+		AudioSource theAudioSource;
 
 		yield return new WaitForSeconds(1);
 
