@@ -35,20 +35,20 @@ public class EnemyCatalogueManager : MonoBehaviour {
 	Matrix4x4	itsGuiMatrix;
 
 	public virtual void Awake(){
-		int w = new int();
+		int i;
 		itsEnemyCatalogue = UserPrefsManager.GetIntTable("03A00");
 		if (itsEnemyCatalogue != null) {
 			// A table with no zero holds 100 entries.
 			itsCatalogCount = 100;
-			for (w=0; w<100; w++) {
-				if (itsEnemyCatalogue[w] == 0){
-					itsCatalogCount = w;
+			for (i=0; i<100; i++) {
+				if (itsEnemyCatalogue[i] == 0){
+					itsCatalogCount = i;
 					break;
 				}
 			}
 		} else {
 			itsEnemyCatalogue = new int[100];
-			for (w=0; w<100; w++) itsEnemyCatalogue[w] = 0;
+			for (i=0; i<100; i++) itsEnemyCatalogue[i] = 0;
 			itsCatalogCount = 0;
 
 			UserPrefsManager.SetIntTable("03A00", itsEnemyCatalogue);
@@ -120,17 +120,17 @@ public class EnemyCatalogueManager : MonoBehaviour {
 	/// the table is saved only when an id is added.
 	/// </summary>
 	public virtual void AddEnemy(int theEnemyId){
-		int w = new int();
+		int i;
 
-		for (w=0; w<100; w++) {
-		    if (0 < itsEnemyCatalogue[w]){
-		    	if (itsEnemyCatalogue[w] == theEnemyId){
+		for (i=0; i<100; i++) {
+		    if (0 < itsEnemyCatalogue[i]){
+		    	if (itsEnemyCatalogue[i] == theEnemyId){
 
 		    		return;
 		    	}
 		    } else {
-				itsEnemyCatalogue[w] 	= theEnemyId;
-				itsCatalogCount			= w+1;
+				itsEnemyCatalogue[i] 	= theEnemyId;
+				itsCatalogCount			= i+1;
 
 				UserPrefsManager.SetIntTable("03A00", itsEnemyCatalogue);
 
@@ -158,33 +158,33 @@ public class EnemyCatalogueManager : MonoBehaviour {
 	}
 
 	void SetCatalogueText(){
-		int w = new int();
+		int theEnemyId;
 
-		TextAsset theCatalogueText = null;
-		GameObject theArmament     = null;
-		ArmamentAction itsArmamentAction = null;
-		GameObject theCatalogueModel     = null;
+		TextAsset theCatalogueText;
+		GameObject theArmament;
+		ArmamentAction theArmamentAction;
+		GameObject theCatalogueModel;
 		int theWreckCount;
 
 		// The enemy id indexes both the text and model arrays, so ids must stay below 100.
-		w = itsEnemyCatalogue[itsCataloguePage];
+		theEnemyId = itsEnemyCatalogue[itsCataloguePage];
 
-		theCatalogueText= itsCatalogueTexts[w];
+		theCatalogueText= itsCatalogueTexts[theEnemyId];
 
 		if (theCatalogueText) {
-			theArmament			= itsArmamentStoreManager.GetItemByEntry(w);
+			theArmament			= itsArmamentStoreManager.GetItemByEntry(theEnemyId);
 			if (theArmament) {
-				itsArmamentAction = theArmament.GetComponent<ArmamentAction>();
+				theArmamentAction = theArmament.GetComponent<ArmamentAction>();
 
 				// The salvage line is shown only when at least one wreck has been recovered.
-				theWreckCount	= itsArmamentAction.GetWreckCount();
+				theWreckCount	= theArmamentAction.GetWreckCount();
 				if (0 < theWreckCount){
 					itsCatalogueText = theCatalogueText.text
-									 + "\n\n装備："+itsArmamentAction.GetDisplayName()
+									 + "\n\n装備："+theArmamentAction.GetDisplayName()
 									 + "\n\n残骸回収："+theWreckCount.ToString("D");
 				} else {
 					itsCatalogueText = theCatalogueText.text
-									 + "\n\n装備："+itsArmamentAction.GetDisplayName();
+									 + "\n\n装備："+theArmamentAction.GetDisplayName();
 				}
 			} else {
 				itsCatalogueText = theCatalogueText.text+"\n\n装備：無し";
