@@ -67,7 +67,6 @@ public class EnemyMainController : MonoBehaviour
 		GameObject theWarhead;
 		GameObject theWreckReleaser;
 		Component[] theTransforms;
-		Component theTransform;
 
 		// A destroyed player object compares false here, so a later enemy looks it up again.
 		if (!itsTarget)
@@ -101,8 +100,7 @@ public class EnemyMainController : MonoBehaviour
 		// layer, so explicitly layered parts keep theirs.
 		theTransforms = GetComponentsInChildren (typeof(Transform), true);
 		if (theTransforms != null)
-			foreach (Component t in theTransforms) {
-				theTransform = t;
+			foreach (Component theTransform in theTransforms) {
 				if (theTransform.gameObject.layer == 0)
 					theTransform.gameObject.layer = gameObject.layer;
 			}
