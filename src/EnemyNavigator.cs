@@ -47,7 +47,7 @@ public class EnemyNavigator : MonoBehaviour {
 		case (int)EnemyNavigatorMode.SHOOTING2:
 		case (int)EnemyNavigatorMode.SHOOTING3:
 			// Without a gun the distance is 0, so armament carriers (ArmSwitcher) close right in.
-			myDistance = RefGunRange() * (theMode == 1 ? 0.25f : theMode == 2 ? 0.4f : 0.55f);
+			myDistance = RefGunRange() * (theMode == (int)EnemyNavigatorMode.SHOOTING1 ? 0.25f : theMode == (int)EnemyNavigatorMode.SHOOTING2 ? 0.4f : 0.55f);
 			// Braking looks a second ahead at the closing speed; too close, it backs off still facing.
 			myError = theTargetDistance - theTargetSpeed - myDistance;
 			Steer(theTargetAngle, Mathf.Clamp(myError * 0.1f, -1, 1) * Mathf.Cos(theTargetAngle * Mathf.Deg2Rad));
