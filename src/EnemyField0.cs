@@ -5,9 +5,9 @@ using System.Collections;
 public class EnemyField0 : EnemyFieldDefinition {
 	public override IEnumerator StartEnemies(EnemyFieldManager theHost) {
 		for(var i = 0; i < 18; i++) {
-			// 18 enemies on a 320-unit circle, 20° apart; 0.017453292 converts degrees to radians.
-			var myX = 320*Mathf.Sin((20 * i) * 0.017453292f);
-			var myY = 320*Mathf.Cos((20 * i) * 0.017453292f);
+			// 18 enemies on a 320-unit circle, 20° apart.
+			var myX = 320*Mathf.Sin((20 * i) * Mathf.Deg2Rad);
+			var myY = 320*Mathf.Cos((20 * i) * Mathf.Deg2Rad);
 			theHost.DeployEnemy(0,new Vector2(myX + Random.Range(-5,5),myY + Random.Range(-5,5)),new Vector3(myX,myY,10),0);
 		}
 		for(var j = 0; j < 4; j++) {
@@ -50,20 +50,20 @@ public class EnemyField0 : EnemyFieldDefinition {
 			theHost.DeployEnemy(74,new Vector2(0,-1000),new Vector3(0,-1000,250),10);
 
 			for(var i = 0; i < 36; i++) {
-				var myX = Mathf.Sin((10 * i) * 0.017453292f) * 380;
-				var myY = -1000 + Mathf.Cos((10 * i) * 0.017453292f) * 380;
+				var myX = Mathf.Sin((10 * i) * Mathf.Deg2Rad) * 380;
+				var myY = -1000 + Mathf.Cos((10 * i) * Mathf.Deg2Rad) * 380;
 				theHost.DeployEnemy(54,new Vector2(myX,myY),new Vector3(myX,myY,0),0);
 			}
 
 			for(var i = 0; i < 36; i++) {
-				var myX = Mathf.Sin((10 * i) * 0.017453292f) * 500;
-				var myY = -1000 + Mathf.Cos((10 * i) * 0.017453292f) * 500;
+				var myX = Mathf.Sin((10 * i) * Mathf.Deg2Rad) * 500;
+				var myY = -1000 + Mathf.Cos((10 * i) * Mathf.Deg2Rad) * 500;
 				theHost.DeployEnemy(15,new Vector2(myX,myY),new Vector3(myX,myY,0),0);
 			}
 
 			for(var i = 0; i < 12; i++) {
-				var myX = Mathf.Sin((30 * i + 15) * 0.017453292f) * 700;
-				var myY = -1000 + Mathf.Cos((30 * i + 15) * 0.017453292f) * 700;
+				var myX = Mathf.Sin((30 * i + 15) * Mathf.Deg2Rad) * 700;
+				var myY = -1000 + Mathf.Cos((30 * i + 15) * Mathf.Deg2Rad) * 700;
 				theHost.DeployEnemy(70,new Vector2(myX,myY),new Vector3(myX,myY,0),0);
 			}
 
@@ -72,8 +72,8 @@ public class EnemyField0 : EnemyFieldDefinition {
 
 			// 120 enemies 3° apart on a 2100-unit ring around the wave's centre.
 			for(var i = 0; i < 120; i++) {
-				var myX = Mathf.Sin((3 * i) * 0.017453292f) * 2100;
-				var myY = - 1000 + Mathf.Cos((3 * i) * 0.017453292f) * 2100;
+				var myX = Mathf.Sin((3 * i) * Mathf.Deg2Rad) * 2100;
+				var myY = - 1000 + Mathf.Cos((3 * i) * Mathf.Deg2Rad) * 2100;
 				theHost.DeployEnemy(86,new Vector2(myX,myY),new Vector3(myX,myY,0),10);
 			}
 			// Four corners at ±1280 around the wave's centre, 1280 units above and below it.
