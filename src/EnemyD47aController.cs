@@ -16,9 +16,9 @@ public class EnemyD47aController : EnemyMainController {
     #region インターフェイス
     //初期化処理
     public override void StartControll() {
-        var theParentBody = (Rigidbody)null;
-        var theChildPetal = (GameObject)null;
-        var theIndex = (int)0;
+        Rigidbody theParentBody;
+        GameObject theChildPetal;
+        int theIndex;
 
         theParentBody = rigidbody;
 

@@ -54,9 +54,9 @@ public class EnemyD47bController : EnemyMainController {
     }
     //ドッキング処理
     public override void DockingAction(bool theStatus) {
-        var theDocker = (Transform)null;
-        var thePetalA = (Transform)null;
-        var theHingeJoint = (HingeJoint)null;
+        Transform theDocker;
+        Transform thePetalA;
+        HingeJoint theHingeJoint;
 
         // On undock, enters the drift phase and changes the hinge: spring 2, limits ±30°.
         if (!theStatus) {
