@@ -9,12 +9,11 @@ public class EnemyE94Controller : EnemyMainController {
    private GameObject itsTargetWreck;
    public EnemyE94Controller(){}
    public override void  StartControll()  {
-      EnemyE94Controller self_ = this;
       itsTargetWreck = null;
       itsArmSwitcher.SwitchArmament( true );
       // The search coroutine runs for the object's whole life, so StartControll must not be called
       // twice or two searches would run.
-      StartCoroutine_Auto( self_.SearchSequence() );
+      StartCoroutine_Auto( SearchSequence() );
    }
    /// <summary>
    /// Polls once per second rather than every frame, because FindGameObjectsWithTag scans the whole
@@ -22,9 +21,9 @@ public class EnemyE94Controller : EnemyMainController {
    /// </summary>
    private System.Collections.IEnumerator SearchSequence()
    {
-      GameObject[] wrecks = null;
-      float distance = 0f;
-      float nearestDistance = 0f;
+      GameObject[] wrecks;
+      float distance;
+      float nearestDistance;
       while( true )
       {
          yield return new WaitForSeconds( 1 );
@@ -52,11 +51,8 @@ public class EnemyE94Controller : EnemyMainController {
    }
    public override void  MainControll( float theTargetAngle ,   float theTargetDistance ,   float theTargetSpeed ,   float theCameraDistance  )  {
       Vector2 targetPosistion;
-      targetPosistion = new Vector2();
       float targetAngle;
-      targetAngle = 0f;
       float targetDistance;
-      targetDistance = 0f;
       if( ! ( null  == itsTargetWreck ) )
       {
          // The wreck is taken into local space so that up is the craft's nose; the angle is signed
