@@ -8,9 +8,8 @@ public class EnemyG12aController : EnemyMainController {
    public GameObject itsRim;
    public EnemyG12aController(){}
    public override void  StartControll()  {
-      GameObject rim = null;
+      GameObject rim;
       int idx;
-      idx = 0;
       // The loop places rims at 315 down to 45 degrees; the rim after it takes 0, completing the
       // ring.
       for (idx = 7; 0  < idx; --idx )
