@@ -10,9 +10,8 @@ public class EnemyM19aController : EnemyMainController {
    private bool isChildLost;
    public EnemyM19aController(){}
    public override void  StartControll()  {
-      GameObject child = null;
+      GameObject child;
       int idx;
-      idx = 0;
       itsChildInstance = new GameObject[6];
       // Indices 5 down to 1 sit at 300 down to 60 degrees; index 0 at 0 degrees is added after the
       // loop, so all six slots are filled.
@@ -30,7 +29,6 @@ public class EnemyM19aController : EnemyMainController {
       itsArmSwitcher.SwitchArmament( true );
    }
    public override void  MainControll( float theTargetAngle ,   float theTargetDistance ,   float theTargetSpeed ,   float theCameraDistance  )  {
-      EnemyM19aController self_ = this;
       // Once the children are gone, whether released or lost, it stops acting.
       if( ! isChildLost && 45  > theCameraDistance )
       {
@@ -38,7 +36,7 @@ public class EnemyM19aController : EnemyMainController {
          {
             // ReleaseBomb sets isChildLost, so the bombs are released at most once through this
             // path.
-            self_.ReleaseBomb();
+            ReleaseBomb();
          }
          else
          {
@@ -50,16 +48,15 @@ public class EnemyM19aController : EnemyMainController {
    /// Undocks every child still alive; destroyed children read as null and are skipped.
    /// </summary>
    private void  ReleaseBomb (){
-      GameObject child = null;
-            System.Collections.IEnumerator iterator2;
-      iterator2 = itsChildInstance.GetEnumerator();
-      while (iterator2.MoveNext())
+      GameObject child;
+            System.Collections.IEnumerator iterator;
+      iterator = itsChildInstance.GetEnumerator();
+      while (iterator.MoveNext())
       {
-         child = ((GameObject)(iterator2.Current));
+         child = ((GameObject)(iterator.Current));
          if( null  != child )
          {
-            ((DockingController)(child.GetComponent<DockingController>())).DockOff();
-            child = null;
+            child.GetComponent<DockingController>().DockOff();
          }
       }
       isChildLost = true;
@@ -73,7 +70,7 @@ public class EnemyM19aController : EnemyMainController {
       if( ! isChildLost )
       {
          isChildLost = true;
-         ((LifeManager)(transform.GetComponent<LifeManager>())).SelfDestroy();
+         transform.GetComponent<LifeManager>().SelfDestroy();
       }
    }
    /// <summary>
@@ -81,8 +78,7 @@ public class EnemyM19aController : EnemyMainController {
    /// first.
    /// </summary>
    public override void  LifeCritical()  {
-      EnemyM19aController self_ = this;
-      self_.ReleaseBomb();
+      ReleaseBomb();
    }
    public override int GetEnemyId()  {
       return 19;

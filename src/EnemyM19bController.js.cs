@@ -57,13 +57,13 @@ public class EnemyM19bController : EnemyMainController {
    /// Only a child that dies while still docked tells the parent; the parent then destroys itself.
    /// </summary>
    public virtual void  LifeGone (){
-      Transform parentTransform = null;
+      Transform parentTransform;
       if( itsDockPhase == 0 )
       {
          parentTransform = itsTransform.parent;
          if( null  != parentTransform )
          {
-            ((EnemyM19aController)(parentTransform.GetComponent<EnemyM19aController>())).ChildLost();
+            parentTransform.GetComponent<EnemyM19aController>().ChildLost();
          }
       }
    }
