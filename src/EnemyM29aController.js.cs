@@ -12,11 +12,10 @@ public class EnemyM29aController : EnemyMainController {
    public EnemyM29aController(){}
    public override void  StartControll()  {
       // A child named "EnemyM29b" must exist at start, or the lookup fails.
-      itsHead = ((GameObject)(itsTransform.Find( "EnemyM29b" ).gameObject));
+      itsHead = itsTransform.Find( "EnemyM29b" ).gameObject;
       isHeadLost = false;
    }
    public override void  MainControll( float theTargetAngle ,   float theTargetDistance ,   float theTargetSpeed ,   float theCameraDistance  )  {
-      EnemyM29aController self_ = this;
       // The head becomes null when it is released or destroyed, and either one disarms the chase.
       if( null  != itsHead )
       {
@@ -27,7 +26,7 @@ public class EnemyM29aController : EnemyMainController {
             {
                if( 5  > Mathf.Abs( theTargetAngle ) )
                {
-                  self_.ReleaseHead();
+                  ReleaseHead();
                }
             }
          }
