@@ -17,8 +17,8 @@ public class HomePointerMotor : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		Vector2 itsVector2 = (Vector2)itsTransform.position;
-		if (itsVector2.magnitude > 299) {
+		Vector2 myPosition = (Vector2)itsTransform.position;
+		if (myPosition.magnitude > 299) {
 			// The renderer is switched only when the state changes, not on every frame.
 			if (!isMarkerActive) {
 				isMarkerActive = true;
@@ -26,7 +26,7 @@ public class HomePointerMotor : MonoBehaviour
 			}
 			// Angle returns a value from 0 to 180, so the sign of x picks the side, e.g. at (300,
 			// 0) the pointer rolls +90.
-			itsTransform.localEulerAngles = new Vector3 (0, 0, Vector2.Angle (itsVector2, -Vector2.up) * Mathf.Sign (itsVector2.x));
+			itsTransform.localEulerAngles = new Vector3 (0, 0, Vector2.Angle (myPosition, -Vector2.up) * Mathf.Sign (myPosition.x));
 		}else if (isMarkerActive) {
 			isMarkerActive = false;
 			itsRenderer.enabled = false;

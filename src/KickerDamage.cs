@@ -15,7 +15,7 @@ public class KickerDamage : MonoBehaviour
 
     public virtual void OnParticleCollision(GameObject theTarget)
     {
-        var theDetector = default(DamageDetector);
+        DamageDetector theDetector;
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
         if (theDetector)
             theDetector.HitForce(itsPower * itsTransform.up, 0);

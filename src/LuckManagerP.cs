@@ -12,7 +12,7 @@ public class LuckManagerP : LuckManager
 	
 	protected override void SetupLuckLevel ()
 	{
-		int[] theLuckTable = null;
+		int[] theLuckTable;
 		// A lucky day adds 1 to the internal luck.
 		itsInternalLuck = !CalenderManager.TestDate (CalenderManagerDateType.LUCKYDAY) ? 0 : 1;
 		theLuckTable = UserPrefsManager.GetIntTable ("06A02");

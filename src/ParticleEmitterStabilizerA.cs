@@ -4,9 +4,9 @@ using System.Collections;
 [System.Serializable]
 public class ParticleEmitterStabilizerA : MonoBehaviour {
 	IEnumerator Start() {
-		Transform theTransform = null;
-		ParticleEmitter theEmitter = null;
-		Quaternion theRotation = new Quaternion();
+		Transform theTransform;
+		ParticleEmitter theEmitter;
+		Quaternion theRotation;
 		
 		theTransform = transform;
 		theEmitter = particleEmitter;

@@ -23,11 +23,11 @@ public class PortalDriver : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		Collider[] theColliders = null;
-		Transform theTargetTransform = null;
-		DamageDetector theDetector = null;
-		float limitLength;
-		Vector3 theVector3 = default(Vector3);
+		Collider[] theColliders;
+		Transform theTargetTransform;
+		DamageDetector theDetector;
+		float theDistance;
+		Vector3 theForce;
 		theColliders = Physics.OverlapSphere (itsTransform.position, itsTestRadius);
 		if (theColliders != null) {
 			foreach (Collider theCollider in theColliders) {
@@ -35,13 +35,13 @@ public class PortalDriver : MonoBehaviour
 				// Colliders under the portal's own root are skipped.
 				if (theTargetTransform.root != itsRootTransform) {
 					theDetector = theCollider.GetComponent<DamageDetector>();
-					if ((bool)theDetector && theDetector.RefMainBody ()) {
-						limitLength = (theTargetTransform.position - itsTransform.position).magnitude;
-						if (limitLength < itsRadius) {
+					if (theDetector && theDetector.RefMainBody ()) {
+						theDistance = (theTargetTransform.position - itsTransform.position).magnitude;
+						if (theDistance < itsRadius) {
 							// The push grows with how deep the object is inside, capped at 5, e.g.
 							// radius 10, distance 7 gives 3 times itsForce.
-							theVector3 = (theTargetTransform.position - itsTransform.position).normalized * Mathf.Clamp (itsRadius - limitLength, 0, 5) * itsForce;
-							theDetector.HitForce (theVector3, DamageType.BLAST);
+							theForce = (theTargetTransform.position - itsTransform.position).normalized * Mathf.Clamp (itsRadius - theDistance, 0, 5) * itsForce;
+							theDetector.HitForce (theForce, DamageType.BLAST);
 						}
 					}
 				}

@@ -7,7 +7,7 @@ public class PromptAnimator : MonoBehaviour
 	#region 主処理
 	IEnumerator Start()
 	{
-		UnitPlaneUtil theUnitPlane = null;
+		UnitPlaneUtil theUnitPlane;
 		
 		theUnitPlane = (UnitPlaneUtil)GetComponent(typeof(UnitPlaneUtil));
 		

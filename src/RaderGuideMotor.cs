@@ -22,8 +22,8 @@ public class RaderGuideMotor : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		Vector3 theRadarVector = default(Vector3);
-		if ((bool)itsTargetTransform) {
+		Vector3 theRadarVector;
+		if (itsTargetTransform) {
 			theRadarVector = -itsTargetTransform.up;
 			// When the direction is nearly along z, the angle would be unstable, so the last
 			// rotation is kept.

@@ -19,7 +19,7 @@ public class RadiusDamage : MonoBehaviour {
 	}
 	
 	void OnParticleCollision(GameObject theTarget) {
-		DamageDetector theDamageDetector = null;
+		DamageDetector theDamageDetector;
 		
 		theDamageDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
 		if(theDamageDetector) {

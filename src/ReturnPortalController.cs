@@ -23,7 +23,7 @@ public class ReturnPortalController : MonoBehaviour
 
   private IEnumerator PortalSequence()
   {
-    GameObject theEffectInstance = null;
+    GameObject theEffectInstance;
     // The effect sits one unit toward the camera so it draws in front of the portal.
     theEffectInstance = ((GameObject) Instantiate(itsEffect, itsTransform.position - Vector3.forward, Quaternion.identity));
     theEffectInstance.transform.parent = itsTransform;

@@ -10,8 +10,8 @@ public class RockExplosionAction : MonoBehaviour
   
   public IEnumerator Start()
   {
-    Vector3 thePosition = default(Vector3);
-    int theIndex = 0;
+    Vector3 thePosition;
+    int theIndex;
     if (itsOffset == null)
     {
       // Five unit vectors spaced 72 degrees apart, shared by every instance and built once.

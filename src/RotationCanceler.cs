@@ -17,7 +17,7 @@ public class RotationCanceler : MonoBehaviour
   
   public void FixedUpdate()
   {
-    float theRotation = 0;
+    float theRotation;
     if (isCancelerActive)
     {
       theRotation = itsTransform.eulerAngles.z;

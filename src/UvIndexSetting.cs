@@ -9,9 +9,9 @@ public class UvIndexSetting : MonoBehaviour
 	
 	public void SetIndex()
 	{
-		UnitPlaneUtil theUnitPlane = null;
-		float theU = 0.0f;
-		float theV = 0.0f;
+		UnitPlaneUtil theUnitPlane;
+		float theU;
+		float theV;
 		
 		theUnitPlane = (UnitPlaneUtil)GetComponent(typeof(UnitPlaneUtil));
 		if (theUnitPlane)

@@ -18,11 +18,11 @@ public class WhirlwaveDamage : MonoBehaviour {
 	}
 
 	public virtual void OnParticleCollision(GameObject theTarget) {
-		DamageDetector myDamage = null;
-		myDamage = theTarget.GetComponent<DamageDetector>();
-		if(myDamage) {
-			myDamage.HitRadius(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized,0,false);
-			myDamage.HitTorque(itsTorquePower,0);
+		DamageDetector myDetector;
+		myDetector = theTarget.GetComponent<DamageDetector>();
+		if(myDetector) {
+			myDetector.HitRadius(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized,0,false);
+			myDetector.HitTorque(itsTorquePower,0);
 		}
 	}
 
