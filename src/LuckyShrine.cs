@@ -16,7 +16,7 @@ public class LuckyShrine : MonoBehaviour {
 
 	public virtual void Awake() {
 
-		int[] luckEntry = null;
+		int[] luckEntry;
 
 		// Reading personal setting
 		luckEntry = UserPrefsManager.GetIntTable("06A02");
@@ -61,7 +61,7 @@ public class LuckyShrine : MonoBehaviour {
 
 	public virtual bool RefLuck(int theIndex) {
 
-		bool theFlag = false;
+		bool theFlag;
 
 		switch (theIndex) {
 		case 1:

@@ -19,10 +19,10 @@ public class MaelstromController : MonoBehaviour {
 	}
 
 	IEnumerator Start() {
-		Transform[] theTransforms = null;
-		Transform theTransform = null;
-		GameObject theWarhead = null;
-		CompositeDamage theCompositeDamage = null;
+		Transform[] theTransforms;
+		Transform theTransform;
+		GameObject theWarhead;
+		CompositeDamage theCompositeDamage;
 		
 		theTransform = transform;
 		
@@ -35,8 +35,8 @@ public class MaelstromController : MonoBehaviour {
 		// Inactive children are included so parts enabled later also take the shell's layer.
 		theTransforms = GetComponentsInChildren<Transform>(true);
 		if(theTransforms != null) {
-			foreach(Transform theTransform2 in theTransforms) {
-				theTransform2.gameObject.layer = gameObject.layer;
+			foreach(Transform theChild in theTransforms) {
+				theChild.gameObject.layer = gameObject.layer;
 			}
 		}
 		

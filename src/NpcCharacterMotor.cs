@@ -27,9 +27,9 @@ public class NpcCharacterMotor : BillboardCharacterMotor
 	
 	public override int MoveTest()
 	{
-		int theMove = -1;
-		Vector3 theVector = new Vector3();
-		bool isTurn = false;
+		int theMove;
+		Vector3 theVector;
+		bool isTurn;
 		
 		theMove = -1;
 		// An index of -1 means no path is queued.

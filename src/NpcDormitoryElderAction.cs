@@ -51,7 +51,7 @@ public class NpcDormitoryElderAction : MonoBehaviour
 
 	public virtual IEnumerator GoBack ()
 	{
-		FieldLockedDoorAction theDoorAction = null;
+		FieldLockedDoorAction theDoorAction;
 
 		if (itsPhase == 1) {
 			// The route is picked by where the target stands: itsMoves1 when the target's X offset
@@ -67,7 +67,7 @@ public class NpcDormitoryElderAction : MonoBehaviour
 			while (itsCharacterMotor.GetMoveBusy()) {
 				yield return new WaitForSeconds (0.1f);
 			}
-			itsCharacterMotor.SetDirection (0);
+			itsCharacterMotor.SetDirection (NpcCharacterMotor.Direction.Up);
 			yield return new WaitForSeconds (0.5f);
 			theDoorAction = (FieldLockedDoorAction)GameObject.Find ("DormitoryLockedDoor1").GetComponent (typeof(FieldLockedDoorAction));
 			if (theDoorAction) {

@@ -17,36 +17,36 @@ public class ObstacleMonumentController : MonoBehaviour
 	{
 		itsTransform = transform;
 		itsThrustMotor = GetComponent (typeof(ThrustMotor)) as ThrustMotor;
-		itsSubLight = (itsTransform.Find ("BlipPlane").Find ("SubLight") as Transform).light;
+		itsSubLight = itsTransform.Find ("BlipPlane").Find ("SubLight").light;
 		itsAnchorPoint = itsTransform.position;
 		isInSight = false;
 	}
 
 	public virtual void Start ()
 	{
-		GameObject thePlayer = null;
+		GameObject thePlayer;
 		thePlayer = GameObject.FindWithTag ("Player");
-		itsTarget = !thePlayer ? ((Transform)null) : thePlayer.transform;
+		itsTarget = !thePlayer ? null : thePlayer.transform;
 	}
 
 	public virtual void Update ()
 	{
-		Vector2 theDeltaVector2 = default(Vector2);
-		Vector2 theAnchorVector2 = default(Vector2);
+		Vector2 theTargetOffset;
+		Vector2 theAnchorOffset;
 		itsThrustMotor.SetThrust (0);
 		if (itsTarget) {
-			theDeltaVector2 = (Vector2)(itsTarget.position - itsTransform.position);
+			theTargetOffset = (Vector2)(itsTarget.position - itsTransform.position);
 			// Sight turns on inside 70 units and off beyond 80; the gap keeps the light from
 			// flickering near the edge.
 			if (isInSight) {
 				itsThrustMotor.SetRotate (1);
-				if (80 < theDeltaVector2.magnitude) {
+				if (80 < theTargetOffset.magnitude) {
 					isInSight = false;
 					itsSubLight.enabled = false;
 				}
 			}else{
 				itsThrustMotor.SetRotate (0);
-				if (70 > theDeltaVector2.magnitude) {
+				if (70 > theTargetOffset.magnitude) {
 					isInSight = true;
 					itsSubLight.enabled = true;
 				}
@@ -54,10 +54,10 @@ public class ObstacleMonumentController : MonoBehaviour
 		}else{
 			itsThrustMotor.SetRotate (0);
 		}
-		theAnchorVector2 = (Vector2)(itsAnchorPoint - itsTransform.position);
+		theAnchorOffset = (Vector2)(itsAnchorPoint - itsTransform.position);
 		// Inside 0.1 units no push is applied, so the obstacle does not jitter around its anchor.
-		if (!(.1f >= theAnchorVector2.magnitude)) {
-			itsThrustMotor.AddExternalForce (theAnchorVector2.normalized * 5);
+		if (!(.1f >= theAnchorOffset.magnitude)) {
+			itsThrustMotor.AddExternalForce (theAnchorOffset.normalized * 5);
 		}
 	}
 }

@@ -16,8 +16,8 @@ public class ObstacleStarterController : MonoBehaviour
 	public virtual void Awake ()
 	{
 		itsTransform = transform;
-		itsTarget = (Transform)null;
-		itsObstacle = (GameObject)null;
+		itsTarget = null;
+		itsObstacle = null;
 		itsWaitTime = 0;
 		isImmediate = false;
 	}
@@ -25,7 +25,7 @@ public class ObstacleStarterController : MonoBehaviour
 	public virtual IEnumerator Start ()
 	{
 		yield return null;
-		while (!(bool)itsTarget) {
+		while (!itsTarget) {
 			yield return null;
 		}
 		yield return new WaitForSeconds (itsWaitTime + .05f);
@@ -37,7 +37,7 @@ public class ObstacleStarterController : MonoBehaviour
 			// Checks once a second for a target within 350 units; if the target is gone, it quits
 			// without spawning.
 			while (true) {
-				if ((bool)itsTarget) {
+				if (itsTarget) {
 					if (itsTransform.InverseTransformPoint (itsTarget.position).magnitude < 350) {
 						yield return new WaitForSeconds (UnityEngine.Random.Range (.05f, 1.05f));
 						Object.Instantiate (itsObstacle, itsTransform.position, Quaternion.identity);

@@ -80,7 +80,7 @@ public class PlayerCharacterMotor : BillboardCharacterMotor
 	
 	public override void EncounterNpc(FieldCollisionAction theTarget)
 	{
-		DialogManager theDialog = null;
+		DialogManager theDialog;
 		
 		theDialog = theTarget.PlayerCollision(itsTransform);
 		if (theDialog) itsPlayerLogManager.SetDialog(theDialog);

@@ -18,10 +18,10 @@ public class PopseedController : MonoBehaviour {
 	}
 
 	IEnumerator Start() {
-		Transform[] theTransforms = null;
-		Transform theTransform = null;
-		GameObject theWarhead = null;
-		CompositeDamage theCompositeDamage = null;
+		Transform[] theTransforms;
+		Transform theTransform;
+		GameObject theWarhead;
+		CompositeDamage theCompositeDamage;
 		
 		theTransform = transform;
 		
@@ -32,8 +32,8 @@ public class PopseedController : MonoBehaviour {
 		
 		theTransforms = GetComponentsInChildren<Transform>(true);
 		if(theTransforms != null) {
-			foreach(Transform theTransform2 in theTransforms) {
-				theTransform2.gameObject.layer = gameObject.layer;
+			foreach(Transform theChild in theTransforms) {
+				theChild.gameObject.layer = gameObject.layer;
 			}
 		}
 		

@@ -48,11 +48,11 @@ public class WarehouseLightController : MonoBehaviour
 	/// </returns>
 	private bool AreaTest()
 	{
-		bool isInArea;
+		bool isTargetInArea;
 		Vector3 thePosition;
 		float theZ;
 
-		isInArea = false;
+		isTargetInArea = false;
 		thePosition = itsTarget.position;
 		theZ = thePosition.z;
 		// Two areas: z in (-15,-8) with x<0, or z in [-8,9) with x<-2.
@@ -60,18 +60,18 @@ public class WarehouseLightController : MonoBehaviour
 		{
 			if (-15.0f < theZ)
 			{
-				if (thePosition.x < 0.0f) isInArea = true;
+				if (thePosition.x < 0.0f) isTargetInArea = true;
 			}
 		}
 		else
 		{
 			if (theZ < 9.0f)
 			{
-				if (thePosition.x < -2.0f) isInArea = true;
+				if (thePosition.x < -2.0f) isTargetInArea = true;
 			}
 		}
 		
-		return isInArea;
+		return isTargetInArea;
 	}
 	#endregion // 主処理
 }

@@ -53,10 +53,10 @@ public class WarheadAction : MonoBehaviour {
 		if(isFired) return;
 		isFired = true;
 		myLifeTime = 0;
-		foreach(ParticleEmitter i in itsEmitters) {
-			if(i) {
-				i.Emit();
-				myLifeTime = Mathf.Max(myLifeTime, i.maxEnergy);
+		foreach(ParticleEmitter myEmitter in itsEmitters) {
+			if(myEmitter) {
+				myEmitter.Emit();
+				myLifeTime = Mathf.Max(myLifeTime, myEmitter.maxEnergy);
 			}
 		}
 		// Loosed from the carrier, so the blast outlives it.

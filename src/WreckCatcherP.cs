@@ -75,10 +75,10 @@ public class WreckCatcherP : MonoBehaviour
 
     public IEnumerator DropSequence(int theRoomIndex)
     {
-        int theWrecId = 0;
-        int theIndex = 0;
-        GameObject theWreck = null;
-        Vector3 thePosition = default(Vector3);
+        int theWrecId;
+        int theIndex;
+        GameObject theWreck;
+        Vector3 thePosition;
         theWrecId = itsWrecks[theRoomIndex];
         // The slot is cleared at once so the same wreck cannot be dropped twice.
         itsWrecks[theRoomIndex] = 0;
