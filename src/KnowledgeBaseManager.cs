@@ -42,7 +42,7 @@ public class KnowledgeBaseManager : MonoBehaviour {
 
 	public virtual void Awake() {
 
-		int[] knowledgeEntry = null;
+		int[] knowledgeEntry;
 
 		// Reading personal setting
 		knowledgeEntry = UserPrefsManager.GetIntTable("05A99");

@@ -91,20 +91,18 @@ public class LifeManager : MonoBehaviour {
 	//メッセージ通知用
 	private void SelectMessage(string theMessage, bool theDetouchOption) {
 		Transform[] myTransforms;
-		Transform myTransform;
-		DockingController mySpecialSpecter;
+		DockingController myDockingController;
 		
 		SendMessage(theMessage, SendMessageOptions.DontRequireReceiver);
 		myTransforms = GetComponentsInChildren<Transform>();
 		if(myTransforms != null) {
-			foreach(Transform i in myTransforms) {
-				myTransform = i;
+			foreach(Transform myTransform in myTransforms) {
 				if(myTransform.parent == itsTransform) {
-					mySpecialSpecter = (DockingController)myTransform.GetComponent(typeof(DockingController));
+					myDockingController = (DockingController)myTransform.GetComponent(typeof(DockingController));
 					//ドッキング機構持ちなら
-					if(mySpecialSpecter) {
+					if(myDockingController) {
 						//切り離しオン時はOffメッセージを送っておく
-						if(theDetouchOption) mySpecialSpecter.DockOff();
+						if(theDetouchOption) myDockingController.DockOff();
 						//ドッキング機構無しなら同じメッセージを送る
 					} else {
 						myTransform.BroadcastMessage(theMessage, SendMessageOptions.DontRequireReceiver);

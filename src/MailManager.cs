@@ -198,7 +198,7 @@ public class MailManager : MonoBehaviour {
 	}
 
 	private void SetMailText() {
-		TextAsset theMailText = null;
+		TextAsset theMailText;
 
 		theMailText = itsMailTexts[itsMailLog[itsDialogPage]];
 		// A missing text asset is shown as a broken-mail message with its id instead of failing.

@@ -21,8 +21,8 @@ public class ShieldorbController : MonoBehaviour {
 		itsBodyTransform = itsTransform.Find("ShieldOrb");
 		itsSubBodyTransform = itsBodyTransform.Find("SubShield");
 		itsBodyMaterial = itsBodyTransform.renderer.material;
-		itsDamageDetector = (DamageDetector)itsBodyTransform.GetComponent<DamageDetector>();
-		itsSubDamageDetector = (DamageDetector)itsSubBodyTransform.GetComponent<DamageDetector>();
+		itsDamageDetector = itsBodyTransform.GetComponent<DamageDetector>();
+		itsSubDamageDetector = itsSubBodyTransform.GetComponent<DamageDetector>();
 		// Base defences are read once here, so repeated SetShieldLevel calls scale from the
 		// originals, not from each other.
 		itsImpactDefence = itsDamageDetector.itsImpactDefenceA;
@@ -35,8 +35,8 @@ public class ShieldorbController : MonoBehaviour {
 	}
 	
 	void Update() {
-		DamageDetector[] theDamageDetectors = null;
-		Color theColor = new Color();
+		DamageDetector[] theDamageDetectors;
+		Color theColor;
 		
 		// Phase 0 waits for SetOwner, 1 redirects the owner's damage once, 2 pulses until the
 		// owner is gone, 3 is terminal.
@@ -57,8 +57,8 @@ public class ShieldorbController : MonoBehaviour {
 				// its damage to the orb.
 				theDamageDetectors = itsOwnersParent.GetComponentsInChildren<DamageDetector>();
 				if(theDamageDetectors != null) {
-					foreach(DamageDetector theDamageDetector2 in theDamageDetectors) {
-						theDamageDetector2.SetScapegoat(itsDamageDetector, 1);
+					foreach(DamageDetector theDetector in theDamageDetectors) {
+						theDetector.SetScapegoat(itsDamageDetector, 1);
 					}
 				}
 				itsPhase = 2;
@@ -67,7 +67,7 @@ public class ShieldorbController : MonoBehaviour {
 	}
 	
 	public void SetOwner(GameObject theOwner) {
-		Collider[] theColliders = null;
+		Collider[] theColliders;
 		
 		itsOwner = theOwner;
 		// The owner must have a parent, or this and later phase 1 fail.
@@ -81,9 +81,9 @@ public class ShieldorbController : MonoBehaviour {
 				// Only enemy bodies are kept from colliding with the orb's colliders.
 				theColliders = itsOwnersParent.GetComponentsInChildren<Collider>();
 				if(theColliders != null) {
-					foreach(Collider theCollider2 in theColliders) {
-						Physics.IgnoreCollision(theCollider2, itsBodyTransform.collider);
-						Physics.IgnoreCollision(theCollider2, itsSubBodyTransform.collider);
+					foreach(Collider theCollider in theColliders) {
+						Physics.IgnoreCollision(theCollider, itsBodyTransform.collider);
+						Physics.IgnoreCollision(theCollider, itsSubBodyTransform.collider);
 					}
 				}
 			}
@@ -101,18 +101,18 @@ public class ShieldorbController : MonoBehaviour {
 	}
 	
 	public void SetShieldLevel(int theLevel, int theLuck) {
-		float theValue = 0;
+		float theDefenceRate;
 		
 		// Level 2 and luck 10 give 2 * 1.5 = 3 times the base defences; level 0 zeroes all
 		// defence.
-		theValue = theLevel * (1 + (theLuck * 0.05f));
+		theDefenceRate = theLevel * (1 + (theLuck * 0.05f));
 		
-		itsDamageDetector.itsImpactDefenceA = itsImpactDefence * theValue;
-		itsDamageDetector.itsBlastDefenceA = itsBlastDefence * theValue;
-		itsDamageDetector.itsRadiusDefenceA = itsRadiusDefence * theValue;
-		itsSubDamageDetector.itsImpactDefenceA = itsImpactDefence * theValue;
-		itsSubDamageDetector.itsBlastDefenceA = itsBlastDefence * theValue;
-		itsSubDamageDetector.itsRadiusDefenceA = itsRadiusDefence * theValue;
+		itsDamageDetector.itsImpactDefenceA = itsImpactDefence * theDefenceRate;
+		itsDamageDetector.itsBlastDefenceA = itsBlastDefence * theDefenceRate;
+		itsDamageDetector.itsRadiusDefenceA = itsRadiusDefence * theDefenceRate;
+		itsSubDamageDetector.itsImpactDefenceA = itsImpactDefence * theDefenceRate;
+		itsSubDamageDetector.itsBlastDefenceA = itsBlastDefence * theDefenceRate;
+		itsSubDamageDetector.itsRadiusDefenceA = itsRadiusDefence * theDefenceRate;
 	}
 	
 	public void LifeCritical() {

@@ -59,7 +59,7 @@ public class SpherebusterController : MonoBehaviour {
 	}
 	
 	void Update() {
-		int i = 0;
+		int i;
 		
 		if(isBeamActive && 0 < itsHitCount) {
 			for(i = 0; i < itsHitCount; i++) {
@@ -71,14 +71,14 @@ public class SpherebusterController : MonoBehaviour {
 	}
 
 	void FireAction() {
-		Transform theTransform = null;
-		Transform theRootTransform = null;
-		Collider[] theColliders = null;
-		Vector3 theFirePoint = new Vector3();
-		float theViewAngle = 0;
-		RaycastHit[] theRaycastHits = null;
-		float theRealHitPower = 0;
-		DamageDetector theDamageDetector = null;
+		Transform theTransform;
+		Transform theRootTransform;
+		Collider[] theColliders;
+		Vector3 theFirePoint;
+		float theDistance;
+		RaycastHit[] theRaycastHits;
+		float theRealHitPower;
+		DamageDetector theDamageDetector;
 		
 		theTransform = transform;
 		theRootTransform = theTransform.root;
@@ -92,11 +92,11 @@ public class SpherebusterController : MonoBehaviour {
 			
 			theFirePoint = theTransform.position;
 			
-			foreach(Collider theCollider2 in theColliders) {
+			foreach(Collider theCollider in theColliders) {
 				// Parts of the shooter's own hierarchy take a small fixed self damage with no
 				// push.
-				if(theCollider2.transform.root == theRootTransform) {
-					theDamageDetector = (DamageDetector)theCollider2.GetComponent(typeof(DamageDetector));
+				if(theCollider.transform.root == theRootTransform) {
+					theDamageDetector = (DamageDetector)theCollider.GetComponent(typeof(DamageDetector));
 					if(theDamageDetector) {
 						theRealHitPower = itsSelfDamage;
 						itsHitTargets[itsHitCount] = theDamageDetector;
@@ -104,23 +104,23 @@ public class SpherebusterController : MonoBehaviour {
 						itsHitCount++;
 					}
 				} else {
-					theViewAngle = (theCollider2.ClosestPointOnBounds(theFirePoint) - theFirePoint).magnitude;
+					theDistance = (theCollider.ClosestPointOnBounds(theFirePoint) - theFirePoint).magnitude;
 					// Measured from the nearest bounds point, so large targets are reached even
 					// when their centre is beyond 18.
-					if(theViewAngle < 18) {
-						theRaycastHits = Physics.SphereCastAll(theFirePoint, 1, (theCollider2.bounds.center - theFirePoint), 18, itsHitMask);
-						foreach(RaycastHit theRaycastHit2 in theRaycastHits) {
-							if(theRaycastHit2.collider == theCollider2) {
+					if(theDistance < 18) {
+						theRaycastHits = Physics.SphereCastAll(theFirePoint, 1, (theCollider.bounds.center - theFirePoint), 18, itsHitMask);
+						foreach(RaycastHit theRaycastHit in theRaycastHits) {
+							if(theRaycastHit.collider == theCollider) {
 								// Falloff is cubic: a hit at 9 units deals 1 - 0.125 = 87.5% of
 								// power, at 18 units nothing.
-								theRealHitPower = (1 - Mathf.Pow((theRaycastHit2.point - theFirePoint).magnitude / 18, 3)) * itsActualPower;
+								theRealHitPower = (1 - Mathf.Pow((theRaycastHit.point - theFirePoint).magnitude / 18, 3)) * itsActualPower;
 								if(0 < theRealHitPower) {
-									theDamageDetector = (DamageDetector)theCollider2.GetComponent(typeof(DamageDetector));
+									theDamageDetector = (DamageDetector)theCollider.GetComponent(typeof(DamageDetector));
 									if(theDamageDetector) {
 										itsHitTargets[itsHitCount] = theDamageDetector;
-										itsHitDamage[itsHitCount] = theRealHitPower * (theCollider2.transform.position - theFirePoint).normalized;
+										itsHitDamage[itsHitCount] = theRealHitPower * (theCollider.transform.position - theFirePoint).normalized;
 										itsHitCount++;
-										((GameObject)(Instantiate(itsEffectEmitter, theRaycastHit2.point, Quaternion.identity))).particleEmitter.emit = true;
+										((GameObject)(Instantiate(itsEffectEmitter, theRaycastHit.point, Quaternion.identity))).particleEmitter.emit = true;
 									}
 								}
 								// Only the first cast hit on this collider counts, even if it gave

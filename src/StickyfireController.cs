@@ -36,8 +36,8 @@ public class StickyfireController : MonoBehaviour {
 	}
 
 	public virtual void FixedUpdate() {
-		Rigidbody myBody = null;
-		RaycastHit myStickHit = new RaycastHit();
+		Rigidbody myBody;
+		RaycastHit myStickHit;
 		// Phases: 0 capture launch, 1 launch with mask, 2 free flight with no mask, 3 choose
 		// outcome, 4 push target, 5 linger, 8 destroy, 9 idle.
 		switch(itsFirePhase) {

@@ -199,8 +199,6 @@ public class ThrustMotor : MonoBehaviour {
 	
 	//出力を変更
 	public virtual void SetThrust(float theValue) {
-		ParticleEmitter myEmitter;
-		
 		if(!isThrustDown) {
 			itsThrust = theValue * itsMaxThrust;
 			// Reverse thrust has half the power of forward thrust.
@@ -213,8 +211,7 @@ public class ThrustMotor : MonoBehaviour {
 			if(itsThrust < 0.1f) {
 				isJetActive = false;
 				if(itsJetEmitters != null) {
-					foreach(ParticleEmitter i in itsJetEmitters) {
-						myEmitter = i;
+					foreach(ParticleEmitter myEmitter in itsJetEmitters) {
 						myEmitter.emit = isJetActive;
 					}
 					if(itsJetAudio) itsJetAudio.StopAudio(0.3f);
@@ -224,8 +221,7 @@ public class ThrustMotor : MonoBehaviour {
 			if(0.2f < itsThrust) {
 				isJetActive = true;
 				if(itsJetEmitters != null) {
-					foreach(ParticleEmitter i in itsJetEmitters) {
-						myEmitter = i;
+					foreach(ParticleEmitter myEmitter in itsJetEmitters) {
 						myEmitter.emit = isJetActive;
 					}
 					if(itsJetAudio) itsJetAudio.PlayAudio(0.1f);
@@ -280,9 +276,9 @@ public class ThrustMotor : MonoBehaviour {
 	}
 	
 	//シールドの疑似実現
-	public virtual void SetShieldObject(GameObject theValue) {
-		if(theValue) {
-			itsShieldObject = theValue;
+	public virtual void SetShieldObject(GameObject theShieldObject) {
+		if(theShieldObject) {
+			itsShieldObject = theShieldObject;
 			itsShieldBoost = 1.5f;	//決めうち
 		} else {
 			itsShieldObject = null;
