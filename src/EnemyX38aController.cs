@@ -8,7 +8,7 @@ public class EnemyX38aController : EnemyMainController
 	public override void StartControll ()
 	{
 		GameObject theInstance;
-		Transform theInstanceTransform = null;
+		Transform theInstanceTransform;
 		Transform theParentTransform;
 		Rigidbody theParentRigidbody;
 

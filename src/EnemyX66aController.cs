@@ -21,27 +21,24 @@ public class EnemyX66aController : EnemyMainController
      private int itsTestIndex;
      
 	public override  void StartControll (){
-        Transform aTransform3;
-		aTransform3 = null;
-		int aInt0;
-		aInt0 = new int();
+        Transform aGunTransform;
+		int i;
 		// Both arrays hold five slots; itsTestIndex cycles 0..4 over them, so the sizes must stay
 		// equal to that range.
-		this.itsGunControllers = (new EnemyX66bController[5]) as EnemyX66bController[];
-		this.itsMinionControllers = (new EnemyX02Controller[5]) as EnemyX02Controller[];
-		Vector3 aVector5;
-		aVector5 = new Vector3();
-		aVector5 = this.itsTransform.position + Vector3.up * 20.7f;
+		this.itsGunControllers = new EnemyX66bController[5];
+		this.itsMinionControllers = new EnemyX02Controller[5];
+		Vector3 aGunPosition;
+		aGunPosition = this.itsTransform.position + Vector3.up * 20.7f;
 		// Each gun starts 20.7 above the centre and is swung about it by index*72-180 degrees, so
 		// index 0 sits at -180 and index 4 at 108, spacing the five evenly.
-		for (aInt0 = 4; aInt0 >= 0; aInt0 -= 1)
+		for (i = 4; i >= 0; i -= 1)
 		{
-			this.itsGunControllers[aInt0] = (UnityEngine.Object.Instantiate(this.itsGun, aVector5, Quaternion.identity) as GameObject).GetComponent(typeof(EnemyX66bController)) as EnemyX66bController;
-			aTransform3 = this.itsGunControllers[aInt0].transform;
-			aTransform3.RotateAround(this.itsTransform.position,  -Vector3.forward, aInt0 * 72 - 180);
+			this.itsGunControllers[i] = (UnityEngine.Object.Instantiate(this.itsGun, aGunPosition, Quaternion.identity) as GameObject).GetComponent(typeof(EnemyX66bController)) as EnemyX66bController;
+			aGunTransform = this.itsGunControllers[i].transform;
+			aGunTransform.RotateAround(this.itsTransform.position,  -Vector3.forward, i * 72 - 180);
 			// Parenting after the rotation keeps the swung position; the gun then turns with the
 			// body.
-			aTransform3.parent = this.itsTransform;
+			aGunTransform.parent = this.itsTransform;
 		}
 		this.itsMinionFlag = false;
 		this.itsGoawayFlag = false;
@@ -50,10 +47,8 @@ public class EnemyX66aController : EnemyMainController
 	}
 	
 	public override  void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance){
-        EnemyX66bController aEnemyX66bController2;
-		aEnemyX66bController2 = null;
-		GameObject aGameObject2;
-		aGameObject2 = null;
+        EnemyX66bController aGunController;
+		GameObject aMinion;
 		if (!this.itsGoawayFlag)
 		{
 			// The body only spins while within 300 of the camera.
@@ -72,10 +67,10 @@ public class EnemyX66aController : EnemyMainController
 					{
 						var aActivateCurrent = aActivateEnumerator.Current;
 						// Entries may have been destroyed, so each one is checked before use.
-						aEnemyX66bController2 = (!(aActivateCurrent is EnemyX66bController) ? ((EnemyX66bController)Boo.Lang.Runtime.RuntimeServices.Coerce(aActivateCurrent, typeof(EnemyX66bController))) : (EnemyX66bController)aActivateCurrent);
-						if (aEnemyX66bController2)
+						aGunController = (EnemyX66bController)aActivateCurrent;
+						if (aGunController)
 						{
-							aEnemyX66bController2.SetActive(true);
+							aGunController.SetActive(true);
 						}
 					}
 					this.itsGunPhase = 1;
@@ -87,10 +82,10 @@ public class EnemyX66aController : EnemyMainController
 				while (aDeactivateEnumerator.MoveNext())
 				{
 					var aDeactivateCurrent = aDeactivateEnumerator.Current;
-					aEnemyX66bController2 = (!(aDeactivateCurrent is EnemyX66bController) ? ((EnemyX66bController)Boo.Lang.Runtime.RuntimeServices.Coerce(aDeactivateCurrent, typeof(EnemyX66bController))) : (EnemyX66bController)aDeactivateCurrent);
-					if (aEnemyX66bController2)
+					aGunController = (EnemyX66bController)aDeactivateCurrent;
+					if (aGunController)
 					{
-						aEnemyX66bController2.SetActive(false);
+						aGunController.SetActive(false);
 					}
 				}
 				this.itsGunPhase = 0;
@@ -117,12 +112,12 @@ public class EnemyX66aController : EnemyMainController
 				// Minions are only spawned before any minion has been seen alive. The spawn point
 				// is 70 from the body toward the world origin, then swung by index*72+36 degrees
 				// to sit between two guns.
-				aGameObject2 = UnityEngine.Object.Instantiate(this.itsMinion, this.itsTransform.position - this.itsTransform.position.normalized * 70, Quaternion.identity) as GameObject;
-				aGameObject2.transform.RotateAround(this.itsTransform.position, Vector3.forward, this.itsTestIndex * 72 + 36);
-				this.itsMinionControllers[this.itsTestIndex] = aGameObject2.GetComponent(typeof(EnemyX02Controller)) as EnemyX02Controller;
+				aMinion = UnityEngine.Object.Instantiate(this.itsMinion, this.itsTransform.position - this.itsTransform.position.normalized * 70, Quaternion.identity) as GameObject;
+				aMinion.transform.RotateAround(this.itsTransform.position, Vector3.forward, this.itsTestIndex * 72 + 36);
+				this.itsMinionControllers[this.itsTestIndex] = aMinion.GetComponent(typeof(EnemyX02Controller)) as EnemyX02Controller;
 			}
 			// Advances the slot cursor, wrapping from 4 back to 0.
-			this.itsTestIndex = ((this.itsTestIndex < 4) ? ((int)(checked(this.itsTestIndex + 1))) : 0);
+			this.itsTestIndex = ((this.itsTestIndex < 4) ? checked(this.itsTestIndex + 1) : 0);
 		}
 	}
 	
@@ -142,7 +137,6 @@ public class EnemyX66aController : EnemyMainController
 	/// </summary>
 	public virtual  System.Collections.IEnumerator GoawaySequence (){
         GameObject aEffectInstance;
-		aEffectInstance = null;
 		// Set first so MainControll and ImpactOccurred stop acting and do not start a second
 		// sequence.
 		this.itsGoawayFlag = true;

@@ -18,65 +18,62 @@ public class EnemyX66bController : EnemyMainController
 	}
 	
 	public override  void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance){
-        float aFloat2;
-		aFloat2 = new float();
-		float aFloat3;
-		aFloat3 = new float();
-		float aFloat4;
-		aFloat4 = new float();
-		int aInt0;
-		aInt0 = this.itsGunPhase;
-		if (aInt0 == 0)
+        float aGunOffset;
+		float aTargetOffset;
+		float aReturnAngle;
+		int aGunPhase;
+		aGunPhase = this.itsGunPhase;
+		if (aGunPhase == 0)
 		{
 			return;
 		}
-		else if (aInt0 == 1)
+		else if (aGunPhase == 1)
 		{
 			// Current offset from the rest angle, wrapped into -180..180.
-			aFloat2 = Mathf.Repeat(-this.itsTransform.localEulerAngles.z - this.itsAngleMed + 900, 360) - 180;
+			aGunOffset = Mathf.Repeat(-this.itsTransform.localEulerAngles.z - this.itsAngleMed + 900, 360) - 180;
 			if (!(theTargetDistance >= 52))
 			{
 				// Tracks only between 10 and 52 of the target; outside that band it swings back to
 				// rest.
 				if (!(10 >= theTargetDistance))
 				{
-					aFloat3 = Mathf.Repeat(aFloat2 + theTargetAngle + 900, 360) - 180;
+					aTargetOffset = Mathf.Repeat(aGunOffset + theTargetAngle + 900, 360) - 180;
 					// Follows the target only while it lies within 75 degrees of the rest
 					// direction, and fires only while within 72 degrees of rest.
-					if (!(Mathf.Abs(aFloat3) >= 75))
+					if (!(Mathf.Abs(aTargetOffset) >= 75))
 					{
 						this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(theTargetAngle * -5, -180, 180) * Time.deltaTime);
-						if (!(Mathf.Abs(aFloat2) >= 72))
+						if (!(Mathf.Abs(aGunOffset) >= 72))
 						{
 							this.itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
 						}
 					}
 					else
 					{
-						aFloat4 = Mathf.Repeat(-aFloat2 + 540, 360) - 180;
-						this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aFloat4 * -2, -180, 180) * Time.deltaTime);
+						aReturnAngle = Mathf.Repeat(-aGunOffset + 540, 360) - 180;
+						this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aReturnAngle * -2, -180, 180) * Time.deltaTime);
 					}
 				}
 				else
 				{
-					aFloat4 = Mathf.Repeat(-aFloat2 + 540, 360) - 180;
-					this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aFloat4 * -2, -180, 180) * Time.deltaTime);
+					aReturnAngle = Mathf.Repeat(-aGunOffset + 540, 360) - 180;
+					this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aReturnAngle * -2, -180, 180) * Time.deltaTime);
 				}
 			}
 			else
 			{
-				aFloat4 = Mathf.Repeat(-aFloat2 + 540, 360) - 180;
-				this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aFloat4 * -2, -180, 180) * Time.deltaTime);
+				aReturnAngle = Mathf.Repeat(-aGunOffset + 540, 360) - 180;
+				this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aReturnAngle * -2, -180, 180) * Time.deltaTime);
 			}
 		}
 		else
 		{
-			aFloat2 = Mathf.Repeat(-this.itsTransform.localEulerAngles.z - this.itsAngleMed + 900, 360) - 180;
-			aFloat4 = Mathf.Repeat(-aFloat2 + 540, 360) - 180;
+			aGunOffset = Mathf.Repeat(-this.itsTransform.localEulerAngles.z - this.itsAngleMed + 900, 360) - 180;
+			aReturnAngle = Mathf.Repeat(-aGunOffset + 540, 360) - 180;
 			// Returns toward rest until within 1 degree, then parks in phase 0.
-			if (!(1 >= Mathf.Abs(aFloat4)))
+			if (!(1 >= Mathf.Abs(aReturnAngle)))
 			{
-				this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aFloat4 * -2, -180, 180) * Time.deltaTime);
+				this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aReturnAngle * -2, -180, 180) * Time.deltaTime);
 			}
 			else
 			{

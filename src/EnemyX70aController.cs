@@ -13,16 +13,15 @@ public class EnemyX70aController : EnemyMainController
      private  bool isChildLost;
      
 	public override  void StartControll (){
-        int aInt0;
-		aInt0 = new int();
-		this.itsClubInstance = (new GameObject[4]) as GameObject[];
+        int i;
+		this.itsClubInstance = new GameObject[4];
 		// Slots 3..1 are swung by 90, 180 and 270 degrees; slot 0 is left at the unrotated
 		// position.
-		for (aInt0 = 3; aInt0 > 0; aInt0 -= 1)
+		for (i = 3; i > 0; i -= 1)
 		{
-			this.itsClubInstance[aInt0] = UnityEngine.Object.Instantiate(this.itsClub, this.itsTransform.position + Vector3.up * 5.76f, Quaternion.identity) as GameObject;
-			this.itsClubInstance[aInt0].transform.RotateAround(this.itsTransform.position, -Vector3.forward, aInt0 * 90);
-			this.itsClubInstance[aInt0].transform.parent = this.itsTransform;
+			this.itsClubInstance[i] = UnityEngine.Object.Instantiate(this.itsClub, this.itsTransform.position + Vector3.up * 5.76f, Quaternion.identity) as GameObject;
+			this.itsClubInstance[i].transform.RotateAround(this.itsTransform.position, -Vector3.forward, i * 90);
+			this.itsClubInstance[i].transform.parent = this.itsTransform;
 		}
 		this.itsClubInstance[0] = UnityEngine.Object.Instantiate(this.itsClub, this.itsTransform.position + Vector3.up * 5.76f, Quaternion.identity) as GameObject;
 		this.itsClubInstance[0].transform.parent = this.itsTransform;

@@ -18,13 +18,13 @@ public class EnemyX70bController : EnemyMainController
 	}
 	
 	public override  void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance){
-        int aInt0;
-		aInt0 = this.itsDockPhase;
-		if (aInt0 == 0)
+        int aDockPhase;
+		aDockPhase = this.itsDockPhase;
+		if (aDockPhase == 0)
 		{
 			this.itsNavigator.GoIdle();
 		}
-		else if (aInt0 == 1)
+		else if (aDockPhase == 1)
 		{
 			this.itsNavigator.TurnLeft();
 			if (!(this.itsLifeTime >= Time.time))
@@ -34,7 +34,7 @@ public class EnemyX70bController : EnemyMainController
 				((LifeManager)this.GetComponent(typeof(LifeManager))).ForceEnding();
 			}
 		}
-		else if (aInt0 == 2)
+		else if (aDockPhase == 2)
 		{
 			this.itsNavigator.TurnLeft();
 		}

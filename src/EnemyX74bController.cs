@@ -25,33 +25,29 @@ public class EnemyX74bController : EnemyMainController
 	}
 	
 	public override  void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance){
-        float aFloat2;
-		aFloat2 = new float();
-		float aFloat3;
-		aFloat3 = new float();
-		float aFloat4;
-		aFloat4 = new float();
-		float aFloat5;
-		aFloat5 = new float();
-		int aInt0;
-		aInt0 = this.itsDockPhase;
-		if (aInt0 == 0)
+        float aGunAngle;
+		float aTargetOffset;
+		float aAimOffset;
+		float aAimError;
+		int aDockPhase;
+		aDockPhase = this.itsDockPhase;
+		if (aDockPhase == 0)
 		{
 			if (!(theTargetDistance >= 50))
 			{
-				aFloat2 = Mathf.Repeat(-this.itsTransform.localEulerAngles.z + 540, 360) - 180;
+				aGunAngle = Mathf.Repeat(-this.itsTransform.localEulerAngles.z + 540, 360) - 180;
 				// Target bearing relative to the rest angle, wrapped into -180..180.
-				aFloat3 = Mathf.Repeat(aFloat2 + theTargetAngle - this.itsAngleMed + 900, 360) - 180;
+				aTargetOffset = Mathf.Repeat(aGunAngle + theTargetAngle - this.itsAngleMed + 900, 360) - 180;
 				// Targets more than 120 degrees off rest are ignored and the gun aims at rest;
 				// otherwise aim is clamped to ±100. Example: 110 becomes 100, 130 becomes 0.
-				aFloat4 = 120 >= Mathf.Abs(aFloat3) ? Mathf.Clamp(aFloat3, -100, 100) : 0;
-				aFloat5 = Mathf.Repeat(this.itsAngleMed + aFloat4 - aFloat2 + 900, 360) - 180;
+				aAimOffset = 120 >= Mathf.Abs(aTargetOffset) ? Mathf.Clamp(aTargetOffset, -100, 100) : 0;
+				aAimError = Mathf.Repeat(this.itsAngleMed + aAimOffset - aGunAngle + 900, 360) - 180;
 				// Turn rate is five times the error, capped at 180 degrees per second.
-				this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aFloat5 * -5, -180, 180) * Time.deltaTime);
+				this.itsTransform.Rotate(Vector3.forward * Mathf.Clamp(aAimError * -5, -180, 180) * Time.deltaTime);
 				this.itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
 			}
 		}
-		else if (aInt0 == 1)
+		else if (aDockPhase == 1)
 		{
 			this.itsNavigator.GoFree();
 			if (!(this.itsLifeTime >= Time.time))

@@ -22,13 +22,13 @@ public class EnemyX81Controller : EnemyMainController
 	public override  void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance){
 		if (!(theTargetDistance >= 300))
 		{
-			int aInt0;
-			aInt0 = this.itsAttackPhase;
-			if (aInt0 == 1 || aInt0 == 2)
+			int aAttackPhase;
+			aAttackPhase = this.itsAttackPhase;
+			if (aAttackPhase == 1 || aAttackPhase == 2)
 			{
 				// Phase 1 ends at its deadline and sets a 3-second deadline for phase 2; the next
 				// check then ends phase 2.
-				if (aInt0 == 1 && !(this.itsPhaseLimit >= Time.time))
+				if (aAttackPhase == 1 && !(this.itsPhaseLimit >= Time.time))
 				{
 					this.itsAttackMode = EnemyNavigatorMode.FREE;
 					this.itsAttackPhase = 2;
