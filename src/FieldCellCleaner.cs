@@ -10,7 +10,7 @@ public class FieldCellCleaner : MonoBehaviour
 	{
 		// A random delay spreads cleanup across frames so many cells do not all destroy at once.
 		yield return new WaitForSeconds(UnityEngine.Random.Range(0.1f, 0.5f));
-		Renderer[] renderers = null;
+		Renderer[] renderers;
 		// Passing true includes renderers on inactive children, so those are checked too.
 		renderers = GetComponentsInChildren<Renderer>(true);
 		if (null != renderers && 0 < Extensions.get_length(renderers))

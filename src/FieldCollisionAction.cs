@@ -14,7 +14,7 @@ public class FieldCollisionAction : MonoBehaviour
 	
 	public virtual Vector3 FieldCollision(int theDirection)
 	{
-		Vector3 dir = new Vector3();
+		Vector3 dir;
 		Vector3 pos = new Vector3();
 		// Stored so a later PlayerCollision call can pass the direction of the last move to the
 		// NPC.
@@ -106,13 +106,13 @@ public class FieldCollisionAction : MonoBehaviour
 	/// </summary>
 	public virtual DialogManager PlayerCollision(Transform theTransform)
 	{
-		DialogManager temp = null;
-		temp = null;
+		DialogManager aDialogManager;
+		aDialogManager = null;
 		if (itsNpcController)
 		{
-			temp = itsNpcController.PlayerCollision(theTransform, itsCollisionDirection);
+			aDialogManager = itsNpcController.PlayerCollision(theTransform, itsCollisionDirection);
 		}
-		return temp;
+		return aDialogManager;
 	}
 	
 	public virtual void Main()

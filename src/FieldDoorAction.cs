@@ -53,7 +53,7 @@ public class FieldDoorAction : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		float doorMove = 0;
+		float doorMove;
 		switch (itsDoorPhase)
 		{
 			case 0:

@@ -38,13 +38,13 @@ public class FieldLockedDoorAction : MonoBehaviour
 		itsDoorMove = 0;
 		// Status 1 means closed, 0 moving, 2 open; request 2 asks to open and 1 to close, and 0 is
 		// none.
-		itsDoorStatus = 1;
+		itsDoorStatus = eStatus.Close;
 		itsDoorRequest = 0;
 	}
 	
 	public virtual void Start()
 	{
-		Transform theTransform = null;
+		Transform theTransform;
 		theTransform = transform;
 		itsRendererX = theTransform.Find("FieldDoorX").renderer;
 		itsRendererR = theTransform.Find("FieldDoorR").renderer;
@@ -68,7 +68,7 @@ public class FieldLockedDoorAction : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		float doorMove = 0;
+		float doorMove;
 		switch (itsDoorPhase)
 		{
 			case 0:
@@ -104,7 +104,7 @@ public class FieldLockedDoorAction : MonoBehaviour
 				itsDoorMove = 1;
 				itsDoorPhase = 4;
 				// Status becomes 2 only when fully open.
-				itsDoorStatus = 2;
+				itsDoorStatus = eStatus.Open;
 			}
 			else
 			{
@@ -133,7 +133,7 @@ public class FieldLockedDoorAction : MonoBehaviour
 			{
 				itsDoorMove = 0;
 				itsDoorPhase = 6;
-				itsDoorStatus = 1;
+				itsDoorStatus = eStatus.Close;
 			}
 			else
 			{

@@ -16,12 +16,12 @@ public class FieldMapLoader : MonoBehaviour
 	
 	public virtual IEnumerator Start()
 	{
-		Transform theTransform = null;
-		Transform theTargetTransform = null;
-		Vector3 thePosition = new Vector3();
-		Vector3 theTargetPosition = new Vector3();
-		float theDistance = 0;
-		int theLastPhase = 0;
+		Transform theTransform;
+		Transform theTargetTransform;
+		Vector3 thePosition;
+		Vector3 theTargetPosition;
+		float theDistance;
+		int theLastPhase;
 		theTransform = transform;
 		theTargetTransform = itsTarget.transform;
 		while (true)

@@ -65,7 +65,7 @@ public class FieldPlacardAction : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		float size = 0;
+		float size;
 		switch (itsPlacardPhase)
 		{
 			case 0:

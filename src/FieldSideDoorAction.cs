@@ -60,7 +60,7 @@ public class FieldSideDoorAction : MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		float doorMove = 0;
+		float doorMove;
 		switch (itsDoorPhase)
 		{
 			case 0:

@@ -27,10 +27,10 @@ public class FireballDamage : MonoBehaviour
 
     public virtual void OnParticleCollision(GameObject theTarget)
     {
-        var theDetector = default(DamageDetector);
-        var theHits = default(RaycastHit[]);
-        var i = default(int);
-        var theVector = default(Vector3);
+        DamageDetector theDetector;
+        RaycastHit[] theHits;
+        int i;
+        Vector3 theVector;
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
         if (theDetector)
             theDetector.HitRadius(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0, false);

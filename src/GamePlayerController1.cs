@@ -18,7 +18,6 @@ public class GamePlayerController1 : MonoBehaviour
 	{
 		int i;
 		
-		i = 0;
 		// Button names are shared by every instance and built only once.
 		if (itsSelectButtonName == null)
 		{

@@ -21,10 +21,10 @@ public class HallShrineController : MonoBehaviour
 	
 	IEnumerator Start()
 	{
-		Vector3 theTargetDirection = new Vector3();
-		Vector3 theLastTargetDirection = new Vector3();
-		float theAngle = 0.0f;
-		bool isActive = false;
+		Vector3 theTargetDirection;
+		Vector3 theLastTargetDirection;
+		float theAngle;
+		bool isActive;
 		
 		yield return new WaitForSeconds(3.0f);
 		
@@ -88,17 +88,16 @@ public class HallShrineController : MonoBehaviour
 	
 	private IEnumerator SetObject5()
 	{
-		Material theMaterial = null;
-		float theStartTime = 0.0f;
-		float theFadeRate = 0.0f;
-		Color theStartColor = new Color();
-		Color theEndColor = new Color();
+		Material theMaterial;
+		float theStartTime;
+		float theFadeRate;
+		Color theStartColor;
+		Color theEndColor;
 		
 		// Fades the material color to orange over one second of game time, then pins it to the end
 		// color.
 		theMaterial = itsObject5.renderer.material;
 		theStartTime = Time.time;
-		theFadeRate = 0.0f;
 		theStartColor = theMaterial.color;
 		theEndColor = new Color(1.0f, 0.6f, 0.0f);
 

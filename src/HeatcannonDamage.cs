@@ -30,13 +30,13 @@ public class HeatcannonDamage : MonoBehaviour
 
     public virtual void OnParticleCollision(GameObject theTarget)
     {
-        var theCenter = default(Vector3);
-        var theDetector = default(DamageDetector);
-        var theVector = default(Vector3);
-        var theHits = default(RaycastHit[]);
-        var i = default(int);
-        var thePosition = default(Vector3);
-        var theEmitter = default(GameObject);
+        Vector3 theCenter;
+        DamageDetector theDetector;
+        Vector3 theVector;
+        RaycastHit[] theHits;
+        int i;
+        Vector3 thePosition;
+        GameObject theEmitter;
         // The same centre is used for the push direction and the ray, so the effect lands on the
         // side facing the cannon.
         theCenter = itsTransform.position;
