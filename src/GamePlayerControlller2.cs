@@ -124,7 +124,7 @@ public class GamePlayerControlller2 : MonoBehaviour
 	public virtual void Update ()
 	{
 		int k;
-		int num;
+		int aSelectIndex;
 		if (isControllEnable) {
 			if (Input.GetButton ("Void")) {
 				if (itsThrustMotor) {
@@ -144,15 +144,15 @@ public class GamePlayerControlller2 : MonoBehaviour
 				}
 				// Stays at 10 when no Select button was pressed this frame; the downward loop
 				// means the lowest pressed index wins.
-				num = 10;
+				aSelectIndex = 10;
 				for (k = 9; 0 <= k; k = checked(k - 1)) {
 					if (Input.GetButtonDown (itsSelectButtonName [k])) {
-						num = k;
+						aSelectIndex = k;
 					}
 				}
-				if (num < 10) {
+				if (aSelectIndex < 10) {
 					itsArmamentAction.SetTrigger (false);
-					itsArmamentAction = itsArmamentManager.SelectArmament (num);
+					itsArmamentAction = itsArmamentManager.SelectArmament (aSelectIndex);
 				}
 				if (Input.GetButtonDown ("Break")) {
 					// Controls are dropped only if the return portal agrees to open.
@@ -181,7 +181,7 @@ public class GamePlayerControlller2 : MonoBehaviour
 	public virtual void OnGUI ()
 	{
 		int i;
-		int num;
+		int aSlot;
 		// Nothing is drawn unless the newest message is still live.
 		if (Time.time < itsHudLimit [itsHudCurrent]) {
 			GUI.depth = 5;
@@ -189,9 +189,9 @@ public class GamePlayerControlller2 : MonoBehaviour
 			for (i = 0; i < 5; i = checked(i + 1)) {
 				// Walks from the newest slot back to older ones, e.g. current 1 gives slots 1, 0,
 				// 4, 3, 2, each drawn 20 pixels lower.
-				num = checked((int)Mathf.Repeat ((float)(itsHudCurrent - i + 5), (float)5));
-				if (Time.time < itsHudLimit [num]) {
-					GUI.Label (new Rect (200, checked(330+i*20), 200, 20), itsHudString [num], itsHudStyle);
+				aSlot = checked((int)Mathf.Repeat ((float)(itsHudCurrent - i + 5), 5f));
+				if (Time.time < itsHudLimit [aSlot]) {
+					GUI.Label (new Rect (200, checked(330+i*20), 200, 20), itsHudString [aSlot], itsHudStyle);
 				}
 			}
 		}
