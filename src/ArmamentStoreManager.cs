@@ -71,7 +71,7 @@ public class ArmamentStoreManager : MonoBehaviour {
 
     public GameObject GetItemByEntry (int theEntryIndex)
     {
-        GameObject itsCollectable = null;
+        GameObject itsCollectable;
 		
         itsCollectable = itsArmaments[theEntryIndex];
         if (itsCollectable)
@@ -90,7 +90,7 @@ public class ArmamentStoreManager : MonoBehaviour {
 
     public int CountWrecks (int theWreckId, int theWreckCount)
     {
-        int retCount = 0;
+        int retCount;
         int itsIndex;
 
         retCount = 0;
@@ -124,10 +124,10 @@ public class ArmamentStoreManager : MonoBehaviour {
 
     public int TestWrecks ()
     {
-        int retPointSum = 0;
+        int retPointSum;
         int		itsLoop;
         GameObject itsArmament;
-        ArmamentAction itsAction = null;
+        ArmamentAction itsAction;
 
         retPointSum = 0;
         for (itsLoop = 0; itsLoop < 100; ++itsLoop)

@@ -42,7 +42,7 @@ public class ArmourorbController : MonoBehaviour {
 
 	public void Update ()
 	{
-		DamageDetector[] itsDetectors = null;
+		DamageDetector[] itsDetectors;
 
 		switch (itsPhase)
 		{

@@ -8,7 +8,7 @@ public class ArmourorbDamage : MonoBehaviour {
 
 	public void SetImpactTarget (GameObject theTarget)
 	{
-		DamageDetector itsDamageDetector = null;
+		DamageDetector itsDamageDetector;
 		Transform itsTransform;
 		float itsForce;
 

@@ -32,7 +32,7 @@ public class BackdropMotor : MonoBehaviour {
       // ゲームモニタの座標を設定します。
       Vector3 aPosition= itsBackdropTransform.position;
       // X座標を岩モデルを表示するpositionX位置に設定します。
-      itsBackdropTransform.position = aPosition = new Vector3(aPositionX, aPosition.y, aPosition.z);
+      itsBackdropTransform.position = new Vector3(aPositionX, aPosition.y, aPosition.z);
     }
     // プレイヤーのY座標の値が背景の表示が変わるきっかけになる距離を超えた時点で修正します。
     if(!(51.2f>=Mathf.Abs(itsBackdropTransform.position.y-itsTransform.position.y))) {
@@ -41,7 +41,7 @@ public class BackdropMotor : MonoBehaviour {
       // ゲームモニタの座標を設定します。
       Vector3 aPosition= itsBackdropTransform.position;
       // Y座標を岩モデルを表示するpositionY位置に設定します。
-      itsBackdropTransform.position = aPosition = new Vector3(aPosition.x, aPositionY, aPosition.z);
+      itsBackdropTransform.position = new Vector3(aPosition.x, aPositionY, aPosition.z);
     }
   }
   //-------------------------------------------------------------------

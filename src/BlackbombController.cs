@@ -24,10 +24,10 @@ public class BlackbombController : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Start()
     {
-        var theTransforms = default(Transform[]);
-        var theTransform = default(Transform);
-        var theWarhead = default(GameObject);
-        var theCompositeDamage = default(CompositeDamage);
+        Transform[] theTransforms;
+        Transform theTransform;
+        GameObject theWarhead;
+        CompositeDamage theCompositeDamage;
         theTransform = transform;
         theWarhead = (GameObject)Instantiate(itsWarhead, theTransform.position, theTransform.rotation);
         // Parenting must happen before the layer pass below so that the warhead's children get
@@ -36,8 +36,7 @@ public class BlackbombController : MonoBehaviour
         theTransforms = GetComponentsInChildren<Transform>(true);
         if (theTransforms != null)
         {
-            var theElements = theTransforms;
-            foreach (Transform t in theElements)
+            foreach (Transform t in theTransforms)
             {
                 theTransform = t;
                 theTransform.gameObject.layer = gameObject.layer;
@@ -51,10 +50,10 @@ public class BlackbombController : MonoBehaviour
         theCompositeDamage = (CompositeDamage)theWarhead.transform.Find("FireEmitter1").GetComponent(typeof(CompositeDamage));
         // The level is clamped by the emitter, so level 0 still gives half power and level 12
         // gives ten times.
-        theCompositeDamage.SetPowerRate((float)(itsShellLebel));
+        theCompositeDamage.SetPowerRate(itsShellLebel);
         theCompositeDamage.SetLuckLevel(itsLuckLevel);
         theCompositeDamage = (CompositeDamage)theWarhead.transform.Find("FireEmitter2").GetComponent(typeof(CompositeDamage));
-        theCompositeDamage.SetPowerRate((float)(itsShellLebel));
+        theCompositeDamage.SetPowerRate(itsShellLebel);
         theCompositeDamage.SetLuckLevel(itsLuckLevel);
         isShellActive = true;
     }

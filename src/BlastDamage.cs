@@ -25,7 +25,7 @@ public class BlastDamage : MonoBehaviour
     /// </summary>
     public virtual void OnParticleCollision(GameObject theTarget)
     {
-        var theDetector = default(DamageDetector);
+        DamageDetector theDetector;
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
         if (theDetector)
             theDetector.HitBlast(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0);

@@ -19,7 +19,7 @@ public class BlastPressure : MonoBehaviour
 
     public virtual void OnParticleCollision(GameObject theTarget)
     {
-        var theDetector = default(DamageDetector);
+        DamageDetector theDetector;
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
         if (theDetector)
             theDetector.HitForce(itsActualPower * (theTarget.transform.position - itsTransform.position).normalized, 0);

@@ -47,7 +47,7 @@ public class CalenderManager : MonoBehaviour {
 	}
 
 	private	void SetSystemDate() {
-		DateTime myTime = new DateTime();
+		DateTime myTime;
 		myTime = DateTime.Now;
 		itsMonth = myTime.Month;
 		// Encodes month and day as MMDD in one int, for example 24 December becomes 1224.

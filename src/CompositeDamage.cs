@@ -28,8 +28,8 @@ public class CompositeDamage : MonoBehaviour
     /// </summary>
     public virtual void OnParticleCollision(GameObject theTarget)
     {
-        var theDetector = default(DamageDetector);
-        var theVector = default(Vector3);
+        DamageDetector theDetector;
+        Vector3 theVector;
         theDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
         if (theDetector)
         {
