@@ -83,7 +83,7 @@ public class BillboardCharacterMotor : MonoBehaviour
 	{
 		int checkMove;
 		RaycastHit hitObject;
-		FieldCollisionAction theTarget = null;
+		FieldCollisionAction theTarget;
 
 		if (isActive){
 			if (0 >= itsMovePhase){

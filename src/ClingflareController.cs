@@ -45,16 +45,16 @@ public class ClingflareController : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        var r1 = default(Rigidbody);
-        var r2 = new RaycastHit();
+        Rigidbody aRootBody;
+        RaycastHit aHit;
         switch (itsFirePhase)
         {
             case 0:
                 // Phase 0 runs once and stores the launcher's velocity so the flare keeps it while
                 // it leaves the barrel.
-                r1 = itsTransform.root.rigidbody;
-                if (r1)
-                    itsInitialVelocity = r1.velocity;
+                aRootBody = itsTransform.root.rigidbody;
+                if (aRootBody)
+                    itsInitialVelocity = aRootBody.velocity;
                 else
                     itsInitialVelocity = Vector2.zero;
                 itsStartTime = Time.time;
@@ -64,14 +64,14 @@ public class ClingflareController : MonoBehaviour
             case 1:
                 // The ray reaches three steps ahead so a fast flare does not pass through a thin
                 // collider between two steps.
-                if (Physics.Raycast(itsTransform.position, itsTransform.up, out r2, itsSpeed * 3 * Time.deltaTime, itsStickMask))
+                if (Physics.Raycast(itsTransform.position, itsTransform.up, out aHit, itsSpeed * 3 * Time.deltaTime, itsStickMask))
                 {
-                    itsStickTarget = (DamageDetector)r2.collider.GetComponent(typeof(DamageDetector));
+                    itsStickTarget = (DamageDetector)aHit.collider.GetComponent(typeof(DamageDetector));
                     itsAudioSource.Play();
-                    itsTransform.position = r2.point;
+                    itsTransform.position = aHit.point;
                     // Parenting to the hit collider makes the flare move with it; the stuck object
                     // may have no DamageDetector.
-                    itsTransform.parent = r2.collider.transform;
+                    itsTransform.parent = aHit.collider.transform;
                     itsFirePhase = 3;
                 }
                 else
@@ -87,12 +87,12 @@ public class ClingflareController : MonoBehaviour
                 }
                 break;
             case 2:
-                if (Physics.Raycast(itsTransform.position, itsTransform.up, out r2, itsSpeed * 3 * Time.deltaTime))
+                if (Physics.Raycast(itsTransform.position, itsTransform.up, out aHit, itsSpeed * 3 * Time.deltaTime))
                 {
-                    itsStickTarget = (DamageDetector)r2.collider.GetComponent(typeof(DamageDetector));
+                    itsStickTarget = (DamageDetector)aHit.collider.GetComponent(typeof(DamageDetector));
                     itsAudioSource.Play();
-                    itsTransform.position = r2.point;
-                    itsTransform.parent = r2.collider.transform;
+                    itsTransform.position = aHit.point;
+                    itsTransform.parent = aHit.collider.transform;
                     // The motor is looked up only in phase 2, so a hit during the early phase
                     // damages but never slows.
                     itsStickThrustMotor = (ThrustMotor)transform.root.GetComponent(typeof(ThrustMotor));

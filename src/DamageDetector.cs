@@ -46,13 +46,13 @@ public class DamageDetector : MonoBehaviour {
 				itsThrustMotor = myParent.GetComponent<ThrustMotor>();
 				break; //抜ける
 			} else {
-				Transform parentToMessage = myParent.parent;
-				if(!parentToMessage) { //親が居ない場合もルートオブジェクトと見做す
+				Transform myNextParent = myParent.parent;
+				if(!myNextParent) { //親が居ない場合もルートオブジェクトと見做す
 					itsLifeManager = myParent.GetComponent<LifeManager>();
 					itsThrustMotor = myParent.GetComponent<ThrustMotor>();
 					break;
 				}
-				myParent = parentToMessage;
+				myParent = myNextParent;
 			}
 		}
 	}
@@ -69,7 +69,7 @@ public class DamageDetector : MonoBehaviour {
 	public virtual void HitImpact(Collision theCollision) {
 		// Damage is (relative speed × other mass − DefenceB) / DefenceA × luck; with speed 10,
 		// mass 2, B 5, A 3 that gives 5.
-		float myDamage = 0;
+		float myDamage;
 
 		//代行装甲が存在する時
 		if(itsScapegoat) {
@@ -96,8 +96,8 @@ public class DamageDetector : MonoBehaviour {
 		Vector3 myTransformPos = itsTransform.position;
 		GameObject myEffect;
 		
-		foreach(ContactPoint i in myPoints) {
-			myImpactPoint = i.point;
+		foreach(ContactPoint myContact in myPoints) {
+			myImpactPoint = myContact.point;
 			// One effect per contact point, facing out from this part's centre, parented here so
 			// it moves with the part.
 			myEffect = (GameObject)Instantiate(itsImpactEffect, myImpactPoint, Quaternion.LookRotation(myImpactPoint - myTransformPos));
@@ -111,7 +111,7 @@ public class DamageDetector : MonoBehaviour {
 	public virtual void HitBlast(Vector3 thePower, int theGranuleCount) {
 		// A positive granule count means the hit repeats each frame, so damage is scaled by
 		// deltaTime × count into a per-second rate.
-		float myDamage = 0;
+		float myDamage;
 
 		//代行装甲が存在する時
 		if(itsScapegoat) {
