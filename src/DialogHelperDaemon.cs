@@ -19,7 +19,7 @@ public class DialogHelperDaemon : DialogManager {
   /// status has since dropped below 1; a hidden one appears when it is positive.
   /// </summary>
   private IEnumerator WakeupSequence() {
-    NpcCharacterMotor theCharacterMotor = null;
+    NpcCharacterMotor theCharacterMotor;
 
     if (0 < GetStatusVector(0)) {
       theCharacterMotor = (NpcCharacterMotor) GetComponent(typeof(NpcCharacterMotor));

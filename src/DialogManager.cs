@@ -93,7 +93,7 @@ public class DialogManager : MonoBehaviour {
 
   //-- Public Methods --------------------
   public virtual void StartDialog(Transform theTransform, int theDirection) {
-    itsTargetTransform = theTransform as Transform;
+    itsTargetTransform = theTransform;
     // Turns the given direction into the opposite one in 0-3, e.g. 3 gives 1, so the NPC faces the
     // speaker.
     itsTargetDirection = (int) Mathf.Repeat(theDirection + 2, 4.0f);
@@ -115,7 +115,7 @@ public class DialogManager : MonoBehaviour {
   /// ダイアログを実施し、キャラクターの表示テキストを返す。
   /// </summary>
   public virtual string GetLine(int theKey) {
-    int theConditionKey = itsDialogPhase;
+    int myStartPhase = itsDialogPhase;
 
     if (0 < itsDialogPhase) {
       DialogScenario(theKey);
@@ -126,7 +126,7 @@ public class DialogManager : MonoBehaviour {
         itsDialogData = "0--";
       }
       // Steps restart at 1 whenever the scenario changes phase during this call.
-      itsDialogStep = (itsDialogPhase != theConditionKey) ? 1 : itsDialogStep + 1;
+      itsDialogStep = (itsDialogPhase != myStartPhase) ? 1 : itsDialogStep + 1;
     } else {
       itsDialogData = string.Empty;
       // Once the phase is 0, each further call saves state and arms the walk-away check in Update.

@@ -12,19 +12,19 @@ public class DialogWarehouseMan : DialogManager {
       case 1:
         // This counts visits in the current session only, so the sequence starts over each
         // session.
-        int theReportValue = GetAccessCount(false);
+        int myVisitCount = GetAccessCount(false);
 
         // Visits 1-3 each start a two-line talk; the fourth and later get a single line.
-        if (theReportValue == 1) {
+        if (myVisitCount == 1) {
           itsDialogData = "2おやおや、こんな所に何の用だい。";
           itsDialogPhase = 10;
-        } else if (theReportValue == 2) {
+        } else if (myVisitCount == 2) {
           itsDialogData = "2上で浚ってきたゴミの中で一寸面白そうな物を分けて放り込んであるだけで、";
           itsDialogPhase = 20;
-        } else if (theReportValue == 3) {
+        } else if (myVisitCount == 3) {
           itsDialogData = "2それにしても、何でこんな物が流れて来るんだろうか。";
           itsDialogPhase = 30;
-        } else if (theReportValue == 4) {
+        } else if (myVisitCount == 4) {
           itsDialogData = "2さて、もう少し片付けたほうが良いかな。";
           itsDialogPhase = 99999;
         } else {
