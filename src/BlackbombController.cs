@@ -36,10 +36,9 @@ public class BlackbombController : MonoBehaviour
         theTransforms = GetComponentsInChildren<Transform>(true);
         if (theTransforms != null)
         {
-            foreach (Transform t in theTransforms)
+            foreach (Transform theChild in theTransforms)
             {
-                theTransform = t;
-                theTransform.gameObject.layer = gameObject.layer;
+                theChild.gameObject.layer = gameObject.layer;
             }
         }
         // Waits one frame so the other components' Awake and Start have run before the navigator

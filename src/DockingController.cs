@@ -77,22 +77,20 @@ public class DockingController : MonoBehaviour {
 	//自分と子のRigidbodyのキネマティック変更
 	//ただし親以外の子がヒンジジョイントで動く物元であれば当然設定は無視する
 	private void SetKinematic(bool theValue) {
-		Rigidbody[] myBodyTransforms;
-		Rigidbody myBodyTransform;
+		Rigidbody[] myBodies;
 		
-		myBodyTransforms = GetComponentsInChildren<Rigidbody>();
-		if(myBodyTransforms != null) {
-			foreach(Rigidbody i in myBodyTransforms) {
-				myBodyTransform = i;
+		myBodies = GetComponentsInChildren<Rigidbody>();
+		if(myBodies != null) {
+			foreach(Rigidbody myBody in myBodies) {
 				//自身なら
-				if(myBodyTransform.transform == itsTransform) {
-					myBodyTransform.isKinematic = theValue;
+				if(myBody.transform == itsTransform) {
+					myBody.isKinematic = theValue;
 				//子でヒンジだが、独自ドッキングオブジェクトで無ければ
-				} else if(myBodyTransform.transform.parent == itsTransform
-					&& !myBodyTransform.GetComponent(typeof(DockingController))) {
+				} else if(myBody.transform.parent == itsTransform
+					&& !myBody.GetComponent(typeof(DockingController))) {
 					// With isFreeJoint, hinged children keep their physics so they can still
 					// swing.
-					if(!isFreeJoint || !myBodyTransform.hingeJoint) myBodyTransform.isKinematic = theValue;
+					if(!isFreeJoint || !myBody.hingeJoint) myBody.isKinematic = theValue;
 				}
 			}
 		}
@@ -101,15 +99,13 @@ public class DockingController : MonoBehaviour {
 	//通達
 	private void DockingMessage(bool theStatus) {
 		Transform[] myTransforms;
-		Transform myTransform;
 
 		// Child parts with their own DockingController are skipped; they send their own docking
 		// messages.
 		SendMessage("DockingAction", theStatus, SendMessageOptions.DontRequireReceiver);
 		myTransforms = GetComponentsInChildren<Transform>();
 		if(myTransforms != null) {
-			foreach(Transform i in myTransforms) {
-				myTransform = i;
+			foreach(Transform myTransform in myTransforms) {
 				if(myTransform.parent == itsTransform && !myTransform.GetComponent(typeof(DockingController))) {
 					myTransform.BroadcastMessage("DockingAction", theStatus, SendMessageOptions.DontRequireReceiver);
 				}

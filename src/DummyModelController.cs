@@ -68,8 +68,8 @@ public class DummyModelController : MonoBehaviour {
 
 	public virtual void SetArmament(GameObject theArmament){
 
-		GameObject a = null;
-		float w = new float();
+		GameObject myInstance;
+		float myRange;
 
 		// The previous weapon is released and handed to its destroy sequence before the new one is
 		// created.
@@ -79,24 +79,24 @@ public class DummyModelController : MonoBehaviour {
 			if (theArmament.GetComponent("ArmamentAction") && ((ArmamentAction)theArmament.GetComponent("ArmamentAction")).GetOffsetMode()){
 				// Weapons in offset mode are raised 1.69392 above the dummy's position taken in
 				// Awake, not its current position.
-				a = (GameObject)GameObject.Instantiate(theArmament, itsTransformPosition + Vector3.up*1.69392f, Quaternion.identity);
+				myInstance = (GameObject)GameObject.Instantiate(theArmament, itsTransformPosition + Vector3.up*1.69392f, Quaternion.identity);
 			} else {
-				a = (GameObject)GameObject.Instantiate(theArmament, itsTransformPosition, Quaternion.identity);
+				myInstance = (GameObject)GameObject.Instantiate(theArmament, itsTransformPosition, Quaternion.identity);
 			}
-			a.transform.parent = itsTransform;
+			myInstance.transform.parent = itsTransform;
 
-			itsArmamentAction = (ArmamentAction)a.GetComponent("ArmamentAction");
+			itsArmamentAction = (ArmamentAction)myInstance.GetComponent("ArmamentAction");
 
 			if (itsArmamentAction) {
 				itsArmamentAction.SetLayer(gameObject.layer);
 
-				w = itsArmamentAction.GetActionRange().w;
+				myRange = itsArmamentAction.GetActionRange().w;
 
 				// Range zero gives 9 s on and 1 s off; a negative range fires a single 0.1 s pulse
 				// (off time infinite) and schedules an impact 0.5 s later; a positive range w
 				// splits evenly, so w = 2 gives 1 s on and 1 s off.
-				if (w <= 0) {
-					if (w >= 0){
+				if (myRange <= 0) {
+					if (myRange >= 0){
 						itsOnTime		 = 9;
 						itsOffTime		 = 1;
 					} else {
@@ -105,8 +105,8 @@ public class DummyModelController : MonoBehaviour {
 						itsImpactTime	= Time.time + 0.5f;
 					}
 				} else {
-					itsOnTime		= w*0.5f;
-					itsOffTime		= w*0.5f;
+					itsOnTime		= myRange*0.5f;
+					itsOffTime		= myRange*0.5f;
 				}
 
 				// The first press comes 0.1 s after fitting, starting from released.
@@ -114,7 +114,7 @@ public class DummyModelController : MonoBehaviour {
 				itsTriggerStatus= false;
 			} else {
 				// An instance with no ArmamentAction is removed at once.
-				Destroy(a);
+				Destroy(myInstance);
 			}
 		}
 	}
