@@ -39,7 +39,7 @@ public class DialogEntranceClerk : DialogManager {
 			if (isAprilFool) {
 				switch (itsDialogStep) {
 				case 1:
-					((BillboardCharacterMotor) itsCharacterMotor).SetJump(0.2f);
+					itsCharacterMotor.SetJump(0.2f);
 					itsDialogData = "2ギャハハハハッハッ。イーッヒッヒッヒッ。";
 					break;
 				case 2:
