@@ -35,8 +35,8 @@ public class ArmItchycomaAction : ArmamentAction
 
 	public override void Update()
 	{
-		bool theStatus = new bool();
-		Vector3 theVelocity = new Vector3();
+		bool theStatus;
+		Vector3 theVelocity;
 		// Fires only while the trigger is on and the body moves faster than 1 unit per second
 		// within 105 degrees of this transform's up axis. With no rigidbody, it fires whenever the
 		// trigger is on.
@@ -104,7 +104,7 @@ public class ArmItchycomaAction : ArmamentAction
 
 	public override int WreckToLevel(int theWreckCount)
 	{
-		int theLevel = new int();
+		int theLevel;
 		// Same level table as Hotflail: thresholds at 5, 15, 50, 150 and 500 wrecks.
 		if (theWreckCount < 50)
 			if (theWreckCount < 5)

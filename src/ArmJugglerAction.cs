@@ -32,11 +32,11 @@ public class ArmJugglerAction : ArmamentAction
 
 	public override void Update()
 	{
-		Collider[] theColliders = null;
-		Collider theCollider = null;
-		Transform theRoot = null;
-		DamageDetector theDetector = null;
-		float thePower = new float();
+		Collider[] theColliders;
+		Collider theCollider;
+		Transform theRoot;
+		DamageDetector theDetector;
+		float thePower;
 		if (isPowerActive)
 		{
 			// There is no layer mask here. Every collider within 25.5 units is checked, and this
@@ -45,21 +45,18 @@ public class ArmJugglerAction : ArmamentAction
 			if (theColliders != null)
 			{
 				theRoot = itsTransform.root;
-				System.Collections.IEnumerator enumerator = default(System.Collections.IEnumerator);
+				System.Collections.IEnumerator enumerator;
 				enumerator = theColliders.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					object theItem = enumerator.Current;
-					if (!(theItem is Collider))
-						theItem = RuntimeServices.Coerce(theItem, typeof(Collider));
-					theCollider = (Collider)theItem;
+					theCollider = (Collider)enumerator.Current;
 					if (theCollider.transform.root != theRoot)
 					{
 						theDetector = (DamageDetector)theCollider.GetComponent(typeof(DamageDetector));
 						// Torque is applied only to colliders whose DamageDetector reports a main
 						// body, so each enemy is spun through one part rather than through every
 						// collider.
-						if ((bool)((UnityEngine.Object)theDetector) && theDetector.RefMainBody())
+						if ((bool)theDetector && theDetector.RefMainBody())
 						{
 							// Power is capped at 1 and drops below 1 only within the last unit
 							// before 25. A target at 24.5 gets 0.5, and one at 25 or more gets
@@ -135,7 +132,7 @@ public class ArmJugglerAction : ArmamentAction
 
 	public override int WreckToLevel(int theWreckCount)
 	{
-		int theLevel = new int();
+		int theLevel;
 		// Only two levels: 0 below 5 wrecks, otherwise 1.
 		if (theWreckCount < 5)
 			theLevel = 0;

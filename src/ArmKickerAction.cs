@@ -24,12 +24,12 @@ public class ArmKickerAction : ArmamentAction
 
 	public override void Start()
 	{
-		Transform theEmitter = null;
-		GameObject theEmitterSource = null;
-		Transform[] theEmitters = null;
-		Vector3 theEmitPosition = new Vector3();
-		Quaternion theEmitRotation = new Quaternion();
-		int theEmitterId = new int();
+		Transform theEmitter;
+		GameObject theEmitterSource;
+		Transform[] theEmitters;
+		Vector3 theEmitPosition;
+		Quaternion theEmitRotation;
+		int theEmitterId;
 		theEmitter = this.itsTransform.Find("FireEmitter");
 		theEmitterSource = theEmitter.gameObject;
 		theEmitPosition = theEmitter.position;
@@ -108,7 +108,7 @@ public class ArmKickerAction : ArmamentAction
 
 	public override int WreckToLevel(int theWreckCount)
 	{
-		int theLevel = new int();
+		int theLevel;
 		// Only two levels: 0 below 5 wrecks, otherwise 1.
 		if (theWreckCount < 5)
 			theLevel = 0;

@@ -61,10 +61,10 @@ public class ArmLongbeamAction : ArmamentAction
 
 	public override void Update()
 	{
-		RaycastHit itsInfo = new RaycastHit();
-		Vector3 itsHitOrigin = Vector3.zero;
-		DamageDetector itsDetector = null;
-		Vector3 itsDistance = Vector3.zero;
+		RaycastHit itsInfo;
+		Vector3 itsHitOrigin;
+		DamageDetector itsDetector;
+		Vector3 itsDistance;
 		if(isFireActive == true){
 			// First frame after the trigger: start the loop audio and enable both renderers, which
 			// later frames only reposition.

@@ -18,7 +18,7 @@ public class ArmLuckyshiftAction : ArmamentAction
 
 	public override void Start()
 	{
-		Transform itsParent = null;
+		Transform itsParent;
 		itsParent = itsTransform.parent;
 		// Without a parent LuckManager the toggle still flips its status but changes no luck.
 		if(itsParent){ itsLuckManager = (LuckManager)itsParent.GetComponent(typeof(LuckManager)); }

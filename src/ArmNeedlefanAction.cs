@@ -67,7 +67,7 @@ public class ArmNeedlefanAction : ArmamentAction
 	}
 	private IEnumerator FireSequence()
 	{
-		int theIndex = 0;
+		int theIndex;
 		isFireActive = true;
 		if(itsAudioSource){ itsAudioSource.Play(); }
 		for(theIndex=0;theIndex<5;theIndex++){

@@ -44,10 +44,10 @@ public class ArmPiercingbeamAction : ArmamentAction
 
 	public override void Update()
 	{
-		RaycastHit[] itsInfos = null;
-		Vector3 itsOrigin = Vector3.zero;
-		DamageDetector itsDetector = null;
-		float itsRate = 0f;
+		RaycastHit[] itsInfos;
+		Vector3 itsOrigin;
+		DamageDetector itsDetector;
+		float itsRate;
 		if(isFireActive == true){
 			itsOrigin = itsTransform.TransformPoint(itsLocalOrigin);
 			// SphereCastAll returns every hit, not just the first, which is what lets the beam
