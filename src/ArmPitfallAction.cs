@@ -39,11 +39,11 @@ public class ArmPitfallAction : ArmamentAction
 			// The 50 radius matches the first component returned by GetActionRange.
 			Collider[] cols = Physics.OverlapSphere(itsTransform.position, 50);
 			if (cols != null) {
-				Transform parentTransform = itsTransform.root;
+				Transform rootTransform = itsTransform.root;
 				foreach (Collider col in cols) {
 					// Parts of the same vehicle share a root, so this keeps the pit from acting on
 					// its own carrier.
-					if (col.transform.root != parentTransform) {
+					if (col.transform.root != rootTransform) {
 						DamageDetector detector = col.GetComponent(typeof(DamageDetector)) as DamageDetector;
 						if (detector && detector.RefMainBody()) {
 							Vector3 diff = itsTransform.position - col.transform.position;

@@ -58,8 +58,8 @@ public class ArmPowerbeamAction : ArmamentAction
 				Vector3 theSearchOrigin = itsTransform.TransformPoint(itsLocalOrigin);
 				RaycastHit theHit;
 				if (Physics.SphereCast(theSearchOrigin, 0.15f, itsTransform.up, out theHit, itsActualBeamRange, itsBeamMask)) {
-					DamageDetector spot = theHit.collider.GetComponent<DamageDetector>();
-					if (spot) spot.HitRadius (itsActualPower * (theHit.point - theSearchOrigin).normalized, 2, false);
+					DamageDetector theDetector = theHit.collider.GetComponent<DamageDetector>();
+					if (theDetector) theDetector.HitRadius (itsActualPower * (theHit.point - theSearchOrigin).normalized, 2, false);
 					// The extra 0.15 carries the line to the sphere surface, since distance is
 					// measured to the sphere centre.
 					itsLineRenderer.SetPosition(1, Vector3.up * (theHit.distance + 0.15f));
@@ -79,8 +79,8 @@ public class ArmPowerbeamAction : ArmamentAction
 				Vector3 theSearchOrigin = itsTransform.TransformPoint(itsLocalOrigin);
 				RaycastHit theHit;
 				if (Physics.SphereCast(theSearchOrigin, 0.15f, itsTransform.up, out theHit, itsActualBeamRange, itsBeamMask)) {
-					DamageDetector spot = theHit.collider.GetComponent<DamageDetector>();
-					if (spot) spot.HitRadius (itsActualPower * (theHit.point - theSearchOrigin).normalized, 2, false);
+					DamageDetector theDetector = theHit.collider.GetComponent<DamageDetector>();
+					if (theDetector) theDetector.HitRadius (itsActualPower * (theHit.point - theSearchOrigin).normalized, 2, false);
 					itsLineRenderer.SetPosition(1, Vector3.up * (theHit.distance + 0.15f));
 					itsHitTransform.position = theHit.point;
 					// The hit effect is only restarted on the change from miss to hit, so it is

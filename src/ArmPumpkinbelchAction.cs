@@ -26,10 +26,10 @@ public class ArmPumpkinbelchAction : ArmamentAction
 	{
 		itsEmitter = new GameObject[8];
 		
-		Transform e1Trans = itsTransform.Find ("FireEmitter");
-		itsEmitter[0] = e1Trans.gameObject;
-		Vector3 pos = e1Trans.position;
-		Quaternion rot = e1Trans.rotation;
+		Transform firstTransform = itsTransform.Find ("FireEmitter");
+		itsEmitter[0] = firstTransform.gameObject;
+		Vector3 pos = firstTransform.position;
+		Quaternion rot = firstTransform.rotation;
 		
 		ParticleEmitter emitter = itsEmitter[0].particleEmitter;
 		int lv = GetRuntimeLevel();

@@ -62,9 +62,9 @@ public class ArmScatterbeamAction : ArmamentAction
 				Vector3 theSearchOrigin = itsFireGuide.position;
 				RaycastHit theHit;
 				if (Physics.SphereCast(theSearchOrigin, 0.15f, itsFireGuide.up, out theHit, itsActualBeamRange, itsBeamMask)) {
-					DamageDetector spot = theHit.collider.GetComponent<DamageDetector>();
+					DamageDetector theDetector = theHit.collider.GetComponent<DamageDetector>();
 					// Damage radius is 10 here, against 2 on Powerbeam.
-					if (spot) spot.HitRadius (itsActualPower * (theHit.point - theSearchOrigin).normalized, 10, false);
+					if (theDetector) theDetector.HitRadius (itsActualPower * (theHit.point - theSearchOrigin).normalized, 10, false);
 					// Unlike Powerbeam, the line ends at the sphere centre, without the 0.15
 					// added.
 					itsLineRenderer.SetPosition(1, Vector3.up * theHit.distance);
@@ -84,8 +84,8 @@ public class ArmScatterbeamAction : ArmamentAction
 				Vector3 theSearchOrigin = itsFireGuide.position;
 				RaycastHit theHit;
 				if (Physics.SphereCast(theSearchOrigin, 0.15f, itsFireGuide.up, out theHit, itsActualBeamRange, itsBeamMask)) {
-					DamageDetector spot = theHit.collider.GetComponent<DamageDetector>();
-					if (spot) spot.HitRadius (itsActualPower * (theHit.point - theSearchOrigin).normalized, 10, false);
+					DamageDetector theDetector = theHit.collider.GetComponent<DamageDetector>();
+					if (theDetector) theDetector.HitRadius (itsActualPower * (theHit.point - theSearchOrigin).normalized, 10, false);
 					itsLineRenderer.SetPosition(1, Vector3.up * theHit.distance);
 					itsHitTransform.position = theHit.point;
 					if (itsFirePhase < 2) {

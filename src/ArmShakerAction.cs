@@ -49,7 +49,7 @@ public class ArmShakerAction : ArmamentAction
 
 	public override void Update()
 	{
-		int itsAudioPrev;
+		int theAudioPosition;
 		UnityEngine.Collider[] theTargetcolliders;
 		UnityEngine.Collider theTargetcollider;
 		UnityEngine.Transform theReference;
@@ -58,18 +58,18 @@ public class ArmShakerAction : ArmamentAction
 		UnityEngine.Vector3 theDirection;
 		if (isShakerActive)
 		{
-			itsAudioPrev = itsAudioSource.timeSamples;
+			theAudioPosition = itsAudioSource.timeSamples;
 			// The play position only goes backwards when the clip wraps, so a wrap with power off
 			// ends the effect at the loop boundary rather than mid-cycle.
-			if (itsAudioPrev < itsAudioCurrent && !isPowerActive)
+			if (theAudioPosition < itsAudioCurrent && !isPowerActive)
 			{
 				isShakerActive = false;
 				itsAudioSource.Stop();
 			}
-			itsAudioCurrent = itsAudioPrev;
+			itsAudioCurrent = theAudioPosition;
 			if (isShakerActive)
 			{
-				theTargetcolliders = UnityEngine.Physics.OverlapSphere(itsTransform.position, (float)20);
+				theTargetcolliders = UnityEngine.Physics.OverlapSphere(itsTransform.position, 20f);
 				if (theTargetcolliders != null)
 				{
 					// Force is applied only on the frame the phase flips; every other frame
@@ -96,9 +96,7 @@ public class ArmShakerAction : ArmamentAction
 						System.Collections.IEnumerator theEnumerator = theTargetcolliders.GetEnumerator();
 						while (theEnumerator.MoveNext())
 						{
-							object theItem = theEnumerator.Current;
-							if (!(theItem is UnityEngine.Collider)) theItem = Boo.Lang.Runtime.RuntimeServices.Coerce(theItem, typeof(UnityEngine.Collider));
-							theTargetcollider = (UnityEngine.Collider)theItem;
+							theTargetcollider = (UnityEngine.Collider)theEnumerator.Current;
 							if (theTargetcollider.transform.root != theReference)
 							{
 								theTargetCore = (DamageDetector)theTargetcollider.GetComponent(typeof(DamageDetector));
@@ -146,7 +144,7 @@ public class ArmShakerAction : ArmamentAction
 
 	public override bool GetOffsetMode() { return false; }
 
-	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4((float)20, (float)180, (float)0, (float)(-1)); }
+	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4(20f, 180f, 0f, -1f); }
 
 	public override int WreckToLevel(int theWreckCount)
 	{

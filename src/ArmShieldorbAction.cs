@@ -50,7 +50,7 @@ public class ArmShieldorbAction : ArmamentAction
 
 	public override void TriggerOn()
 	{
-		ShieldorbController itsShieldController = default(ShieldorbController);
+		ShieldorbController itsShieldController;
 		if (isPowerActive)
 		{
 			isPowerActive = false;
@@ -106,7 +106,7 @@ public class ArmShieldorbAction : ArmamentAction
 
 	public override bool GetOffsetMode() { return false; }
 
-	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4((float)30, (float)180, (float)0, (float)(-1)); }
+	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4(30f, 180f, 0f, -1f); }
 
 	public override int WreckToLevel(int theWreckCount)
 	{
