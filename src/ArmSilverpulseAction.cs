@@ -36,7 +36,7 @@ public class ArmSilverpulseAction : ArmamentAction
 				// spreads the fan to almost a full circle.
 				theAngle = UnityEngine.Mathf.Asin((i - 119) / 120f) * 2;
 				// PingPong(i,3) cycles 0..3, so speed varies between 29.5 and 31.6.
-				itsVelocityTable[i] = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(theAngle), UnityEngine.Mathf.Cos(theAngle) + 1.1f, (float)0) * (29.5f + (UnityEngine.Mathf.PingPong(i, 3) * 0.7f));
+				itsVelocityTable[i] = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(theAngle), UnityEngine.Mathf.Cos(theAngle) + 1.1f, 0f) * (29.5f + (UnityEngine.Mathf.PingPong(i, 3) * 0.7f));
 			}
 		}
 		itsTransform = transform;
@@ -54,11 +54,10 @@ public class ArmSilverpulseAction : ArmamentAction
 
 	public override void TriggerOn()
 	{
-		ArmSilverpulseAction self_ = this;
 		if (!isFireActive)
 		{
 			isFireActive = true;
-			StartCoroutine_Auto(self_.FireSequence());
+			StartCoroutine_Auto(FireSequence());
 		}
 	}
 
@@ -91,7 +90,7 @@ public class ArmSilverpulseAction : ArmamentAction
 
 	public override string GetDisplayName() { return "Silverpulse"; }
 
-	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4((float)20, (float)30, 0.32f, (float)0); }
+	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4(20f, 30f, 0.32f, 0f); }
 
 	public override int WreckToLevel(int theWreckCount)
 	{

@@ -47,13 +47,12 @@ public class ArmSnakybeamAction : ArmamentAction
 
 	public override void Start()
 	{
-		ArmSnakybeamAction self_ = this;
 		itsLineRenderer = (UnityEngine.LineRenderer)GetComponent(typeof(UnityEngine.LineRenderer));
 		// One vertex for the start point plus one per step.
 		itsLineRenderer.SetVertexCount((int)(itsBeamStepCount + 1));
 		itsHitTransform = itsTransform.Find("HitEmitter");
 		itsHitEmitter = itsHitTransform.particleEmitter;
-		self_.SetPowerRate(GetRuntimeLevel());
+		SetPowerRate(GetRuntimeLevel());
 	}
 
 	public override void Update()
@@ -65,7 +64,7 @@ public class ArmSnakybeamAction : ArmamentAction
 		UnityEngine.Vector3 theCurrentDirection;
 		bool isRayCollided;
 		UnityEngine.RaycastHit itsRaycastHit = default(UnityEngine.RaycastHit);
-		DamageDetector theTargetcollider = null;
+		DamageDetector theTargetDetector;
 		if (isFireActive)
 		{
 			if (itsFirePhase < 1)
@@ -91,7 +90,7 @@ public class ArmSnakybeamAction : ArmamentAction
 					// step 1, since 2.5*1/20 = 0.125.
 					if (!(0 >= theAngle)) theAngleX = theAngleX + (UnityEngine.Mathf.Min(((2.5f * i) / itsBeamStepCount), 0.12f) * UnityEngine.Mathf.Sin(theAngle));
 				}
-				theCurrentDirection = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(theAngleX), UnityEngine.Mathf.Cos(theAngleX), (float)0);
+				theCurrentDirection = new UnityEngine.Vector3(UnityEngine.Mathf.Sin(theAngleX), UnityEngine.Mathf.Cos(theAngleX), 0f);
 				if (UnityEngine.Physics.Raycast(itsTransform.TransformPoint(theCurrentPoint), itsTransform.TransformDirection(theCurrentDirection), out itsRaycastHit, itsBeamStepLength))
 				{
 					theCurrentPoint = itsTransform.InverseTransformPoint(itsRaycastHit.point);
@@ -107,9 +106,9 @@ public class ArmSnakybeamAction : ArmamentAction
 				// stale tail.
 				i = i + 1;
 				for (; i < itsBeamStepCount; i++) itsLineRenderer.SetPosition(i + 1, theCurrentPoint);
-				theTargetcollider = (DamageDetector)itsRaycastHit.collider.GetComponent(typeof(DamageDetector));
+				theTargetDetector = (DamageDetector)itsRaycastHit.collider.GetComponent(typeof(DamageDetector));
 				// Damage is applied every frame the beam touches a DamageDetector.
-				if (theTargetcollider) theTargetcollider.HitRadius(itsActualPower * ((itsRaycastHit.point - itsTransform.position).normalized), 10, false);
+				if (theTargetDetector) theTargetDetector.HitRadius(itsActualPower * ((itsRaycastHit.point - itsTransform.position).normalized), 10, false);
 				itsHitTransform.position = itsRaycastHit.point;
 				// Phase 2 marks a hit effect in progress so the emitter is only started once per
 				// contact.
@@ -143,7 +142,7 @@ public class ArmSnakybeamAction : ArmamentAction
 	private void SetPowerRate(float theValue)
 	{
 		// Level is clamped to 0.5..10, so level 0 still gives half power.
-		itsPowerRate = UnityEngine.Mathf.Clamp(theValue, 0.5f, (float)10);
+		itsPowerRate = UnityEngine.Mathf.Clamp(theValue, 0.5f, 10f);
 		itsActualPower = itsBeamPower * itsPowerRate * itsLuckShift;
 	}
 
@@ -164,7 +163,7 @@ public class ArmSnakybeamAction : ArmamentAction
 
 	public override string GetDisplayName() { return "Snakybeam"; }
 
-	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4((itsBeamStepLength * itsBeamStepCount), (float)60, (float)0, (float)0); }
+	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4((itsBeamStepLength * itsBeamStepCount), 60f, 0f, 0f); }
 
 	public override int WreckToLevel(int theWreckCount)
 	{

@@ -35,7 +35,7 @@ public class ArmSpherebusterAction : ArmamentAction
 	/// </summary>
 	public override void FixedUpdate()
 	{
-		UnityEngine.GameObject itsShell = default(UnityEngine.GameObject);
+		UnityEngine.GameObject itsShell;
 		if (itsFireTrigger)
 		{
 			itsShell = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(itsSpherebuster, itsTransform.position, itsTransform.rotation);
@@ -53,10 +53,9 @@ public class ArmSpherebusterAction : ArmamentAction
 
 	public override void TriggerOn()
 	{
-		ArmSpherebusterAction self_ = this;
 		// isFireActive is set inside the coroutine before its first yield, so a second press in
 		// the same frame sees it.
-		if (!isFireActive) StartCoroutine_Auto(self_.FireSequence());
+		if (!isFireActive) StartCoroutine_Auto(FireSequence());
 	}
 
 	private System.Collections.IEnumerator FireSequence()
@@ -76,7 +75,7 @@ public class ArmSpherebusterAction : ArmamentAction
 
 	public override bool GetOffsetMode() { return false; }
 
-	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4((float)18, (float)180, 0.05f, (float)2); }
+	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4(18f, 180f, 0.05f, 2f); }
 
 	public override int WreckToLevel(int theWreckCount)
 	{

@@ -61,7 +61,7 @@ public class ArmStealthcoatAction : ArmamentAction
 
 	public override bool GetOffsetMode() { return false; }
 
-	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4((float)300, (float)180, (float)0, (float)(-1)); }
+	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4(300f, 180f, 0f, -1f); }
 
 	public override int WreckToLevel(int theWreckCount)
 	{
