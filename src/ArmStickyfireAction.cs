@@ -42,7 +42,7 @@ public class ArmStickyfireAction : ArmamentAction
 	/// </summary>
 	public override void FixedUpdate()
 	{
-		UnityEngine.GameObject itsShell = default(UnityEngine.GameObject);
+		UnityEngine.GameObject itsShell;
 		if (itsFireTrigger)
 		{
 			itsShell = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(itsStickyfire, itsTransform.TransformPoint(itsFireOffset), itsTransform.rotation);
@@ -57,10 +57,9 @@ public class ArmStickyfireAction : ArmamentAction
 
 	public override void TriggerOn()
 	{
-		ArmStickyfireAction self_ = this;
 		// isFireActive is set before the coroutine's first yield, so repeated presses during
 		// cooldown are ignored.
-		if (!isFireActive) StartCoroutine_Auto(self_.FireSequence());
+		if (!isFireActive) StartCoroutine_Auto(FireSequence());
 	}
 
 	private System.Collections.IEnumerator FireSequence()
@@ -79,7 +78,7 @@ public class ArmStickyfireAction : ArmamentAction
 
 	public override string GetDisplayName() { return "Stickyfire"; }
 
-	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4((float)50, (float)0, 1.35f, 0.5f); }
+	public override UnityEngine.Vector4 GetActionRange() { return new UnityEngine.Vector4(50f, 0f, 1.35f, 0.5f); }
 
 	public override int WreckToLevel(int theWreckCount)
 	{

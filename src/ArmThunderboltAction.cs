@@ -51,12 +51,11 @@ public class ArmThunderboltAction : ArmamentAction
 	
 	public override void Update()
 	{
-		Collider theCollider;
-		float theDistance = 0;
-		Collider closestO = null;
-		float closestD = 999;
+		float theDistance;
+		Collider theClosestCollider = null;
+		float theClosestDistance = 999;
 		Vector3 theDirection;
-		Vector3 theLocalOrigin;
+		Vector3 theCastOrigin;
 		
 		if (isFireActive && !isFireBusy)
 		{
@@ -65,30 +64,29 @@ public class ArmThunderboltAction : ArmamentAction
 			Collider[] theTargets = Physics.OverlapSphere(itsLineTransform.position, itsLineOffset + itsBeamRange);
 			if (null != theTargets)
 			{
-				foreach (Collider theTargetOn in theTargets)
+				foreach (Collider theCollider in theTargets)
 				{
-					theCollider = theTargetOn;
 					if (theCollider.transform.root != itsRootTransform)
 					{
 						theDistance = (theCollider.ClosestPointOnBounds(itsLineTransform.position) - itsLineTransform.position).magnitude;
 						// Colliders nearer than the offset sit inside the emitter and are skipped;
-						// closestD starts at 999, so anything farther than that is never chosen.
-						if (itsLineOffset < theDistance && theDistance < closestD)
+						// theClosestDistance starts at 999, so nothing farther is ever chosen.
+						if (itsLineOffset < theDistance && theDistance < theClosestDistance)
 						{
-							closestO = theCollider;
-							closestD = theDistance;
+							theClosestCollider = theCollider;
+							theClosestDistance = theDistance;
 						}
 					}
 				}
-				if (closestO)
+				if (theClosestCollider)
 				{
-					theDirection = (closestO.transform.position - itsLineTransform.position).normalized;
-					theLocalOrigin = itsLineTransform.position + theDirection * itsLineOffset;
+					theDirection = (theClosestCollider.transform.position - itsLineTransform.position).normalized;
+					theCastOrigin = itsLineTransform.position + theDirection * itsLineOffset;
 					
 					RaycastHit hit;
 					// The nearest collider only picks the direction; the cast starts at the offset
 					// and may hit something else first, which is then the one struck.
-					if (Physics.SphereCast(theLocalOrigin, 1.0f, theDirection, out hit, itsBeamRange, itsBeamMask))
+					if (Physics.SphereCast(theCastOrigin, 1.0f, theDirection, out hit, itsBeamRange, itsBeamMask))
 					{
 						if (hit.transform.root != itsRootTransform)
 							StartCoroutine(FireSequence(hit.collider, hit.point));
@@ -207,7 +205,7 @@ public class ArmThunderboltAction : ArmamentAction
 
 	public override int WreckToLevel(int theWreckCount)
 	{
-		int theLevel = 0;
+		int theLevel;
 		if (theWreckCount <  50) {
 			if (theWreckCount <  5) theLevel = 0;
 			else if (theWreckCount < 15) theLevel = 1;

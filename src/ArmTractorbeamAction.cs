@@ -62,15 +62,15 @@ public class ArmTractorbeamAction : ArmamentAction
 				break;
 			
 				case 1: {
-					Vector3 theLocalOrigin = itsTransform.TransformPoint(itsLocalOrigin);
+					Vector3 theWorldOrigin = itsTransform.TransformPoint(itsLocalOrigin);
 					RaycastHit hit;
-					if (Physics.SphereCast(theLocalOrigin, 0.15f, itsTransform.up, out hit, itsActualBeamRange, itsBeamMask))
+					if (Physics.SphereCast(theWorldOrigin, 0.15f, itsTransform.up, out hit, itsActualBeamRange, itsBeamMask))
 					{
 						itsTarget = hit.collider.transform;
 						itsTargetDamageDetector = itsTarget.GetComponent<DamageDetector>();
 						if (itsTargetDamageDetector)
 						{
-							Vector3 theDirection = (theLocalOrigin - itsTarget.position).normalized;
+							Vector3 theDirection = (theWorldOrigin - itsTarget.position).normalized;
 							itsTargetDamageDetector.HitForce(theDirection * 0.1f * itsBeamPower, 1);
 						}
 						itsLineRenderer.SetPosition(1, itsBeamDirection * (hit.distance + 0.15f));
@@ -82,8 +82,8 @@ public class ArmTractorbeamAction : ArmamentAction
 			
 				case 2: {
 					if (itsTarget) {
-						Vector3 theLocalOrigin = itsTransform.TransformPoint(itsLocalOrigin);
-						Vector3 theLocalBeamDirection = itsTransform.InverseTransformDirection(itsTarget.position - theLocalOrigin).normalized;
+						Vector3 theWorldOrigin = itsTransform.TransformPoint(itsLocalOrigin);
+						Vector3 theLocalBeamDirection = itsTransform.InverseTransformDirection(itsTarget.position - theWorldOrigin).normalized;
 						float theAngle = Vector3.Angle(theLocalBeamDirection, Vector3.up);
 						// The beam may bend at most 3 degrees from local up; Slerp by 3 / angle
 						// yields exactly 3 degrees, e.g. a 12-degree target uses a quarter of the
@@ -93,7 +93,7 @@ public class ArmTractorbeamAction : ArmamentAction
 						Vector3 theWorldBeamDirection = itsTransform.TransformDirection(itsBeamDirection);
 						
 						RaycastHit hit;
-						if (Physics.SphereCast(theLocalOrigin, 0.15f, theWorldBeamDirection, out hit, itsActualBeamRange, itsBeamMask))
+						if (Physics.SphereCast(theWorldOrigin, 0.15f, theWorldBeamDirection, out hit, itsActualBeamRange, itsBeamMask))
 						{
 							Transform theTargetTransform = hit.collider.transform;
 							// The lock holds only while the cast hits the same transform; anything
@@ -102,7 +102,7 @@ public class ArmTractorbeamAction : ArmamentAction
 							{
 								if (itsTargetDamageDetector)
 								{
-									Vector3 theDirection = (theLocalOrigin - itsTarget.position).normalized;
+									Vector3 theDirection = (theWorldOrigin - itsTarget.position).normalized;
 									Rigidbody theRigidBody = hit.rigidbody;
 									if (theRigidBody)
 									{
@@ -173,7 +173,7 @@ public class ArmTractorbeamAction : ArmamentAction
 
 	public override int WreckToLevel(int theWreckCount)
 	{
-		int theLevel = 0;
+		int theLevel;
 		if (theWreckCount <  5) theLevel = 0;
 		else theLevel = 1;
 		return theLevel;

@@ -90,7 +90,7 @@ public class ArmVenommistAction : ArmamentAction
 
 	public override int WreckToLevel(int theWreckCount)
 	{
-		int theLevel = 0;
+		int theLevel;
 		if (theWreckCount <  5) theLevel = 0;
 		else theLevel = 1;
 		return theLevel;
