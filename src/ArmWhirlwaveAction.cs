@@ -80,7 +80,7 @@ public class ArmWhirlwaveAction : ArmamentAction
 
 	public override int WreckToLevel(int theWreckCount)
 	{
-		int theLevel = 0;
+		int theLevel;
 		if (theWreckCount <  50) {
 			if (theWreckCount <  5) theLevel = 0;
 			else if (theWreckCount < 15) theLevel = 1;

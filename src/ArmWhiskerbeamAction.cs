@@ -59,9 +59,8 @@ public class ArmWhiskerbeamAction : ArmamentAction {
 
 	public void Start ()
 	{
-		ArmWhiskerbeamAction itsSelf = this;
-		Vector3 itsPosition = new Vector3 ();
-		int i = 0;
+		Vector3 itsPosition;
+		int i;
 
 		// The six rays are clones of the BeamRenderer child, placed at the local origin and tilted
 		// from -60 to 60 degrees in 20-degree steps.
@@ -85,17 +84,17 @@ public class ArmWhiskerbeamAction : ArmamentAction {
 		}
 
 		// The power rate is the armament level, so a level-0 player gets the 0.5 clamp floor.
-		itsSelf.SetPowerRate (GetRuntimeLevel());
+		SetPowerRate (GetRuntimeLevel());
 	}
 
 	public void Update ()
 	{
-		int		itsTimeSamples = 0;
-		float	itsAlpha = 0.0f;
-		RaycastHit itsRayHit = new RaycastHit ();
-		Vector3	itsPosition = new Vector3 ();
-		DamageDetector itsDamageDetector = null;
-		int i = 0;
+		int		itsTimeSamples;
+		float	itsAlpha;
+		RaycastHit itsRayHit;
+		Vector3	itsPosition;
+		DamageDetector itsDamageDetector;
+		int i;
 
 		if (isBeamActive)
 		{
@@ -224,7 +223,7 @@ public class ArmWhiskerbeamAction : ArmamentAction {
 
 	public override int WreckToLevel (int theWreckCount)
 	{
-		int retLevel = 0;
+		int retLevel;
 		
 		// Wreck thresholds: 5 gives level 1, 15 gives 2, 50 gives 3, 150 gives 4, and 500 gives 5.
 		if (theWreckCount < 50)

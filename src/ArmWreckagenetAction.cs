@@ -35,22 +35,20 @@ public class ArmWreckagenetAction : ArmamentAction {
 
 	public void Update ()
 	{
-		Collider[] itsHits = null;
-		Collider itsHit = null;
+		Collider[] itsHits;
 		Vector2 itsDistance;
 		Vector2 itsForce;
 		Vector2 itsVelocity;
-		DamageDetector itsDamageDetector = null;
-		Rigidbody itsHitRigidbody = null;
+		DamageDetector itsDamageDetector;
+		Rigidbody itsHitRigidbody;
 
 		if (isPowerActive)
 		{
 			itsHits = Physics.OverlapSphere (itsTransform.position, itsNetRange);
 			if (itsHits != null)
 			{
-				foreach (Collider itsElement in itsHits)
+				foreach (Collider itsHit in itsHits)
 				{
-					itsHit = itsElement;
 					if (itsHit.transform.root.tag == "WreckBody")
 					{
 						itsDamageDetector = itsHit.GetComponent (typeof(DamageDetector)) as DamageDetector;
@@ -134,7 +132,7 @@ public class ArmWreckagenetAction : ArmamentAction {
 
 	public override int WreckToLevel (int theWreckCount)
 	{
-		int retLevel = 0;
+		int retLevel;
 		
 		// Only two levels: 5 or more wrecks gives level 1.
 		if (theWreckCount < 5)
