@@ -21,9 +21,6 @@ public class A26ChamberController : MonoBehaviour{
 		Renderer[] theRenderers		= null;
 		Light[]    theLights		= null;
 
-		Renderer theRenderer		= null;
-		Light    theLight			= null;
-
 		theTargetTransform	= itsTarget.transform;
 
 		theRenderers		= GetComponentsInChildren<Renderer>(true);
@@ -35,12 +32,10 @@ public class A26ChamberController : MonoBehaviour{
 				// distance, with 0.1 s as the minimum.
 				yield return new WaitForSeconds(Mathf.Max((theTargetTransform.position.z - itsLimitLine) * 0.5f, 0.1f));
 			}
-			foreach (Renderer tmp_renderer in theRenderers){
-				theRenderer = tmp_renderer;
+			foreach (Renderer theRenderer in theRenderers){
 				theRenderer.enabled = false;
 			}
-			foreach (Light tmp_light in theLights){
-				theLight = tmp_light;
+			foreach (Light theLight in theLights){
 				theLight.enabled = false;
 			}
 			itsAudio.Stop();
@@ -49,12 +44,10 @@ public class A26ChamberController : MonoBehaviour{
 				// Min caps the wait at 0.1 s, so the return check stays frequent.
 				yield return new WaitForSeconds(Mathf.Min((itsLimitLine - theTargetTransform.position.z) * 0.5f, 0.1f));
 			}
-			foreach (Renderer tmp_renderer2 in theRenderers){
-				theRenderer = tmp_renderer2;
+			foreach (Renderer theRenderer in theRenderers){
 				theRenderer.enabled = true;
 			}
-			foreach (Light tmp_light2 in theLights){
-				theLight = tmp_light2;
+			foreach (Light theLight in theLights){
 				theLight.enabled = true;
 			}
 			itsAudio.Play();

@@ -34,17 +34,17 @@ public class A26ModelController : MonoBehaviour{
 	public virtual void Start(){
 		Renderer[] theRenderers = null;
 		int allRenderer;
-		int r2;
+		int i;
 
 		theRenderers = GetComponentsInChildren<Renderer>(true);
 
 		if (theRenderers != null) {
 			allRenderer = theRenderers.Length;
 			itsMaterials= new Material[allRenderer];
-			for (r2=0; r2 < allRenderer; r2++) {
+			for (i=0; i < allRenderer; i++) {
 				// Reading .material gives each renderer its own material instance, so the fade
 				// changes only this model.
-				itsMaterials[r2]		= theRenderers[r2].material;
+				itsMaterials[i]		= theRenderers[i].material;
 			}
 		}
 	}
