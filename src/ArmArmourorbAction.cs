@@ -57,7 +57,7 @@ public class ArmArmourorbAction : ArmamentAction
 				Destroy (itsBodyInstance);
 			}
 			if (itsThrustMotor) {
-				itsThrustMotor.SetShieldObject ((GameObject)null);
+				itsThrustMotor.SetShieldObject (null);
 			}
 		} else {
 			isPowerActive = true;
@@ -95,7 +95,7 @@ public class ArmArmourorbAction : ArmamentAction
 				Destroy (itsBodyInstance);
 			}
 			if (itsThrustMotor) {
-				itsThrustMotor.SetShieldObject ((GameObject)null);
+				itsThrustMotor.SetShieldObject (null);
 			}
 		}
 	}

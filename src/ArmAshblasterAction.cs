@@ -24,7 +24,7 @@ public class ArmAshblasterAction	:	ArmamentAction {
 			itsEmitter = itsTransform.Find((gameObject.layer != 11) ? "FireEmitterE" : "FireEmitterP").gameObject;
 			itsEmitter.GetComponent<CompositeDamage>().SetPowerRate(GetRuntimeLevel());
 			itsEmitterMotor = itsEmitter.GetComponent<ParticleEmitterMotor>();
-			if ((bool)itsTransform.parent) itsThrustMotor = itsTransform.parent.GetComponent<ThrustMotor>();
+			if (itsTransform.parent) itsThrustMotor = itsTransform.parent.GetComponent<ThrustMotor>();
 			else itsThrustMotor = null;
 		}
 		
@@ -35,11 +35,11 @@ public class ArmAshblasterAction	:	ArmamentAction {
 		
 		private IEnumerator FireSequence() {
 			isFireActive = true;
-			if ((bool)itsAudioSource) itsAudioSource.Play();
+			if (itsAudioSource) itsAudioSource.Play();
 			itsEmitterMotor.StartCoroutine( itsEmitterMotor.ParticleFire(0) );
 			// Recoil pushes the parent opposite the emitter's up axis, only when the parent has a
 			// ThrustMotor.
-			if ((bool)itsThrustMotor) itsThrustMotor.AddExternalForce( -itsTransform.up * 100 );
+			if (itsThrustMotor) itsThrustMotor.AddExternalForce( -itsTransform.up * 100 );
 			// isFireActive stays true for 1.95 seconds, which is the cooldown reported by
 			// GetStatus.
 			yield return new WaitForSeconds(1.95f);

@@ -29,19 +29,17 @@ public class ArmAttractorAction	:	ArmamentAction {
 		
 		public override void Update () {
 			Collider[] theAllTargets = null;
-			Collider theTarget = null;
-			Transform theTargetRoot = null;
+			Transform myRoot = null;
 			DamageDetector theDamageDetector = null;
 			Vector3 theDirection = new Vector3();
 			if ( isPowerActive ) {
 				theAllTargets = Physics.OverlapSphere( itsTransform.position, 30 );
 				if ( theAllTargets != null ) {
-					theTargetRoot = itsTransform.root;
-					foreach( Collider someTarget in theAllTargets ) {
-						theTarget = someTarget;
+					myRoot = itsTransform.root;
+					foreach( Collider theTarget in theAllTargets ) {
 						// Colliders under this weapon's own root are skipped so the field never
 						// pulls its own vehicle.
-						if ( theTarget.transform.root != theTargetRoot ) {
+						if ( theTarget.transform.root != myRoot ) {
 							theDamageDetector = (DamageDetector)theTarget.GetComponent(typeof(DamageDetector));
 							if ( theDamageDetector && theDamageDetector.RefMainBody() ) {
 								// Force points from the target toward this weapon, scaled by
@@ -49,7 +47,7 @@ public class ArmAttractorAction	:	ArmamentAction {
 								theDirection = (itsTransform.position - theTarget.transform.position).normalized * itsPower;
 								theDamageDetector.HitForce( theDirection, 1 );
 								// dampering the user parent
-								if ((bool)itsThrustMotor) itsThrustMotor.AddExternalForce( -theDirection * Time.deltaTime );
+								if (itsThrustMotor) itsThrustMotor.AddExternalForce( -theDirection * Time.deltaTime );
 							}
 						}
 					}

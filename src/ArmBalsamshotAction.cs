@@ -23,7 +23,6 @@ public class ArmBalsamshotAction	:	ArmamentAction {
 			ThrustMotor theParentThrustMotor = null;
 			GameObject theEmitter = null;
 			MeshFilter[] theMeshFilters = null;
-			MeshFilter theMesh = null;
 			int theMeshCount = 0;
 			int index = 0;
 			// This needs a parent: without one, parent.GetComponent throws.

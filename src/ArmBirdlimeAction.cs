@@ -24,34 +24,30 @@ public class ArmBirdlimeAction	:	ArmamentAction {
 		
 		public override void Update () {
 			Collider[] theAllTargets = null;
-			Collider theTarget = null;
-			Transform theTargetRoot = null;
+			Transform myRoot = null;
 			ThrustMotor theTargetThrustMotor = null;
 			ThrustMotor[] theThrustMotors = null;
-			ThrustMotor itsThrustMotor = null;
-			int theTargetCount = 0, index = 0;
+			int theTargetCount = 0;
 			bool sameObject = false;
 			if ( isPowerActive ) {
 				// OverlapSphere returns an empty array rather than null, and a vehicle with
 				// several colliders appears several times.
 				theAllTargets = Physics.OverlapSphere( itsTransform.position, 10 );
 				if ( theAllTargets != null ) {
-					theTargetRoot = itsTransform.root;
+					myRoot = itsTransform.root;
 					// Sized to the collider count, which is enough because each vehicle is stored
 					// at most once.
 					theThrustMotors = new ThrustMotor[theAllTargets.Length];
 					theTargetCount = 0;
-					foreach( Collider someTarget in theAllTargets ) {
-						theTarget = someTarget;
-						if ( theTarget.transform.root != theTargetRoot ) {
+					foreach( Collider theTarget in theAllTargets ) {
+						if ( theTarget.transform.root != myRoot ) {
 							theTargetThrustMotor = (ThrustMotor)theTarget.transform.root.GetComponent(typeof(ThrustMotor));
 							if ( theTargetThrustMotor ) {
 								sameObject = false;
 								// The unused slots are null, so the search compares against nulls
 								// as well but never matches a real motor.
 								foreach( ThrustMotor theThrustMotor in theThrustMotors ) {
-									itsThrustMotor = theThrustMotor;
-									if ( itsThrustMotor == theTargetThrustMotor ) {
+									if ( theThrustMotor == theTargetThrustMotor ) {
 										sameObject = true;
 										break;
 									}

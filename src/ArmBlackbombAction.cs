@@ -45,7 +45,7 @@ public class ArmBlackbombAction	:	ArmamentAction {
 				// The two diagonal rays check that the space in front is clear before launching;
 				// if blocked, itsFireTrigger stays set and the check repeats every physics step.
 				if ( !Physics.Raycast( itsTransform.TransformPoint(itsVectorDR), itsTransform.TransformDirection(itsVectorUL), 2.26f ) && !Physics.Raycast( itsTransform.TransformPoint(itsVectorDL), itsTransform.TransformDirection(itsVectorUR), 2.26f ) ) {
-					if ((bool)itsAudioSource) itsAudioSource.Play();
+					if (itsAudioSource) itsAudioSource.Play();
 					// The bombs spawn half a unit up-left and up-right of the launcher.
 					theProjectile1 = (GameObject)Instantiate( itsBlackbomb, itsTransform.TransformPoint( itsVectorUL * 0.5f ), itsTransform.rotation );
 					theProjectile1.layer = gameObject.layer;
@@ -53,7 +53,7 @@ public class ArmBlackbombAction	:	ArmamentAction {
 					theProjectile2 = (GameObject)Instantiate( itsBlackbomb, itsTransform.TransformPoint( itsVectorUR * 0.5f ), itsTransform.rotation );
 					theProjectile2.layer = gameObject.layer;
 					theProjectile2.GetComponent<BlackbombController>().SetShellLevel( itsShellLevel, itsLuckLevel );
-					if ((bool)itsRootRigidbody) {
+					if (itsRootRigidbody) {
 						// Doubling the vehicle's velocity adds momentum, so bombs still lead the
 						// vehicle when it moves fast.
 						theProjectile1.rigidbody.velocity = itsRootRigidbody.velocity * 2 + itsTransform.TransformDirection( itsFireVelocityL );
