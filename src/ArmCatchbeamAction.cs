@@ -61,10 +61,10 @@ public class ArmCatchbeamAction	:	ArmamentAction {
 		public override void Update () {
 			RaycastHit theRayHit = new RaycastHit();
 			Transform theHitTarget = null;
-			Vector3 theTargetPosition = new Vector3();
+			Vector3 theOriginPosition = new Vector3();
 			Vector3 theTargetDirection = new Vector3();
 			Vector3 theBeamDirection = new Vector3();
-			float theAngle = 0, thePowerRate = 0, thePhaseRate = 0;
+			float theAngle = 0, thePhaseStep = 0, thePhaseRate = 0;
 			bool hitCheck = false;
 			Vector3 theUpDirection = itsTransform.up;
 			if ( isFireActive ) {
@@ -72,7 +72,7 @@ public class ArmCatchbeamAction	:	ArmamentAction {
 				// lock. Releasing the trigger resets to 0.
 				switch (itsFirePhase) {
 					case 0:
-						if ((bool)itsLoopAudio) itsLoopAudio.PlayAudio(0.1f);
+						if (itsLoopAudio) itsLoopAudio.PlayAudio(0.1f);
 						itsSearchDirection = theUpDirection;
 						itsBeamDirection = Vector3.up;
 						itsLineRenderer.SetPosition(1, itsBeamDirection * 0.15f);
@@ -86,12 +86,12 @@ public class ArmCatchbeamAction	:	ArmamentAction {
 						// The sweep runs from the last search direction to the current up axis in
 						// steps of about 0.73 degrees; for 7.3 degrees, that is 10 casts in one
 						// frame.
-						if ( 0.73f < theAngle ) thePowerRate = 0.73f / theAngle;
-						else thePowerRate = 1;
+						if ( 0.73f < theAngle ) thePhaseStep = 0.73f / theAngle;
+						else thePhaseStep = 1;
 						thePhaseRate = 0;
 						hitCheck = true;
 						while( hitCheck ) {
-							thePhaseRate += thePowerRate;
+							thePhaseRate += thePhaseStep;
 							// The last cast always uses the current up axis exactly, which also
 							// covers zero or small angles.
 							if ( 1 <= thePhaseRate ) {
@@ -99,11 +99,11 @@ public class ArmCatchbeamAction	:	ArmamentAction {
 								hitCheck = false;
 							}
 							else theTargetDirection = Vector3.Slerp( itsSearchDirection, theUpDirection, thePhaseRate );
-							theTargetPosition = itsTransform.TransformPoint( itsLocalOrigin );
-							if ( Physics.SphereCast( theTargetPosition, 0.15f, theTargetDirection, out theRayHit, itsActualBeamRange, itsBeamMask ) ) {
+							theOriginPosition = itsTransform.TransformPoint( itsLocalOrigin );
+							if ( Physics.SphereCast( theOriginPosition, 0.15f, theTargetDirection, out theRayHit, itsActualBeamRange, itsBeamMask ) ) {
 								itsTarget = theRayHit.collider.transform;
-								itsTargetDamageDetector = (DamageDetector)itsTarget.GetComponent<DamageDetector>();
-								itsTargetThrustMotor = (ThrustMotor)itsTarget.root.GetComponent<ThrustMotor>();
+								itsTargetDamageDetector = itsTarget.GetComponent<DamageDetector>();
+								itsTargetThrustMotor = itsTarget.root.GetComponent<ThrustMotor>();
 								itsLineRenderer.SetPosition(1, itsBeamDirection * ( theRayHit.distance + 0.15f ) + itsLocalOrigin);
 								itsLineRenderer.SetColors( new Color( 1.0f, 1.0f, 0, 0.9f ), new Color( 1.0f, 1.0f, 0, 0.9f ) );
 								itsHitTransform.position = theRayHit.point;
@@ -120,9 +120,9 @@ public class ArmCatchbeamAction	:	ArmamentAction {
 						}
 						break;
 					case 2:
-						if ((bool)itsTarget) {
-							theTargetPosition = itsTransform.TransformPoint( itsLocalOrigin );
-							theTargetDirection = itsTransform.InverseTransformDirection( itsTarget.position - theTargetPosition ).normalized;
+						if (itsTarget) {
+							theOriginPosition = itsTransform.TransformPoint( itsLocalOrigin );
+							theTargetDirection = itsTransform.InverseTransformDirection( itsTarget.position - theOriginPosition ).normalized;
 							theAngle = Vector3.Angle( theTargetDirection, Vector3.up );
 							// The beam follows the target within 75 degrees of up; from 75 to 90
 							// it bends only partly, and beyond that it points straight up, so the
@@ -131,7 +131,7 @@ public class ArmCatchbeamAction	:	ArmamentAction {
 							else if ( theAngle < 90 ) itsBeamDirection = Vector3.Slerp( Vector3.up, theTargetDirection, 75 / theAngle );
 							else itsBeamDirection = Vector3.up;
 							theBeamDirection = itsTransform.TransformDirection(itsBeamDirection);
-							if ( Physics.SphereCast( theTargetPosition, 0.15f, theBeamDirection, out theRayHit, itsActualBeamRange, itsBeamMask ) ) {
+							if ( Physics.SphereCast( theOriginPosition, 0.15f, theBeamDirection, out theRayHit, itsActualBeamRange, itsBeamMask ) ) {
 								theHitTarget = theRayHit.collider.transform;
 								// The lock drops if anything else blocks the line, even an object
 								// that could be targeted.
@@ -140,7 +140,7 @@ public class ArmCatchbeamAction	:	ArmamentAction {
 										// Assumes the target root has a ThrustMotor whenever the
 										// hit collider has a DamageDetector; otherwise the next
 										// line throws.
-										itsTargetDamageDetector.HitRadius( itsActualPower * ( theRayHit.point - theTargetPosition ).normalized, 2, false );
+										itsTargetDamageDetector.HitRadius( itsActualPower * ( theRayHit.point - theOriginPosition ).normalized, 2, false );
 										itsTargetThrustMotor.AddExternalDragAdd( itsBeamFriction );
 									}
 									itsLineRenderer.SetPosition(1, itsBeamDirection * ( theRayHit.distance + 0.15f ) + itsLocalOrigin);
@@ -163,7 +163,7 @@ public class ArmCatchbeamAction	:	ArmamentAction {
 				}
 			}
 			else if ( 0 < itsFirePhase ) {
-				if ((bool)itsLoopAudio) itsLoopAudio.StopAudio(0.1f);
+				if (itsLoopAudio) itsLoopAudio.StopAudio(0.1f);
 				itsLineRenderer.enabled = false;
 				itsHitEmitter.emit = false;
 				itsHitEmitter.ClearParticles();

@@ -30,13 +30,12 @@ public class ArmChaosfestAction : ArmamentAction
         this.isFireActive = false;
         this.itsLastPosition = this.itsTransform.position;
         this.itsLastSpeed = Vector3.zero;
-        this.itsAngle = (float) 0;
+        this.itsAngle = 0f;
     }
     public override void Start()
     {
-        int num;
+        int myLevel;
         Vector3 turretPosition;
-        num = 0;
         this.itsTurret = this.itsTransform.Find("Turret");
         this.itsEmitter1 = this.itsTurret.Find("FireEmitter1");
         this.itsEmitter2 = this.itsTurret.Find("FireEmitter2");
@@ -48,66 +47,58 @@ public class ArmChaosfestAction : ArmamentAction
         this.itsTurret.localPosition = turretPosition;
         this.itsEmitter1Component = this.itsEmitter1.particleEmitter;
         this.itsEmitter2Component = this.itsEmitter2.particleEmitter;
-        num = this.GetRuntimeLevel();
-        this.itsEmitter1.GetComponent<RadiusDamage>().SetPowerRate((float) num);
-        this.itsEmitter2.GetComponent<RadiusDamage>().SetPowerRate((float) num);
+        myLevel = this.GetRuntimeLevel();
+        this.itsEmitter1.GetComponent<RadiusDamage>().SetPowerRate((float) myLevel);
+        this.itsEmitter2.GetComponent<RadiusDamage>().SetPowerRate((float) myLevel);
         // The player's own weapon sound is set to 2D so it does not pan as the camera turns.
         if (this.itsTransform.root.tag == "Player")
         {
-            this.itsAudioSource.panLevel = (float) 0;
+            this.itsAudioSource.panLevel = 0f;
         }
     }
     public override void Update()
     {
-        float num;
-        Vector3 vector;
-        float num2;
-        Vector3 vector2;
-        Vector3 worldPoint;
-        Vector3 vector3;
-        Vector3 vector4;
-        Vector3 vector5;
-        num = default(float);
-        vector = default(Vector3);
-        num2 = default(float);
-        vector2 = default(Vector3);
-        worldPoint = default(Vector3);
-        vector3 = default(Vector3);
-        vector4 = default(Vector3);
-        vector5 = default(Vector3);
+        float myNow;
+        Vector3 mySpeed;
+        float myRadians;
+        Vector3 myOutward;
+        Vector3 myCentre;
+        Vector3 myOffset;
+        Vector3 myParticlePosition;
+        Vector3 myParticleVelocity;
         // Velocity is the average of this frame's displacement speed and last frame's, which
         // smooths jitter; the first frame uses zero from Awake, and a paused frame keeps last
         // frame's.
-        vector = (0 < Time.deltaTime) ? ((this.itsTransform.position - this.itsLastPosition) / Time.deltaTime + this.itsLastSpeed) * 0.5f : this.itsLastSpeed;
+        mySpeed = (0 < Time.deltaTime) ? ((this.itsTransform.position - this.itsLastPosition) / Time.deltaTime + this.itsLastSpeed) * 0.5f : this.itsLastSpeed;
         if (this.isFireActive)
         {
-            num = Time.time;
+            myNow = Time.time;
             // Catches up in fixed 0.01 s steps, so particle density does not depend on frame rate;
             // at 60 fps about 1 to 2 particles per emitter are made each frame.
-            while (this.itsParticleTime <= num)
+            while (this.itsParticleTime <= myNow)
             {
                 // 7.2 degrees per step is 50 steps per turn, so a full circle takes 0.5 s.
-                this.itsAngle = Mathf.Repeat(this.itsAngle + 7.2f, (float) 360);
-                num2 = this.itsAngle * 0.017453292f;
-                vector2 = new Vector3(Mathf.Sin(num2), Mathf.Cos(num2), 0f) * UnityEngine.Random.Range(1f, 1.1f);
+                this.itsAngle = Mathf.Repeat(this.itsAngle + 7.2f, 360f);
+                myRadians = this.itsAngle * 0.017453292f;
+                myOutward = new Vector3(Mathf.Sin(myRadians), Mathf.Cos(myRadians), 0f) * UnityEngine.Random.Range(1f, 1.1f);
                 // The ring centre is shifted back along the motion so the flames trail the
                 // vehicle.
-                worldPoint = this.itsTurret.position - vector * 0.018f;
+                myCentre = this.itsTurret.position - mySpeed * 0.018f;
                 // Particles emitted earlier in the catch-up are placed further out, as if they had
                 // already travelled outward for the time they are late.
-                vector3 = vector2 * ((float) this.itsOffset - 1f + (num - this.itsParticleTime) * 33f);
-                vector4 = worldPoint + vector3;
-                vector5 = vector * 0.5f + vector2 * 33f;
-                this.itsEmitter1Component.Emit(vector4, vector5, 1.5f, UnityEngine.Random.Range(1f, 3f), Color.white, (float) 0, (float) UnityEngine.Random.Range(-10, 10));
+                myOffset = myOutward * (this.itsOffset - 1f + (myNow - this.itsParticleTime) * 33f);
+                myParticlePosition = myCentre + myOffset;
+                myParticleVelocity = mySpeed * 0.5f + myOutward * 33f;
+                this.itsEmitter1Component.Emit(myParticlePosition, myParticleVelocity, 1.5f, UnityEngine.Random.Range(1f, 3f), Color.white, 0f, (float) UnityEngine.Random.Range(-10, 10));
                 // The second emitter mirrors the first through the ring centre with the outward
                 // speed reversed.
-                vector4 = worldPoint - vector3;
-                vector5 = vector * 0.5f - vector2 * 33f;
-                this.itsEmitter2Component.Emit(vector4, vector5, 1.5f, UnityEngine.Random.Range(1f, 3f), Color.white, (float) 0, (float) UnityEngine.Random.Range(-10, 10));
+                myParticlePosition = myCentre - myOffset;
+                myParticleVelocity = mySpeed * 0.5f - myOutward * 33f;
+                this.itsEmitter2Component.Emit(myParticlePosition, myParticleVelocity, 1.5f, UnityEngine.Random.Range(1f, 3f), Color.white, 0f, (float) UnityEngine.Random.Range(-10, 10));
                 this.itsParticleTime += 0.01f;
             }
         }
-        this.itsLastSpeed = vector;
+        this.itsLastSpeed = mySpeed;
         this.itsLastPosition = this.itsTransform.position;
     }
     public override void TriggerOn()
@@ -150,38 +141,37 @@ public class ArmChaosfestAction : ArmamentAction
     }
     public override Vector4 GetActionRange()
     {
-        return new Vector4((float) 180, (float) 180, (float) 1, (float) (-1));
+        return new Vector4(180f, 180f, 1f, -1f);
     }
     /// <summary>
     /// Wreck count to level: under 5 gives 0, 5 to 14 gives 1, 15 to 49 gives 2, 50 and up gives 3.
     /// </summary>
     public override int WreckToLevel(int theWreckCount)
     {
-        int num;
-        num = 0;
+        int myLevel;
         if (theWreckCount < 15)
         {
             if (theWreckCount < 5)
             {
-                num = 0;
+                myLevel = 0;
             }
             else
             {
-                num = 1;
+                myLevel = 1;
             }
         }
         else
         {
             if (theWreckCount < 50)
             {
-                num = 2;
+                myLevel = 2;
             }
             else
             {
-                num = 3;
+                myLevel = 3;
             }
         }
-        return num;
+        return myLevel;
     }
     public override void Main()
     {

@@ -42,21 +42,19 @@ public class ArmChargedbeamAction : ArmamentAction
         // The cast runs 0.5 further than the drawn beam, making up for the origin sitting 0.5
         // below the transform.
         this.itsActualBeamRange = this.itsBeamRange + 0.5f;
-        this.itsLocalOrigin = new Vector3((float) 0, -0.5f, (float) 0);
-        this.itsPowerRate = (float) 1;
-        this.itsLuckShift = (float) 1;
+        this.itsLocalOrigin = new Vector3(0f, -0.5f, 0f);
+        this.itsPowerRate = 1f;
+        this.itsLuckShift = 1f;
         this.itsActualPower = this.itsBeamPower;
         this.itsFirePhase = 0;
         this.itsStartTime = Time.time;
-        this.itsChargeLevel = (float) 0;
+        this.itsChargeLevel = 0f;
         this.isFireActive = false;
         this.isChargeActive = false;
         this.isBeamActive = false;
     }
     public override void Start()
     {
-        ArmChargedbeamAction armChargedbeamAction;
-        armChargedbeamAction = this;
         this.itsLineRenderer = base.GetComponent<LineRenderer>();
         this.itsLineRenderer.SetPosition(0, this.itsLocalOrigin);
         this.itsHitTransform = this.itsTransform.Find("HitEmitter");
@@ -65,16 +63,13 @@ public class ArmChargedbeamAction : ArmamentAction
         // The hit mask depends on which side's layer the weapon is on, so a beam does not hit its
         // own side.
         this.itsBeamMask = ((base.gameObject.layer == 11) ? 59392 : 63488);
-        armChargedbeamAction.SetPowerRate((float) this.GetRuntimeLevel());
+        this.SetPowerRate((float) this.GetRuntimeLevel());
     }
     public override void Update()
     {
         RaycastHit raycastHit;
         Vector3 origin;
-        DamageDetector component;
-        raycastHit = default(RaycastHit);
-        origin = default(Vector3);
-        component = null;
+        DamageDetector myDetector;
         if (this.isBeamActive)
         {
             // First frame of a shot: the line renderer is turned on here, and later frames only
@@ -84,12 +79,12 @@ public class ArmChargedbeamAction : ArmamentAction
                 origin = this.itsTransform.TransformPoint(this.itsLocalOrigin);
                 if (Physics.SphereCast(origin, 0.15f, this.itsTransform.up, out raycastHit, this.itsActualBeamRange, this.itsBeamMask))
                 {
-                    component = raycastHit.collider.GetComponent<DamageDetector>();
-                    if (component)
+                    myDetector = raycastHit.collider.GetComponent<DamageDetector>();
+                    if (myDetector)
                     {
                         // The push points from the origin to the hit point, scaled by power and by
                         // a charge between 0 and 1; a near-instant tap does almost nothing.
-                        component.HitRadius(this.itsActualPower * this.itsChargeLevel * (raycastHit.point - origin).normalized, 50, false);
+                        myDetector.HitRadius(this.itsActualPower * this.itsChargeLevel * (raycastHit.point - origin).normalized, 50, false);
                     }
                     this.itsLineRenderer.SetPosition(1, Vector3.up * raycastHit.distance);
                     this.itsLineRenderer.enabled = true;
@@ -111,10 +106,10 @@ public class ArmChargedbeamAction : ArmamentAction
                 origin = this.itsTransform.TransformPoint(this.itsLocalOrigin);
                 if (Physics.SphereCast(origin, 0.15f, this.itsTransform.up, out raycastHit, this.itsActualBeamRange, this.itsBeamMask))
                 {
-                    component = raycastHit.collider.GetComponent<DamageDetector>();
-                    if (component)
+                    myDetector = raycastHit.collider.GetComponent<DamageDetector>();
+                    if (myDetector)
                     {
-                        component.HitRadius(this.itsActualPower * this.itsChargeLevel * (raycastHit.point - origin).normalized, 50, false);
+                        myDetector.HitRadius(this.itsActualPower * this.itsChargeLevel * (raycastHit.point - origin).normalized, 50, false);
                     }
                     this.itsLineRenderer.SetPosition(1, Vector3.up * raycastHit.distance);
                     this.itsHitTransform.position = raycastHit.point;
@@ -147,13 +142,13 @@ public class ArmChargedbeamAction : ArmamentAction
     {
         // The level is clamped to 0.5 to 10, so level 0 still gives half power; for example level
         // 3 with luck 10 gives beamPower times 3 times 1.1.
-        this.itsPowerRate = Mathf.Clamp(theValue, 0.5f, (float) 10);
+        this.itsPowerRate = Mathf.Clamp(theValue, 0.5f, 10f);
         this.itsActualPower = this.itsBeamPower * this.itsPowerRate * this.itsLuckShift;
     }
     public override void SetLuckLevel(int theLevel)
     {
         // Each luck point adds 1 percent power.
-        this.itsLuckShift = (float) 1 + (float) theLevel * 0.01f;
+        this.itsLuckShift = 1f + (float) theLevel * 0.01f;
         this.itsActualPower = this.itsBeamPower * this.itsPowerRate * this.itsLuckShift;
     }
     public override void TriggerOn()
@@ -170,20 +165,17 @@ public class ArmChargedbeamAction : ArmamentAction
     }
     public override void TriggerOff()
     {
-        ArmChargedbeamAction armChargedbeamAction;
-        float num;
-        armChargedbeamAction = this;
-        num = 0;
+        float myHoldTime;
         if (this.isChargeActive)
         {
             // Charge is the time held, capped at 1 s. Cooldown is 95 percent of the full hold
             // time, not of the capped charge, so long holds give long cooldowns.
-            num = Time.time - this.itsStartTime;
-            this.itsChargeLevel = Mathf.Clamp01(num);
+            myHoldTime = Time.time - this.itsStartTime;
+            this.itsChargeLevel = Mathf.Clamp01(myHoldTime);
             this.isChargeActive = false;
             this.itsChargeEmitter.emit = false;
-            this.StartCoroutine(armChargedbeamAction.FireSequence());
-            this.StartCoroutine(armChargedbeamAction.CooldownSequence(num * 0.95f));
+            this.StartCoroutine(this.FireSequence());
+            this.StartCoroutine(this.CooldownSequence(myHoldTime * 0.95f));
         }
     }
     private IEnumerator FireSequence()
@@ -215,7 +207,7 @@ public class ArmChargedbeamAction : ArmamentAction
     }
     public override Vector4 GetActionRange()
     {
-        return new Vector4(this.itsBeamRange, (float) 0, (float) 0, (float) 2);
+        return new Vector4(this.itsBeamRange, 0f, 0f, 2f);
     }
     /// <summary>
     /// Levels: under 5 gives 0, under 15 gives 1, under 50 gives 2, under 150 gives 3, under 500
@@ -223,23 +215,22 @@ public class ArmChargedbeamAction : ArmamentAction
     /// </summary>
     public override int WreckToLevel(int theWreckCount)
     {
-        int num;
-        num = 0;
+        int myLevel;
         if (theWreckCount < 50)
         {
             if (theWreckCount < 5)
             {
-                num = 0;
+                myLevel = 0;
             }
             else
             {
                 if (theWreckCount < 15)
                 {
-                    num = 1;
+                    myLevel = 1;
                 }
                 else
                 {
-                    num = 2;
+                    myLevel = 2;
                 }
             }
         }
@@ -247,21 +238,21 @@ public class ArmChargedbeamAction : ArmamentAction
         {
             if (theWreckCount < 150)
             {
-                num = 3;
+                myLevel = 3;
             }
             else
             {
                 if (theWreckCount < 500)
                 {
-                    num = 4;
+                    myLevel = 4;
                 }
                 else
                 {
-                    num = 5;
+                    myLevel = 5;
                 }
             }
         }
-        return num;
+        return myLevel;
     }
     public override void Main()
     {
