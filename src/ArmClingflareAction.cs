@@ -26,7 +26,7 @@ public class ArmClingflareAction : ArmamentAction
         this.itsAudioSource = base.audio;
         this.itsShellLevel = 1;
         this.itsLuckLevel = 0;
-        this.itsFireOffset = new Vector3((float) 0, -0.5f, (float) 0);
+        this.itsFireOffset = new Vector3(0f, -0.5f, 0f);
         this.itsFireTrigger = false;
         this.isFireActive = false;
     }
@@ -36,16 +36,15 @@ public class ArmClingflareAction : ArmamentAction
     }
     public override void FixedUpdate()
     {
-        GameObject gameObject;
-        gameObject = null;
+        GameObject myFlare;
         if (this.itsFireTrigger)
         {
-            gameObject = (GameObject) UnityEngine.Object.Instantiate(this.itsClingflare, this.itsTransform.TransformPoint(this.itsFireOffset), this.itsTransform.rotation);
+            myFlare = (GameObject) UnityEngine.Object.Instantiate(this.itsClingflare, this.itsTransform.TransformPoint(this.itsFireOffset), this.itsTransform.rotation);
             // The flare is parented to the weapon and takes the weapon's layer, so collision masks
             // match the owner's side.
-            gameObject.transform.parent = this.itsTransform;
-            gameObject.layer = base.gameObject.layer;
-            gameObject.GetComponent<ClingflareController>().SetShellLevel(this.itsShellLevel, this.itsLuckLevel);
+            myFlare.transform.parent = this.itsTransform;
+            myFlare.layer = base.gameObject.layer;
+            myFlare.GetComponent<ClingflareController>().SetShellLevel(this.itsShellLevel, this.itsLuckLevel);
             this.itsFireTrigger = false;
         }
     }
@@ -55,11 +54,9 @@ public class ArmClingflareAction : ArmamentAction
     }
     public override void TriggerOn()
     {
-        ArmClingflareAction armClingflareAction;
-        armClingflareAction = this;
         if (!this.isFireActive)
         {
-            this.StartCoroutine(armClingflareAction.FireSequence());
+            this.StartCoroutine(this.FireSequence());
         }
     }
     /// <summary>
@@ -95,24 +92,23 @@ public class ArmClingflareAction : ArmamentAction
     }
     public override Vector4 GetActionRange()
     {
-        return new Vector4((float) 45, (float) 0, 1f, 0.4f);
+        return new Vector4(45f, 0f, 1f, 0.4f);
     }
     /// <summary>
     /// Level 0 under 5 wrecks, otherwise 1.
     /// </summary>
     public override int WreckToLevel(int theWreckCount)
     {
-        int num;
-        num = 0;
+        int myLevel;
         if (theWreckCount < 5)
         {
-            num = 0;
+            myLevel = 0;
         }
         else
         {
-            num = 1;
+            myLevel = 1;
         }
-        return num;
+        return myLevel;
     }
     public override void Main()
     {

@@ -18,34 +18,30 @@ public class ArmDamageabsorbAction : ArmamentAction
     {
         this.itsTransform = base.transform;
         this.itsDamageAbsorber = (DamageAbsorber) this.GetComponent(typeof(DamageAbsorber));
-        this.itsAbsorbRate = (float) 1;
-        this.itsLuckShift = (float) 1;
+        this.itsAbsorbRate = 1f;
+        this.itsLuckShift = 1f;
         this.isPowerActive = false;
     }
     public override void Start()
     {
-        ArmDamageabsorbAction armDamageabsorbAction;
-        Transform transform;
+        Transform myParent;
         LifeManager lifeManager;
-        armDamageabsorbAction = this;
-        transform = null;
-        lifeManager = null;
         // With no parent, or a parent without a LifeManager, the absorber is never registered,
         // though it can still be toggled.
-        transform = this.itsTransform.parent;
-        if (transform)
+        myParent = this.itsTransform.parent;
+        if (myParent)
         {
-            lifeManager = (LifeManager) transform.GetComponent(typeof(LifeManager));
+            lifeManager = (LifeManager) myParent.GetComponent(typeof(LifeManager));
             if (lifeManager)
             {
                 lifeManager.SetDamageAbsorber(this.itsDamageAbsorber);
             }
         }
-        armDamageabsorbAction.SetAbsorbRate((float) this.GetRuntimeLevel());
+        this.SetAbsorbRate((float) this.GetRuntimeLevel());
     }
     private void SetAbsorbRate(float theValue)
     {
-        this.itsAbsorbRate = Mathf.Clamp(theValue, 0.5f, (float) 10);
+        this.itsAbsorbRate = Mathf.Clamp(theValue, 0.5f, 10f);
         // Stored rate is 1 over (level times luck plus 1); for example level 2 with luck 1 gives
         // one third, and level 0, clamped to 0.5, gives two thirds.
         this.itsDamageAbsorber.SetAbsorbRate(1f / (this.itsAbsorbRate * this.itsLuckShift + 1f));
@@ -53,7 +49,7 @@ public class ArmDamageabsorbAction : ArmamentAction
     public override void SetLuckLevel(int theLevel)
     {
         // Each luck point adds 5 percent, five times the beam's rate.
-        this.itsLuckShift = (float) 1 + (float) theLevel * 0.05f;
+        this.itsLuckShift = 1f + (float) theLevel * 0.05f;
         this.itsDamageAbsorber.SetAbsorbRate(1f / (this.itsAbsorbRate * this.itsLuckShift + 1f));
     }
     public override void TriggerOn()
@@ -94,30 +90,29 @@ public class ArmDamageabsorbAction : ArmamentAction
     }
     public override Vector4 GetActionRange()
     {
-        return new Vector4((float) 0, (float) 180, (float) 0, (float) (-1));
+        return new Vector4(0f, 180f, 0f, -1f);
     }
     /// <summary>
     /// Same wreck thresholds as Chargedbeam: 5, 15, 50, 150 and 500 give levels 1 through 5.
     /// </summary>
     public override int WreckToLevel(int theWreckCount)
     {
-        int num;
-        num = 0;
+        int myLevel;
         if (theWreckCount < 50)
         {
             if (theWreckCount < 5)
             {
-                num = 0;
+                myLevel = 0;
             }
             else
             {
                 if (theWreckCount < 15)
                 {
-                    num = 1;
+                    myLevel = 1;
                 }
                 else
                 {
-                    num = 2;
+                    myLevel = 2;
                 }
             }
         }
@@ -125,21 +120,21 @@ public class ArmDamageabsorbAction : ArmamentAction
         {
             if (theWreckCount < 150)
             {
-                num = 3;
+                myLevel = 3;
             }
             else
             {
                 if (theWreckCount < 500)
                 {
-                    num = 4;
+                    myLevel = 4;
                 }
                 else
                 {
-                    num = 5;
+                    myLevel = 5;
                 }
             }
         }
-        return num;
+        return myLevel;
     }
     public override void Main()
     {

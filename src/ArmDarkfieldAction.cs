@@ -26,61 +26,51 @@ public class ArmDarkfieldAction : ArmamentAction
     {
         this.itsTransform = base.transform;
         this.itsAudioSource = base.audio;
-        this.itsPowerRate = (float) 1;
-        this.itsLuckShift = (float) 1;
+        this.itsPowerRate = 1f;
+        this.itsLuckShift = 1f;
         this.itsActualPower = this.itsPower;
         this.isPowerActive = false;
     }
     public override void Start()
     {
-        ArmDarkfieldAction armDarkfieldAction;
-        armDarkfieldAction = this;
         this.itsEmitter = this.itsTransform.Find("EffectEmitter").gameObject;
         this.itsEmitterComponent = this.itsEmitter.particleEmitter;
         if (this.itsTransform.root.tag == "Player")
         {
-            this.itsAudioSource.panLevel = (float) 0;
+            this.itsAudioSource.panLevel = 0f;
         }
-        armDarkfieldAction.SetPowerRate((float) this.GetRuntimeLevel());
+        this.SetPowerRate((float) this.GetRuntimeLevel());
     }
     public override void Update()
     {
-        Collider[] array;
-        Collider collider;
-        Transform transform;
+        Collider[] myColliders;
+        Collider myCollider;
+        Transform myRoot;
         DamageDetector damageDetector;
-        array = null;
-        collider = null;
-        transform = null;
-        damageDetector = null;
         if (this.isPowerActive)
         {
             // The sphere hits every layer with no mask, so the root check below is what excludes
             // the owner.
-            array = Physics.OverlapSphere(this.itsTransform.position, 30f);
-            if (array != null)
+            myColliders = Physics.OverlapSphere(this.itsTransform.position, 30f);
+            if (myColliders != null)
             {
-                transform = this.itsTransform.root;
-                IEnumerator enumerator = array.GetEnumerator();
+                myRoot = this.itsTransform.root;
+                IEnumerator enumerator = myColliders.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
-                    Collider collider2;
-                    object current;
-                    current = enumerator.Current;
-                    collider2 = (Collider) (((object) current is Collider) ? current : RuntimeServices.Coerce(current, typeof(Collider)));
-                    collider = collider2;
+                    myCollider = (Collider) enumerator.Current;
                     // Skips colliders on the owner's own hierarchy so the field does not pull its
                     // own vehicle.
-                    if (collider.transform.root != transform)
+                    if (myCollider.transform.root != myRoot)
                     {
-                        damageDetector = (DamageDetector) collider.GetComponent(typeof(DamageDetector));
+                        damageDetector = (DamageDetector) myCollider.GetComponent(typeof(DamageDetector));
                         // Only main-body colliders count, so a vehicle with many colliders is
                         // pulled once, not once per part.
                         if (damageDetector && damageDetector.RefMainBody())
                         {
                             // The force does not fall off with distance: for example itsPower 10
                             // at level 2 and luck 0 pulls with 20 anywhere inside the radius.
-                            damageDetector.HitRadius(this.itsActualPower * (this.itsTransform.position - collider.transform.position).normalized, 1, true);
+                            damageDetector.HitRadius(this.itsActualPower * (this.itsTransform.position - myCollider.transform.position).normalized, 1, true);
                         }
                     }
                 }
@@ -90,12 +80,12 @@ public class ArmDarkfieldAction : ArmamentAction
     private void SetPowerRate(float theValue)
     {
         // The level is clamped to 0.5 to 10, and luck adds 1 percent per point.
-        this.itsPowerRate = Mathf.Clamp(theValue, 0.5f, (float) 10);
+        this.itsPowerRate = Mathf.Clamp(theValue, 0.5f, 10f);
         this.itsActualPower = this.itsPower * this.itsPowerRate * this.itsLuckShift;
     }
     public override void SetLuckLevel(int theLevel)
     {
-        this.itsLuckShift = (float) 1 + (float) theLevel * 0.01f;
+        this.itsLuckShift = 1f + (float) theLevel * 0.01f;
         this.itsActualPower = this.itsPower * this.itsPowerRate * this.itsLuckShift;
     }
     public override void TriggerOn()
@@ -147,38 +137,37 @@ public class ArmDarkfieldAction : ArmamentAction
     }
     public override Vector4 GetActionRange()
     {
-        return new Vector4((float) 30, (float) 180, (float) 0, (float) (-1));
+        return new Vector4(30f, 180f, 0f, -1f);
     }
     /// <summary>
     /// Levels 0 to 3 at the thresholds 5, 15 and 50.
     /// </summary>
     public override int WreckToLevel(int theWreckCount)
     {
-        int num;
-        num = 0;
+        int myLevel;
         if (theWreckCount < 15)
         {
             if (theWreckCount < 5)
             {
-                num = 0;
+                myLevel = 0;
             }
             else
             {
-                num = 1;
+                myLevel = 1;
             }
         }
         else
         {
             if (theWreckCount < 50)
             {
-                num = 2;
+                myLevel = 2;
             }
             else
             {
-                num = 3;
+                myLevel = 3;
             }
         }
-        return num;
+        return myLevel;
     }
     public override void Main()
     {

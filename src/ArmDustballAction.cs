@@ -30,11 +30,9 @@ public class ArmDustballAction : ArmamentAction
     }
     public override void TriggerOn()
     {
-        ArmDustballAction armDustballAction;
-        armDustballAction = this;
         if (!this.isFireActive)
         {
-            this.StartCoroutine(armDustballAction.FireSequence());
+            this.StartCoroutine(this.FireSequence());
         }
     }
     /// <summary>
@@ -65,30 +63,29 @@ public class ArmDustballAction : ArmamentAction
     }
     public override Vector4 GetActionRange()
     {
-        return new Vector4((float) 20, (float) 20, 1.2f, (float) 1);
+        return new Vector4(20f, 20f, 1.2f, 1f);
     }
     /// <summary>
     /// Same thresholds as Chargedbeam, from level 0 to level 5.
     /// </summary>
     public override int WreckToLevel(int theWreckCount)
     {
-        int num;
-        num = 0;
+        int myLevel;
         if (theWreckCount < 50)
         {
             if (theWreckCount < 5)
             {
-                num = 0;
+                myLevel = 0;
             }
             else
             {
                 if (theWreckCount < 15)
                 {
-                    num = 1;
+                    myLevel = 1;
                 }
                 else
                 {
-                    num = 2;
+                    myLevel = 2;
                 }
             }
         }
@@ -96,21 +93,21 @@ public class ArmDustballAction : ArmamentAction
         {
             if (theWreckCount < 150)
             {
-                num = 3;
+                myLevel = 3;
             }
             else
             {
                 if (theWreckCount < 500)
                 {
-                    num = 4;
+                    myLevel = 4;
                 }
                 else
                 {
-                    num = 5;
+                    myLevel = 5;
                 }
             }
         }
-        return num;
+        return myLevel;
     }
     public override void Main()
     {
