@@ -30,41 +30,32 @@ public class ArmFenderAction : ArmamentAction
         this.itsEffectAnimator = (EffectAnimator) this.itsEffect.GetComponent(typeof(EffectAnimator));
         if (this.itsTransform.root.tag == "Player")
         {
-            this.itsAudioSource.panLevel = (float) 0;
+            this.itsAudioSource.panLevel = 0f;
         }
     }
     public override void Update()
     {
-        Collider[] array;
-        Collider collider;
-        Transform transform;
+        Collider[] myColliders;
+        Collider myCollider;
+        Transform myRoot;
         DamageDetector damageDetector;
         Vector3 force;
-        array = null;
-        collider = null;
-        transform = null;
-        damageDetector = null;
-        force = default(Vector3);
         if (this.isPowerActive)
         {
-            array = Physics.OverlapSphere(this.itsTransform.position, 4.5f);
-            if (array != null)
+            myColliders = Physics.OverlapSphere(this.itsTransform.position, 4.5f);
+            if (myColliders != null)
             {
-                transform = this.itsTransform.root;
-                IEnumerator enumerator = array.GetEnumerator();
+                myRoot = this.itsTransform.root;
+                IEnumerator enumerator = myColliders.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
-                    Collider collider2;
-                    object current;
-                    current = enumerator.Current;
-                    collider2 = (Collider) (((object) current is Collider) ? current : RuntimeServices.Coerce(current, typeof(Collider)));
-                    collider = collider2;
-                    if (collider.transform.root != transform)
+                    myCollider = (Collider) enumerator.Current;
+                    if (myCollider.transform.root != myRoot)
                     {
-                        damageDetector = (DamageDetector) collider.GetComponent(typeof(DamageDetector));
+                        damageDetector = (DamageDetector) myCollider.GetComponent(typeof(DamageDetector));
                         if (damageDetector && damageDetector.RefMainBody())
                         {
-                            force = (collider.transform.position - this.itsTransform.position).normalized * this.itsPower;
+                            force = (myCollider.transform.position - this.itsTransform.position).normalized * this.itsPower;
                             // The last argument is 3 here, against 1 for the Deflector, with the
                             // same HitForce call.
                             damageDetector.HitForce(force, 3);
@@ -117,24 +108,23 @@ public class ArmFenderAction : ArmamentAction
     }
     public override Vector4 GetActionRange()
     {
-        return new Vector4(4.5f, (float) 180, (float) 0, (float) (-1));
+        return new Vector4(4.5f, 180f, 0f, -1f);
     }
     /// <summary>
     /// Level 0 under 5 wrecks, otherwise 1; the push never uses the level.
     /// </summary>
     public override int WreckToLevel(int theWreckCount)
     {
-        int num;
-        num = 0;
+        int myLevel;
         if (theWreckCount < 5)
         {
-            num = 0;
+            myLevel = 0;
         }
         else
         {
-            num = 1;
+            myLevel = 1;
         }
-        return num;
+        return myLevel;
     }
     public override void Main()
     {

@@ -39,8 +39,8 @@ public class ArmFirearchAction : ArmamentAction  {
 	// Awake
 	public override void Awake()
 	{
-		// Number of particle to emit
-		int	theCount;
+		// Index into the velocity table
+		int	theIndex;
 
 		// Angle
 		float	theAngle;
@@ -52,15 +52,15 @@ public class ArmFirearchAction : ArmamentAction  {
 			itsVelocityTable	= new Vector3[201];
 			// The table is static, so it is built by the first instance to wake and then shared by
 			// every Firearch.
-			for (theCount = 0; theCount < 201; ++theCount)
+			for (theIndex = 0; theIndex < 201; ++theIndex)
 			{
 				// Angle in degrees is converted to radians; index 0 gives -60° and index 200 gives
 				// +60°, so the fan spans 120° in 0.6° steps.
-				theAngle	= (theCount * 0.6f - 60) * 0.017453292f;
-				// Repeat(theCount, 2) alternates 0 and 1, so even entries have speed 49 and odd
+				theAngle	= (theIndex * 0.6f - 60) * 0.017453292f;
+				// Repeat(theIndex, 2) alternates 0 and 1, so even entries have speed 49 and odd
 				// entries have speed 51, staggering neighbouring particles.
-				itsVelocityTable[theCount] = new Vector3(Mathf.Sin(theAngle), Mathf.Cos(theAngle), 0) *
-					(49 + Mathf.Repeat(theCount, 2) * 2);
+				itsVelocityTable[theIndex] = new Vector3(Mathf.Sin(theAngle), Mathf.Cos(theAngle), 0) *
+					(49 + Mathf.Repeat(theIndex, 2) * 2);
 			}
 		}
 		// Get components

@@ -42,8 +42,8 @@ public class ArmFiresneezeAction : ArmamentAction  {
 	// Awake
 	public override void Awake()
 	{
-		// Number of particle to emit
-		int	theCount;
+		// Index into the velocity table
+		int	theIndex;
 
 		// Angle
 		float	theAngle;
@@ -54,13 +54,13 @@ public class ArmFiresneezeAction : ArmamentAction  {
 			// Build the velocity table
 			itsVelocityTable	= new Vector3[101];
 			// The table is built only by the first instance to wake and is shared afterwards.
-			for (theCount = 0; theCount < 101; ++theCount)
+			for (theIndex = 0; theIndex < 101; ++theIndex)
 			{
 				// Index 0 gives -30° and index 100 gives +30°, a 60° fan in 0.6° steps.
-				theAngle	= (theCount * 0.6f - 30) * 0.017453292f;
+				theAngle	= (theIndex * 0.6f - 30) * 0.017453292f;
 				// Speeds are random between 50 and 100, but the table is static, so the pattern is
 				// drawn once and then repeats on every shot.
-				itsVelocityTable[theCount] = new Vector3(Mathf.Sin(theAngle), Mathf.Cos(theAngle), 0) *
+				itsVelocityTable[theIndex] = new Vector3(Mathf.Sin(theAngle), Mathf.Cos(theAngle), 0) *
 					(75 + UnityEngine.Random.Range(-25f, 25f));
 			}
 		}

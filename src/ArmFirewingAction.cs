@@ -71,7 +71,7 @@ public class ArmFirewingAction : ArmamentAction  {
 		float	thePositionY;
 
 		// Particle velocity
-		float	theVelocityX;
+		float	theVelocityY;
 
 		// Particle duration
 		float	theDuration;
@@ -95,17 +95,17 @@ public class ArmFirewingAction : ArmamentAction  {
 				thePositionY	= theWave - 2;
 				// The wave ranges from -1 to 1, so the vertical velocity ranges from -10 to 0,
 				// always downward or level.
-				theVelocityX	= (theWave - 1) * 5;
+				theVelocityY	= (theWave - 1) * 5;
 				// The life is 0.3 to 0.4 s, shifted by up to ±0.05 s with the wave.
 				theDuration	= UnityEngine.Random.Range(0.3f, 0.4f) + theWave * 0.05f;
 
 				// Firewing fork left/right simultaneously
 				itsEmitter.Emit(new Vector3(+thePositionX, thePositionY, 0),
-						new Vector3(+100, theVelocityX, 0), 1.5f, theDuration, Color.white);
+						new Vector3(+100, theVelocityY, 0), 1.5f, theDuration, Color.white);
 				// This mirrors the first emit, with x position and x velocity negated, so the two
 				// wings stay symmetric.
 				itsEmitter.Emit(new Vector3(-thePositionX, thePositionY, 0),
-						new Vector3(-100, theVelocityX, 0), 1.5f, theDuration, Color.white);
+						new Vector3(-100, theVelocityY, 0), 1.5f, theDuration, Color.white);
 
 				// Pass next period
 				itsParticleTime		+= 0.02f;

@@ -28,30 +28,30 @@ public class ArmFlowerstormAction : ArmamentAction {
 
 	public override void  Update () {
 		float theCurrentTime;
-		Vector3 theFromPosition;
-		Vector3 theLocalVelocity;
+		Vector3 theSpeed;
+		Vector3 theLocalDirection;
 		Vector3 theEmitPosition;
 		Vector3 theEmitVelocity;
 
 		// Averages this frame's measured velocity with last frame's to smooth jitter; a paused
 		// frame (zero deltaTime) keeps last frame's.
-		theFromPosition = (0 < Time.deltaTime) ? ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5F : itsLastSpeed;
+		theSpeed = (0 < Time.deltaTime) ? ((itsTransform.position - itsLastPosition) / Time.deltaTime + itsLastSpeed) * 0.5F : itsLastSpeed;
 		if (isFireActive) {
 			theCurrentTime = Time.time;
 			// Catches up at one particle per 0.04 s, so a 0.1 s frame emits two or three petals;
 			// itsParticleTime is reset to now on activation so no backlog builds while off.
 			while (itsParticleTime <= theCurrentTime) {
-				theLocalVelocity = Random.insideUnitCircle.normalized;
+				theLocalDirection = Random.insideUnitCircle.normalized;
 				// Spawns on a unit circle around the ship, shifted slightly back along its motion
 				// so petals do not appear ahead of a fast ship.
-				theEmitPosition = itsTransform.TransformPoint(theLocalVelocity) - theFromPosition * 0.018F;
+				theEmitPosition = itsTransform.TransformPoint(theLocalDirection) - theSpeed * 0.018F;
 				// Adds the ship's own velocity so the ring travels with it.
-				theEmitVelocity = itsTransform.TransformDirection(theLocalVelocity * Random.Range(16F, 32F)) + theFromPosition;
+				theEmitVelocity = itsTransform.TransformDirection(theLocalDirection * Random.Range(16F, 32F)) + theSpeed;
 				itsEmitter.Emit(theEmitPosition, theEmitVelocity, 1, Random.Range(3, 5), Color.white, 0, Random.Range(-140, 140));
 				itsParticleTime += 0.04F;
 			}
 		}
-		itsLastSpeed = theFromPosition;
+		itsLastSpeed = theSpeed;
 		itsLastPosition = itsTransform.position;
 	}
 
