@@ -48,7 +48,7 @@ public class ArmHeatcannonAction : ArmamentAction {
 		Transform theEmitter;
 		Vector3 thePosition;
 		Quaternion theRotation;
-		float theAngleRange;
+		float theAngleStep;
 		int i;
 
 		itsFireLevel = GetRuntimeLevel();
@@ -56,7 +56,7 @@ public class ArmHeatcannonAction : ArmamentAction {
 		itsFireCount = 3 + itsFireLevel * 4;
 		// Spreads the shots evenly over 60 degrees; level 0 gives 30-degree steps at -30, 0, 30.
 		// itsFireCount must stay above 1 or this divides by zero.
-		theAngleRange = 60.0F / (itsFireCount - 1);
+		theAngleStep = 60.0F / (itsFireCount - 1);
 		theEmitterTransform = itsTransform.Find("FireEmitterA");
 		thePosition = theEmitterTransform.position;
 		theRotation = theEmitterTransform.rotation;
@@ -69,7 +69,7 @@ public class ArmHeatcannonAction : ArmamentAction {
 		itsEmitterMotorA = new ParticleEmitterMotor[itsFireCount];
 		for (i = 0; i < itsFireCount; i++) {
 			itsEmitterMotorA[i] = itsEmitterA[i].GetComponent<ParticleEmitterMotor>();
-			itsEmitterMotorA[i].SetRotation(i * theAngleRange - 30);
+			itsEmitterMotorA[i].SetRotation(i * theAngleStep - 30);
 			itsEmitterA[i].GetComponent<HeatcannonDamage>().SetPowerRate(itsFireLevel);
 			itsEmitterA[i].transform.Find("HitEmitter").GetComponent<RadiusDamage>().SetPowerRate(itsFireLevel);
 		}
@@ -100,7 +100,6 @@ public class ArmHeatcannonAction : ArmamentAction {
 	private System.Collections.IEnumerator FireSequence () {
 		int theIndex;
 
-		theIndex = 0;
 		isFireActive = true;
 		if (itsAudioSource) {
 			itsAudioSource.Play();

@@ -86,20 +86,20 @@ public class ArmHorriblebeamAction : ArmamentAction {
 	}
 
 	public override void Update () {
-		int thePosition;
+		int theSamplePosition;
 		float theRate;
 		Color theColor;
 		float theForce;
 		RaycastHit theHit;
-		Vector3 theLocalOrigin;
-		DamageDetector theDamageMotor = null;
+		Vector3 theWorldOrigin;
+		DamageDetector theDamageDetector = null;
 		int i;
 
 		if (isBeamActive) {
-			thePosition = itsAudioSource.timeSamples;
+			theSamplePosition = itsAudioSource.timeSamples;
 			// Audio position going backwards means the clip looped; only then, if the trigger is
 			// released, do beams shut off, so each burst runs a whole clip.
-			if (thePosition < itsAudioCurrent && !isFireActive) {
+			if (theSamplePosition < itsAudioCurrent && !isFireActive) {
 				isBeamActive = false;
 				itsAudioSource.Stop();
 				for (i = 0; i < itsBeamCount; i++) {
@@ -112,22 +112,22 @@ public class ArmHorriblebeamAction : ArmamentAction {
 					itsBeamPhase[i] = 0;
 				}
 			}
-			itsAudioCurrent = thePosition;
+			itsAudioCurrent = theSamplePosition;
 			if (isBeamActive) {
 				// Strength fades from 1 to 0.2 as the clip plays; alpha and force both follow it.
 				theRate = 1 - 0.8F * itsAudioCurrent / itsAudioSize;
 				theColor = new Color(1, 0.8F, 0, theRate);
 				// Damage is applied every frame, so total damage scales with frame rate.
 				theForce = itsActualPower * theRate * 1.67F;
-				theLocalOrigin = itsTransform.TransformPoint(itsLocalOrigin);
+				theWorldOrigin = itsTransform.TransformPoint(itsLocalOrigin);
 				for (i = 0; i < itsBeamCount; i++) {
 					itsRendererComponent[i].SetColors(theColor, theColor);
-					if (Physics.SphereCast(theLocalOrigin, 0.15F, itsRendererTransform[i].up, out theHit, itsActualBeamRange, itsBeamMask)) {
-						theDamageMotor = theHit.collider.GetComponent<DamageDetector>();
-						if (theDamageMotor) {
+					if (Physics.SphereCast(theWorldOrigin, 0.15F, itsRendererTransform[i].up, out theHit, itsActualBeamRange, itsBeamMask)) {
+						theDamageDetector = theHit.collider.GetComponent<DamageDetector>();
+						if (theDamageDetector) {
 							// Pushes along the line from the origin to the hit point with the
 							// faded force.
-							theDamageMotor.HitRadius((theHit.point - theLocalOrigin).normalized * theForce, 1, false);
+							theDamageDetector.HitRadius((theHit.point - theWorldOrigin).normalized * theForce, 1, false);
 						}
 						itsRendererComponent[i].SetPosition(1, Vector3.up * (theHit.distance + 0.15F));
 						itsHitTransform[i].position = theHit.point;
