@@ -31,7 +31,7 @@ public class ArmAttractorAction	:	ArmamentAction {
 			Collider[] theAllTargets = null;
 			Transform myRoot = null;
 			DamageDetector theDamageDetector = null;
-			Vector3 theDirection = new Vector3();
+			Vector3 theDirection;
 			if ( isPowerActive ) {
 				theAllTargets = Physics.OverlapSphere( itsTransform.position, 30 );
 				if ( theAllTargets != null ) {

@@ -59,11 +59,11 @@ public class ArmCatchbeamAction	:	ArmamentAction {
 		}
 		
 		public override void Update () {
-			RaycastHit theRayHit = new RaycastHit();
+			RaycastHit theRayHit;
 			Transform theHitTarget = null;
-			Vector3 theOriginPosition = new Vector3();
-			Vector3 theTargetDirection = new Vector3();
-			Vector3 theBeamDirection = new Vector3();
+			Vector3 theOriginPosition;
+			Vector3 theTargetDirection;
+			Vector3 theBeamDirection;
 			float theAngle = 0, thePhaseStep = 0, thePhaseRate = 0;
 			bool hitCheck = false;
 			Vector3 theUpDirection = itsTransform.up;

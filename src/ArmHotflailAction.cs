@@ -32,12 +32,12 @@ public class ArmHotflailAction : ArmamentAction
 
 	public new System.Collections.IEnumerator Start()
 	{
-		Vector3 theHeadPosition = new Vector3();
+		Vector3 theHeadPosition;
 		Collider[] theTargets = null;
 		Collider theTarget = null;
-		Vector3 theTargetDirection = new Vector3();
-		bool isReady = new bool();
-		bool isExploded = new bool();
+		Vector3 theTargetDirection;
+		bool isReady;
+		bool isExploded;
 		this.itsRoot = this.itsTransform.root;
 		this.itsPivot = this.itsTransform.Find("Pivot");
 		this.itsTurret = this.itsPivot.Find("Turret");
@@ -76,14 +76,11 @@ public class ArmHotflailAction : ArmamentAction
 				theTargets = Physics.OverlapSphere(this.itsTransform.position, 2.5f, this.itsHitMask);
 				if (theTargets != null)
 				{
-					System.Collections.IEnumerator enumerator = default(System.Collections.IEnumerator);
+					System.Collections.IEnumerator enumerator;
 					enumerator = theTargets.GetEnumerator();
 					while (enumerator.MoveNext())
 					{
-						object theItem = enumerator.Current;
-						if (!(theItem is Collider))
-							theItem = RuntimeServices.Coerce(theItem, typeof(Collider));
-						theTarget = (Collider)theItem;
+						theTarget = (Collider)enumerator.Current;
 						if (theTarget.transform.root != this.itsRoot)
 						{
 							isReady = false;
@@ -113,14 +110,11 @@ public class ArmHotflailAction : ArmamentAction
 						theTargets = Physics.OverlapSphere(theHeadPosition, 5, itsHitMask);
 						if (theTargets != null)
 						{
-							System.Collections.IEnumerator enumerator2 = default(System.Collections.IEnumerator);
-							enumerator2 = theTargets.GetEnumerator();
-							while (enumerator2.MoveNext())
+							System.Collections.IEnumerator enumerator;
+							enumerator = theTargets.GetEnumerator();
+							while (enumerator.MoveNext())
 							{
-								object theItem = enumerator2.Current;
-								if (!(theItem is Collider))
-									theItem = RuntimeServices.Coerce(theItem, typeof(Collider));
-								theTarget = (Collider)theItem;
+								theTarget = (Collider)enumerator.Current;
 								if (theTarget.transform.root != this.itsRoot)
 								{
 									theTargetDirection = theTarget.bounds.center - itsHead.position;
@@ -171,7 +165,7 @@ public class ArmHotflailAction : ArmamentAction
 			// The turret starts to tip only once the head is above local y 2. It reaches the full
 			// 90 degrees per second at y 4, because Clamp01 of y*0.5-1 gives 0 at y 2 and 1 at y
 			// 4.
-			itsTurret.Rotate(Vector3.forward * (float)(-90 * Mathf.Clamp01(itsHead.localPosition.y * 0.5f - 1) * Time.deltaTime));
+			itsTurret.Rotate(Vector3.forward * (-90 * Mathf.Clamp01(itsHead.localPosition.y * 0.5f - 1) * Time.deltaTime));
 			// The head rises toward y 29.5 at a speed capped at 20 units per second. The step
 			// shrinks to nothing as the head nears 29.5.
 			float theHeadY = itsHead.localPosition.y + Mathf.Clamp(29.5f - itsHead.localPosition.y, -20, 20f) * Time.deltaTime;
@@ -228,7 +222,7 @@ public class ArmHotflailAction : ArmamentAction
 
 	public override int WreckToLevel(int theWreckCount)
 	{
-		int theLevel = new int();
+		int theLevel;
 		// Levels: 0 below 5 wrecks, 1 below 15, 2 below 50, 3 below 150, 4 below 500, otherwise 5.
 		if (theWreckCount < 50)
 			if (theWreckCount < 5)
