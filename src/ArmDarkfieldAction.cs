@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 /// <summary>
 /// Pull field: while active, each frame drags every other vehicle's main body within 30 units

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 /// <summary>
 /// Deflector: while active, pushes nearby main bodies sideways within 5 units, with fixed power

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 /// <summary>
 /// Fender: while active, pushes main bodies within 4.5 units straight outward with fixed power.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using System.Collections.Generic;
 
 [System.Serializable]

@@ -1,7 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -13,7 +10,7 @@ public class EnemyX73Controller : EnemyMainController
 		// is non-negative, otherwise roams free.
 		if (!(theTargetDistance >= 200f))
 		{
-			itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+			itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING3);
 			if (!(theTargetDistance >= 30f))
 			{
 				itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
