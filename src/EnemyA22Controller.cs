@@ -22,14 +22,14 @@ public class EnemyA22Controller : EnemyMainController {
         if (theTargetDistance < 100) {
             if (itsAttackPhase > 0) {
                 // Once committed, it chases with mode 3 and fires only inside 30.
-                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING3);
                 if (theTargetDistance < 30) {
                     itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
                 }
             } else {
                 // Before committing it approaches with mode 8. Closing inside 50 switches it to
                 // phase 1 for good.
-                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+                itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FLYBY);
                 if (theTargetDistance < 50) {
                     itsAttackPhase = 1;
                 }

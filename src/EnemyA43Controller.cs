@@ -8,7 +8,7 @@ public class EnemyA43Controller : EnemyMainController {
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         // Chases with mode 3 inside 300. It fires inside 35, a little wider than most types.
         if (theTargetDistance < 300) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING3);
             if (theTargetDistance < 35) {
                 itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
             }

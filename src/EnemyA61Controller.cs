@@ -8,7 +8,7 @@ public class EnemyA61Controller: EnemyMainController {
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         if (theTargetDistance < 300) {
             // Chases with mode 2 inside 300 and fires inside 30.
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 2);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING2);
             if (theTargetDistance < 30) {
                 itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
             }

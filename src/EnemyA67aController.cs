@@ -29,7 +29,7 @@ public class EnemyA67aController : EnemyMainController {
             // an impact, ends the craft.
             if (itsBodyL && itsBodyR && !isImpactOccurred) {
                 if (theTargetDistance < 300) {
-                    itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+                    itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING3);
                 } else {
                     if (0 <= itsProwlRange) {
                         itsNavigator.ProwlAround();

@@ -17,7 +17,7 @@ public class EnemyA67bController: EnemyMainController {
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         // While docked it does not steer and moves with its parent. It still fires inside 30.
         if (isDockOff == true) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING3);
         }
         if (theTargetDistance < 30) {
             itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);

@@ -8,7 +8,7 @@ public class EnemyB31Controller: EnemyMainController {
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         if (theTargetDistance < 300) {
             // Chases with mode 3 inside 300 and fires inside 30.
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING3);
 
             if (theTargetDistance < 30) {
                 itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);

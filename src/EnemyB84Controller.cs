@@ -7,7 +7,7 @@ public class EnemyB84Controller : EnemyMainController {
     //メインの制御処理
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         if (theTargetDistance < 300) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING3);
 
             // Fires only between 12 and 30, so it holds fire when the target is very close.
             if ((theTargetDistance < 30) && (12 < theTargetDistance)) {

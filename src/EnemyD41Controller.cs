@@ -17,7 +17,7 @@ public class EnemyD41Controller : EnemyMainController {
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         if (theTargetDistance < 100) {
             // Uses mode 1 inside 100. Beyond that it patrols with -1, while other types prowl.
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING1);
         } else {
             if (0 <= itsProwlRange) {
                 itsNavigator.PatrolAround(-1);

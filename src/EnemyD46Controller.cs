@@ -13,7 +13,7 @@ public class EnemyD46Controller : EnemyMainController {
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         if (theTargetDistance < 300) {
             // Chases with mode 1 inside 300.
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING1);
         } else {
             // A negative itsProwlRange means free roaming instead of prowling.
             if (0 <= itsProwlRange) {

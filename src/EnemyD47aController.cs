@@ -44,7 +44,7 @@ public class EnemyD47aController : EnemyMainController {
     //メインの制御処理
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         if (theTargetDistance < 250) {
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING1);
         } else {
             if (0 <= itsProwlRange) {
                 itsNavigator.ProwlAround();

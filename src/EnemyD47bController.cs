@@ -24,7 +24,7 @@ public class EnemyD47bController : EnemyMainController {
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         switch (itsDockPhase) {
         case 2:
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING1);
             // The armament is on only within 7. The flag stops repeated switch calls.
             if (theTargetDistance < 7) {
                 if (!isWhiskerbeamActive) {

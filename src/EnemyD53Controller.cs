@@ -56,7 +56,7 @@ public class EnemyD53Controller : EnemyMainController {
         }
         if (theTargetDistance < 300) {
             // Movement runs every frame after the flap logic, whatever the flap phase.
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING1);
         } else {
             if (0 <= itsProwlRange) {
                 itsNavigator.ProwlAround();

@@ -30,7 +30,7 @@ public class EnemyD60Controller : EnemyMainController {
             }
             break;
         case 1:
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FLYBY);
             if (150 < theTargetDistance) {
                 itsAttackPhase = 0;
             } else {
@@ -43,7 +43,7 @@ public class EnemyD60Controller : EnemyMainController {
             }
             break;
         case 2:
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING1);
             if (300 < theTargetDistance) {
                 itsAttackPhase = 0;
             } else {

@@ -14,7 +14,7 @@ public class EnemyD95Controller : EnemyMainController {
     public override void MainControll(float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance) {
         if (theTargetDistance < 300) {
             // Chases with mode 1 inside 300.
-            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+            itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING1);
         } else {
             if (0 <= itsProwlRange) {
                 itsNavigator.ProwlAround();

@@ -15,7 +15,7 @@ public class EnemyE65Controller : EnemyMainController {
       {
          if( 90  > theTargetAngle )
          {
-            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  8  );
+            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  (int)EnemyNavigatorMode.FLYBY  );
             itsGunner.FireDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed );
          }
          else

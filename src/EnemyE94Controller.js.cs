@@ -66,16 +66,16 @@ public class EnemyE94Controller : EnemyMainController {
          {
             if( 15  > Mathf.Abs( targetAngle ) )
             {
-               itsNavigator.MoveDirection( targetAngle ,   targetDistance ,   0f ,  7  );
+               itsNavigator.MoveDirection( targetAngle ,   targetDistance ,   0f ,  (int)EnemyNavigatorMode.FREE  );
             }
             else
             {
-               itsNavigator.MoveDirection( targetAngle ,   targetDistance ,   0f ,  8  );
+               itsNavigator.MoveDirection( targetAngle ,   targetDistance ,   0f ,  (int)EnemyNavigatorMode.FLYBY  );
             }
          }
          else
          {
-            itsNavigator.MoveDirection( targetAngle ,   targetDistance ,   0f ,  1  );
+            itsNavigator.MoveDirection( targetAngle ,   targetDistance ,   0f ,  (int)EnemyNavigatorMode.SHOOTING1  );
          }
       }
       else

@@ -9,7 +9,7 @@ public class EnemyF72Controller : EnemyMainController {
    public override void  MainControll( float theTargetAngle ,   float theTargetDistance ,   float theTargetSpeed ,   float theCameraDistance  )  {
       if( 300  > theTargetDistance )
       {
-         itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  2  );
+         itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  (int)EnemyNavigatorMode.SHOOTING2  );
          if( 25  > theTargetDistance )
          {
             itsGunner.FireDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed );

@@ -20,7 +20,7 @@ public class EnemyM19bController : EnemyMainController {
          // In phases 2 and 3 it heads straight for the target in mode 1.
          case 2:
          {
-            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  1  );
+            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  (int)EnemyNavigatorMode.SHOOTING1  );
             if( 8  > theTargetDistance )
             {
                itsDockPhase = 3;
@@ -46,7 +46,7 @@ public class EnemyM19bController : EnemyMainController {
          }break;
          case 3:
          {
-            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  1  );
+            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  (int)EnemyNavigatorMode.SHOOTING1  );
          }break;
       }
    }

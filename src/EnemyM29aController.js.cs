@@ -21,7 +21,7 @@ public class EnemyM29aController : EnemyMainController {
       {
          if( 100  > theTargetDistance )
          {
-            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  8  );
+            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  (int)EnemyNavigatorMode.FLYBY  );
             if( 28  > theTargetDistance )
             {
                if( 5  > Mathf.Abs( theTargetAngle ) )

@@ -32,7 +32,7 @@ public class EnemyM29bController : EnemyMainController {
          }break;
          case 2:
          {
-            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  1  );
+            itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  (int)EnemyNavigatorMode.SHOOTING1  );
          }break;
       }
    }

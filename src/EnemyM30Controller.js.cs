@@ -14,7 +14,7 @@ public class EnemyM30Controller : EnemyMainController {
    public override void  MainControll( float theTargetAngle ,   float theTargetDistance ,   float theTargetSpeed ,   float theCameraDistance  )  {
       if( 50  > theTargetDistance )
       {
-         itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  8  );
+         itsNavigator.MoveDirection( theTargetAngle ,   theTargetDistance ,   theTargetSpeed ,  (int)EnemyNavigatorMode.FLYBY  );
          // The hold is refreshed every frame in range, so it expires 2 seconds after the player
          // leaves.
          itsHoldTime = Time.time + 2;

@@ -1,6 +1,6 @@
-// Movement modes of EnemyNavigator.MoveDirection. Many enemies pass these as plain numbers
-// (1, 2, 3, 5, 7, 8, 12), so the values are fixed: SHOOTINGn is n. The E94 passes 5
-// when it chases, a number no mode names, so it runs as NORMAL.
+// Movement modes of EnemyNavigator.MoveDirection, which takes the mode as a number, so the values
+// are fixed: SHOOTINGn is n. The E94 passes 5 when it chases, a number no mode names, so it runs as
+// NORMAL.
 public enum EnemyNavigatorMode {
 	NORMAL = 0,		// chase straight at the target
 	SHOOTING1 = 1,	// keep the target in front, close in to a quarter of the gun's range

@@ -33,7 +33,7 @@ public class EnemyX70aController : EnemyMainController
 		// Chases within 200 of the target, spins near the camera within 320, otherwise idles.
 		if (!(theTargetDistance >= 200))
 		{
-			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 12);
+			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.DISTANCE);
 		}
 		else if (!(theCameraDistance >= 320))
 		{

@@ -27,7 +27,7 @@ public class EnemyX74aController : EnemyMainController
 		// it prowls or roams, even with the target close.
 		if (!(theTargetDistance >= 300) && !(this.itsNavigator.GetProwlError() >= 0.9f))
 		{
-			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 3);
+			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING3);
 			// Fires only within 50.
 			if (!(theTargetDistance >= 50))
 			{

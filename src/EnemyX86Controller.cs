@@ -8,7 +8,7 @@ public class EnemyX86Controller : EnemyMainController
 	public override  void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance){
 		if (!(theTargetDistance >= 60))
 		{
-			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FLYBY);
 			this.itsGunner.FireDirection(theTargetAngle, theTargetDistance, theTargetSpeed);
 		}
 		else if (!(theCameraDistance >= 300))

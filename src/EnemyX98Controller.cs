@@ -41,7 +41,7 @@ public class EnemyX98Controller : EnemyMainController
 		float aX99Distance;
 		if (!(theTargetDistance >= 25))
 		{
-			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 8);
+			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.FLYBY);
 		}
 		else if (this.itsX99)
 		{
@@ -50,7 +50,7 @@ public class EnemyX98Controller : EnemyMainController
 			aX99Angle = (Vector2.Angle(aX99Position, Vector2.up)) * Mathf.Sign(aX99Position.x);
 			aX99Distance = aX99Position.magnitude;
 			// Speed 0 is passed because the X99 is followed, not intercepted.
-			this.itsNavigator.MoveDirection(aX99Angle, aX99Distance, 0, 8);
+			this.itsNavigator.MoveDirection(aX99Angle, aX99Distance, 0, (int)EnemyNavigatorMode.FLYBY);
 		}
 		else
 		{

@@ -14,7 +14,7 @@ public class EnemyX99Controller : EnemyMainController
 	public override  void MainControll (float theTargetAngle, float theTargetDistance, float theTargetSpeed, float theCameraDistance){
 		if (!(theTargetDistance >= 100))
 		{
-			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, 1);
+			this.itsNavigator.MoveDirection(theTargetAngle, theTargetDistance, theTargetSpeed, (int)EnemyNavigatorMode.SHOOTING1);
 		}
 		else if (!(0 > this.itsProwlRange))
 		{
