@@ -79,7 +79,7 @@ public class ArmChaosfestAction : ArmamentAction
             {
                 // 7.2 degrees per step is 50 steps per turn, so a full circle takes 0.5 s.
                 this.itsAngle = Mathf.Repeat(this.itsAngle + 7.2f, 360f);
-                myRadians = this.itsAngle * 0.017453292f;
+                myRadians = this.itsAngle * Mathf.Deg2Rad;
                 myOutward = new Vector3(Mathf.Sin(myRadians), Mathf.Cos(myRadians), 0f) * UnityEngine.Random.Range(1f, 1.1f);
                 // The ring centre is shifted back along the motion so the flames trail the
                 // vehicle.

@@ -56,7 +56,7 @@ public class ArmFirearchAction : ArmamentAction  {
 			{
 				// Angle in degrees is converted to radians; index 0 gives -60° and index 200 gives
 				// +60°, so the fan spans 120° in 0.6° steps.
-				theAngle	= (theIndex * 0.6f - 60) * 0.017453292f;
+				theAngle	= (theIndex * 0.6f - 60) * Mathf.Deg2Rad;
 				// Repeat(theIndex, 2) alternates 0 and 1, so even entries have speed 49 and odd
 				// entries have speed 51, staggering neighbouring particles.
 				itsVelocityTable[theIndex] = new Vector3(Mathf.Sin(theAngle), Mathf.Cos(theAngle), 0) *

@@ -57,7 +57,7 @@ public class ArmFiresneezeAction : ArmamentAction  {
 			for (theIndex = 0; theIndex < 101; ++theIndex)
 			{
 				// Index 0 gives -30° and index 100 gives +30°, a 60° fan in 0.6° steps.
-				theAngle	= (theIndex * 0.6f - 30) * 0.017453292f;
+				theAngle	= (theIndex * 0.6f - 30) * Mathf.Deg2Rad;
 				// Speeds are random between 50 and 100, but the table is static, so the pattern is
 				// drawn once and then repeats on every shot.
 				itsVelocityTable[theIndex] = new Vector3(Mathf.Sin(theAngle), Mathf.Cos(theAngle), 0) *
