@@ -48,8 +48,8 @@ public class ArmChaosfestAction : ArmamentAction
         this.itsEmitter1Component = this.itsEmitter1.particleEmitter;
         this.itsEmitter2Component = this.itsEmitter2.particleEmitter;
         myLevel = this.GetRuntimeLevel();
-        this.itsEmitter1.GetComponent<RadiusDamage>().SetPowerRate((float) myLevel);
-        this.itsEmitter2.GetComponent<RadiusDamage>().SetPowerRate((float) myLevel);
+        this.itsEmitter1.GetComponent<RadiusDamage>().SetPowerRate(myLevel);
+        this.itsEmitter2.GetComponent<RadiusDamage>().SetPowerRate(myLevel);
         // The player's own weapon sound is set to 2D so it does not pan as the camera turns.
         if (this.itsTransform.root.tag == "Player")
         {
@@ -89,12 +89,12 @@ public class ArmChaosfestAction : ArmamentAction
                 myOffset = myOutward * (this.itsOffset - 1f + (myNow - this.itsParticleTime) * 33f);
                 myParticlePosition = myCentre + myOffset;
                 myParticleVelocity = mySpeed * 0.5f + myOutward * 33f;
-                this.itsEmitter1Component.Emit(myParticlePosition, myParticleVelocity, 1.5f, UnityEngine.Random.Range(1f, 3f), Color.white, 0f, (float) UnityEngine.Random.Range(-10, 10));
+                this.itsEmitter1Component.Emit(myParticlePosition, myParticleVelocity, 1.5f, UnityEngine.Random.Range(1f, 3f), Color.white, 0f, UnityEngine.Random.Range(-10, 10));
                 // The second emitter mirrors the first through the ring centre with the outward
                 // speed reversed.
                 myParticlePosition = myCentre - myOffset;
                 myParticleVelocity = mySpeed * 0.5f - myOutward * 33f;
-                this.itsEmitter2Component.Emit(myParticlePosition, myParticleVelocity, 1.5f, UnityEngine.Random.Range(1f, 3f), Color.white, 0f, (float) UnityEngine.Random.Range(-10, 10));
+                this.itsEmitter2Component.Emit(myParticlePosition, myParticleVelocity, 1.5f, UnityEngine.Random.Range(1f, 3f), Color.white, 0f, UnityEngine.Random.Range(-10, 10));
                 this.itsParticleTime += 0.01f;
             }
         }

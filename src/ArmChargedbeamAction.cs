@@ -63,7 +63,7 @@ public class ArmChargedbeamAction : ArmamentAction
         // The hit mask depends on which side's layer the weapon is on, so a beam does not hit its
         // own side.
         this.itsBeamMask = ((base.gameObject.layer == 11) ? 59392 : 63488);
-        this.SetPowerRate((float) this.GetRuntimeLevel());
+        this.SetPowerRate(this.GetRuntimeLevel());
     }
     public override void Update()
     {
@@ -148,7 +148,7 @@ public class ArmChargedbeamAction : ArmamentAction
     public override void SetLuckLevel(int theLevel)
     {
         // Each luck point adds 1 percent power.
-        this.itsLuckShift = 1f + (float) theLevel * 0.01f;
+        this.itsLuckShift = 1f + theLevel * 0.01f;
         this.itsActualPower = this.itsBeamPower * this.itsPowerRate * this.itsLuckShift;
     }
     public override void TriggerOn()

@@ -37,7 +37,7 @@ public class ArmDamageabsorbAction : ArmamentAction
                 lifeManager.SetDamageAbsorber(this.itsDamageAbsorber);
             }
         }
-        this.SetAbsorbRate((float) this.GetRuntimeLevel());
+        this.SetAbsorbRate(this.GetRuntimeLevel());
     }
     private void SetAbsorbRate(float theValue)
     {
@@ -49,7 +49,7 @@ public class ArmDamageabsorbAction : ArmamentAction
     public override void SetLuckLevel(int theLevel)
     {
         // Each luck point adds 5 percent, five times the beam's rate.
-        this.itsLuckShift = 1f + (float) theLevel * 0.05f;
+        this.itsLuckShift = 1f + theLevel * 0.05f;
         this.itsDamageAbsorber.SetAbsorbRate(1f / (this.itsAbsorbRate * this.itsLuckShift + 1f));
     }
     public override void TriggerOn()

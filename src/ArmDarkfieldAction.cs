@@ -38,7 +38,7 @@ public class ArmDarkfieldAction : ArmamentAction
         {
             this.itsAudioSource.panLevel = 0f;
         }
-        this.SetPowerRate((float) this.GetRuntimeLevel());
+        this.SetPowerRate(this.GetRuntimeLevel());
     }
     public override void Update()
     {
@@ -84,7 +84,7 @@ public class ArmDarkfieldAction : ArmamentAction
     }
     public override void SetLuckLevel(int theLevel)
     {
-        this.itsLuckShift = 1f + (float) theLevel * 0.01f;
+        this.itsLuckShift = 1f + theLevel * 0.01f;
         this.itsActualPower = this.itsPower * this.itsPowerRate * this.itsLuckShift;
     }
     public override void TriggerOn()

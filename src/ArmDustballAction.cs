@@ -26,7 +26,7 @@ public class ArmDustballAction : ArmamentAction
     {
         this.itsEmitter = this.itsTransform.Find("FireEmitter").particleEmitter;
         // The level is passed straight to RadiusDamage; any clamping happens there.
-        this.itsEmitter.GetComponent<RadiusDamage>().SetPowerRate((float) this.GetRuntimeLevel());
+        this.itsEmitter.GetComponent<RadiusDamage>().SetPowerRate(this.GetRuntimeLevel());
     }
     public override void TriggerOn()
     {

@@ -54,7 +54,7 @@ public class ArmJugglerAction : ArmamentAction
 						// Torque is applied only to colliders whose DamageDetector reports a main
 						// body, so each enemy is spun through one part rather than through every
 						// collider.
-						if ((bool)theDetector && theDetector.RefMainBody())
+						if (theDetector && theDetector.RefMainBody())
 						{
 							// Power is capped at 1 and drops below 1 only within the last unit
 							// before 25. A target at 24.5 gets 0.5, and one at 25 or more gets

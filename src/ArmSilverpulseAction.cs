@@ -48,7 +48,7 @@ public class ArmSilverpulseAction : ArmamentAction
 	{
 		itsEmitter = itsTransform.Find(gameObject.layer != 11 ? "FireEmitterE" : "FireEmitterP").particleEmitter;
 		// The runtime level becomes the damage power rate of the chosen emitter.
-		itsEmitter.GetComponent<RadiusDamage>().SetPowerRate((float)GetRuntimeLevel());
+		itsEmitter.GetComponent<RadiusDamage>().SetPowerRate(GetRuntimeLevel());
 		itsEmitterMotor = itsEmitter.GetComponent<ParticleEmitterMotor>();
 	}
 

@@ -189,7 +189,7 @@ public class GamePlayerControlller2 : MonoBehaviour
 			for (i = 0; i < 5; i = checked(i + 1)) {
 				// Walks from the newest slot back to older ones, e.g. current 1 gives slots 1, 0,
 				// 4, 3, 2, each drawn 20 pixels lower.
-				aSlot = checked((int)Mathf.Repeat ((float)(itsHudCurrent - i + 5), 5f));
+				aSlot = checked((int)Mathf.Repeat (itsHudCurrent - i + 5, 5f));
 				if (Time.time < itsHudLimit [aSlot]) {
 					GUI.Label (new Rect (200, checked(330+i*20), 200, 20), itsHudString [aSlot], itsHudStyle);
 				}
